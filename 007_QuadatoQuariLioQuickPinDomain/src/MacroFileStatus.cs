@@ -1,0 +1,16 @@
+using System;
+
+namespace Quadato.QuariLio.QuickPin.Domain
+{
+    /// <summary>
+    /// Values are powers of two so they can be combined; None is zero and matches no bit.
+    /// </summary>
+    [Flags]
+    public enum MacroFileStatus
+    {
+        None = 0,
+        Downloaded = 2,
+        DownloadCorrupted = 4,
+        NotDownloaded = 8,
+    }
+}

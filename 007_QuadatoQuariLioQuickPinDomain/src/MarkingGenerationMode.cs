@@ -1,0 +1,12 @@
+namespace Quadato.QuariLio.QuickPin.Domain
+{
+    public enum MarkingGenerationMode
+    {
+        /// <summary>
+        /// Zero keeps an unset value at None.
+        /// </summary>
+        None = 0,
+        AllDevicesInConnection = 1,
+        FirstDeviceInConnection = 2
+    }
+}
