@@ -175,29 +175,29 @@ namespace Quadato.QuariLio.QuickPin.Gui
 
            /// <summary>
            /// The selection is read by its localized text. Any text matching neither known entry is
-           /// read as PLANT_TO_END.
+           /// read as None.
            /// </summary>
            public MarkingGenerationMode MarkingGenerationMode 
         { 
             get 
             {
                 if (this._comboBoxMarkingGenerationMode.SelectedItem.ToString() == ((String)StringDefinitions.OPTIONFORM_GENERATIONMODE_FIRSTDEVICEINCONNECTION).ToString())
-                    return MarkingGenerationMode.FIRST_DEVICE_ON_CONNECTION;
+                    return MarkingGenerationMode.OnlyFirst;
                 if (this._comboBoxMarkingGenerationMode.SelectedItem.ToString() == ((String)StringDefinitions.OPTIONFORM_GENERATIONMODE_ALLDEVICESINCONNECTION).ToString())
-                    return MarkingGenerationMode.ALL_DEVICES;
+                    return MarkingGenerationMode.AllSeparated;
                 
-                return MarkingGenerationMode.PLANT_TO_END;
+                return MarkingGenerationMode.None;
             } 
             set
             {
                 // Values other than the two listed leave the current selection unchanged.
                 switch (value)
                 {
-                    case MarkingGenerationMode.FIRST_DEVICE_ON_CONNECTION: 
+                    case MarkingGenerationMode.OnlyFirst: 
                         this._comboBoxMarkingGenerationMode.SelectedItem = ((String)StringDefinitions.OPTIONFORM_GENERATIONMODE_FIRSTDEVICEINCONNECTION).ToString(); 
                         break;
 
-                    case MarkingGenerationMode.ALL_DEVICES:
+                    case MarkingGenerationMode.AllSeparated:
                         this._comboBoxMarkingGenerationMode.SelectedItem = ((String)StringDefinitions.OPTIONFORM_GENERATIONMODE_ALLDEVICESINCONNECTION).ToString();
                         break;
                    }

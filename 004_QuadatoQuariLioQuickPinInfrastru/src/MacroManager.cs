@@ -89,9 +89,9 @@ namespace Quadato.QuariLio.QuickPin.Infrastructure
                 checkNotDisposed();
                 var validConfigurations = new List<CableConfiguration>();
                 // Sets the flag on the shared configuration objects, not on copies. It is true
-                // only when the state is Unchanged.
+                // only when the state is Normal.
                 bool generatedInUnknownSession = _userConfigurations.State ==
-                                                 UserConfigurationsState.Unchanged;
+                                                 UserConfigurationsState.Normal;
                 List<CableConfiguration> configurations =
                     _userConfigurations.CableConfigurations.FindAll(
                         delegate(CableConfiguration configuration) { return configuration.VisibleInList; });

@@ -9,8 +9,9 @@ namespace Quadato.QuariLio.QuickPin.Domain
     public enum MacroFileStatus
     {
         None = 0,
+        Downloading = 1,
         Downloaded = 2,
         DownloadCorrupted = 4,
-        NotDownloaded = 8,
+        Failed = 8,
     }
 }

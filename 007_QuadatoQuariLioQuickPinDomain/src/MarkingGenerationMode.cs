@@ -6,7 +6,7 @@ namespace Quadato.QuariLio.QuickPin.Domain
         /// Zero keeps an unset value at None.
         /// </summary>
         None = 0,
-        AllDevicesInConnection = 1,
-        FirstDeviceInConnection = 2
+        AllSeparated = 1,
+        OnlyFirst = 2
     }
 }

@@ -28,13 +28,13 @@ namespace Quadato.QuariLio.QuickPin.Helpers {
         public static void OnGuiInitialization() {
             switch (QuickPinEnvironment.CurrentP8Version) {
                 // Unknown versions follow the 2.0 rule.
-                case CurrentP8Version.UnknownP8Version:
+                case CurrentP8Version.Unknown:
                     registerForUnknownVersion();
                     break;
-                case CurrentP8Version.P8Version19:
+                case CurrentP8Version.Version1_9:
                     registerFor1_9();
                     break;
-                case CurrentP8Version.P8Version20:
+                case CurrentP8Version.Version2_0:
                     registerFor2_0();
                     break;
                 default:

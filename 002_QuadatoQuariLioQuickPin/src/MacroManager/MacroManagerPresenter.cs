@@ -99,14 +99,14 @@ namespace Quadato.QuariLio.QuickPin.MacroManager {
             // Group row and status are checked only for a single selection, so index 0 is never
             // read when nothing is selected.
             bool selectedRowsContainGroupRow = isSingleSelection && _view.SelectedRowsContainGroupRow;
-            bool readyToInsert = isSingleSelection && !selectedRowsContainGroupRow && _view.CableConfigurations[e.SelectedIndicies[0]].MacroFileStatus == Domain.MacroFileStatus.ReadyToInsert;
+            bool readyToInsert = isSingleSelection && !selectedRowsContainGroupRow && _view.CableConfigurations[e.SelectedIndicies[0]].MacroFileStatus == Domain.MacroFileStatus.Downloaded;
             return isSingleSelection && !selectedRowsContainGroupRow && readyToInsert;
         }
 
         void _view_CableConfigurationButtonClicked(object sender, SelectionEventArgs e) {
             CableConfiguration config = _view.CableConfigurations[e.SelectedIndicies[0]];
             // Clicking inserts only when the row's macro is ready. Any other status does nothing.
-            if (config.MacroFileStatus == Domain.MacroFileStatus.ReadyToInsert) {
+            if (config.MacroFileStatus == Domain.MacroFileStatus.Downloaded) {
                 _view_InsertMacroRequested(this, EventArgs.Empty);
             }
         }

@@ -121,7 +121,7 @@ namespace Quadato.QuariLio.QuickPin.Persistence.ConfigurationData
                                                 // Only entries currently marked Exists are checked,
                                                 // so entries already Invalid or in another state are
                                                 // never promoted back by this method.
-                                                if (configuration.MacroFileStatus != MacroFileStatus.Exists) return;
+                                                if (configuration.MacroFileStatus != MacroFileStatus.Downloaded) return;
                                                 // MacroFilePath is treated as relative to the
                                                 // download location; if it is rooted, Path.Combine
                                                 // returns it unchanged and the location is ignored.
@@ -131,7 +131,7 @@ namespace Quadato.QuariLio.QuickPin.Persistence.ConfigurationData
                                                 // The status is changed in place on the shared
                                                 // configuration objects, so callers holding
                                                 // references see the downgrade without a save.
-                                                configuration.MacroFileStatus = MacroFileStatus.Invalid;
+                                                configuration.MacroFileStatus = MacroFileStatus.Failed;
                                             });
         }
 

@@ -121,7 +121,7 @@ namespace Quadato.QuariLio.QuickPin.Persistence.Options
         /// <summary>
         /// The mode used for generating cable markings.
         /// </summary>
-        private MarkingGenerationMode _markingGenerationMode = MarkingGenerationMode.Concatenated;
+        private MarkingGenerationMode _markingGenerationMode = MarkingGenerationMode.AllSeparated;
 
         /// <summary>
         /// The required template string used when initiating QR for a NEW cable.
