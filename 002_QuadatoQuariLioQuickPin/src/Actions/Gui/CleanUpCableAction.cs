@@ -6,7 +6,7 @@ using Quadato.EplApi.ApplicationFramework;
 using Quadato.EplApi.Base;
 using Quadato.EplApi.DataModel;
 using Quadato.EplApi.DataModel.EObjects;
-using Quadato.EplApi.DataModel.Function.Enums;
+using static Quadato.EplApi.DataModel.Function.Enums;
 using Quadato.EplApi.HEServices;
 using Quadato.QuariLio.QuickPin.Gui;
 using Quadato.QuariLio.QuickPin.Helpers;
@@ -106,7 +106,7 @@ namespace Quadato.QuariLio.QuickPin.Actions.Gui
 
             // Re-read after the backup, because the backup may have closed and reopened the
             // project.
-            collectCables(_p8Service.GetOpenedProject());         
+            collectCables((Project)_p8Service.GetOpenedProject());         
 
             if (contextCable == null)
             {
@@ -234,7 +234,7 @@ namespace Quadato.QuariLio.QuickPin.Actions.Gui
                 return false;
             }
 
-            var project = _p8Service.GetOpenedProject();
+            var project = (Project)_p8Service.GetOpenedProject();
             if (project == null)
             {
                 throw new System.InvalidOperationException("cannot backup project which is not opened");

@@ -5,7 +5,7 @@ using Quadato.EplApi.ApplicationFramework;
 using Quadato.EplApi.Base;
 using Quadato.EplApi.DataModel;
 using Quadato.EplApi.DataModel.EObjects;
-using Quadato.EplApi.DataModel.Function;
+using static Quadato.EplApi.DataModel.Function;
 using Quadato.EplApi.HEServices;
 using Quadato.QuariLio.QuickPin.Gui;
 using Quadato.QuariLio.QuickPin.Helpers;
@@ -130,7 +130,7 @@ namespace Quadato.QuariLio.QuickPin.Actions.Gui
                        // Every project cable is collected just to look up this cable's connected
                        // devices.
                        _synchronizeDevicesForCablesAction =  new SynchronizeDevicesForCablesAction();
-                       _synchronizeDevicesForCablesAction.CollectCables(_p8Service.GetOpenedProject());
+                       _synchronizeDevicesForCablesAction.CollectCables((Project)_p8Service.GetOpenedProject());
 
                         string connectedDevices = _synchronizeDevicesForCablesAction.GetConnectedDevicesInfo((Cable)obj);
                         // Splitting on non-word characters also breaks apart tags that contain
