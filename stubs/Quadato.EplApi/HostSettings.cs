@@ -1,6 +1,8 @@
 // Stand-in for the CAD host's own settings: a plain "key=value" file, named by the environment
 // variable QUADATO_HOST_SETTINGS, else "host.settings" beside the application. Keys in use:
-// Version (the host version it plays).
+// Version (the host version it plays), USER.SYSTEM.GUI.LANGUAGE (the GUI language, e.g. "en_US"),
+// USER.TrDMProject.Masterdata.Pathnames.Projects (the projects folder), and per verification
+// settings path "{path}.Schemes" and "{path}.LastUsed" (Base.SchemeSetting).
 using global::System;
 using global::System.Collections.Generic;
 using global::System.IO;
