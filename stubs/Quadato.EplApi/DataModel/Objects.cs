@@ -62,6 +62,11 @@ namespace Quadato.EplApi.DataModel
         {
             return (Function.Enums.Category)category._value;
         }
+
+        public override string ToString()
+        {
+            return ((Function.Enums.Category)_value).ToString();
+        }
     }
 
     public class Function : SymbolReference
