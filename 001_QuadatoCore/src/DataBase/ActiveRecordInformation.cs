@@ -1,4 +1,5 @@
 using System;
+using Castle.ActiveRecord;
 using Castle.ActiveRecord.Framework;
 using System.Configuration;
 using Castle.Core.Configuration;

@@ -1,5 +1,6 @@
 using System;
 using Castle.ActiveRecord;
+using Castle.ActiveRecord.Framework;
 using Castle.ActiveRecord.Framework.Config;
 using Quadato.Core.DataBase.Mappings;
 using Quadato.Core.DataBase.Mappings.Ordering;

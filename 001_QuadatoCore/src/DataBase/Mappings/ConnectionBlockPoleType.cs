@@ -6,7 +6,6 @@ using Quadato.Core.Api;
 using NHibernate.Criterion;
 using Quadato.Core.DataBase;
 using QPin.Common;
-using Castle.ActiveRecord.Queries;
 using Quadato.Core.Resources;
 using Quadato.Hql.Api;
 using Quadato.Core.DataBase.Mappings;

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Runtime.Serialization;
 using Quadato.Core.DataBase.Mappings;
-using Quadato.Core.Persistence;
 using Castle.ActiveRecord;
 using NHibernate;
 using NHibernate.Expression;

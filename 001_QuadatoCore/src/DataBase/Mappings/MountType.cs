@@ -8,8 +8,6 @@ using Quadato.Core.Api;
 using System.Collections.Generic;
 using Quadato.Core.Resources;
 using Quadato.Hql.Api;
-using Quadato.Core.DataBase.Export;
-using Quadato.Core.Api.Logger;
 
 namespace Quadato.Core.DataBase.Mappings
 {
@@ -105,7 +103,7 @@ namespace Quadato.Core.DataBase.Mappings
 			if (retVal == null)
 			{
 				retVal = new List<Item>();
-				HqlQueries.MountTypeAllQuery query = new Quadato.Core.DataBase.Export.HqlQueries.MountTypeAllQuery();
+				HqlQueries.MountTypeAllQuery query = new Quadato.Core.DataBase.HqlQueries.MountTypeAllQuery();
 				query.ManufacturerPlugType = manufacturerPlugType;
 				retVal.AddRange(Item.CreateItemsByIdName(query.Execute(), true));
 				s_allItems[manufacturerPlugType.IdManufacturerPlugType] = retVal;
@@ -121,7 +119,7 @@ namespace Quadato.Core.DataBase.Mappings
 		{
 			List<Item> retVal = new List<Item>();;
             if (mountType.IdMountType == 0 || manufacturerPlugType.IdManufacturerPlugType == 0) return retVal;
-            HqlQueries.SizeTypeForMountTypeQuery query = new Quadato.Core.DataBase.Export.HqlQueries.SizeTypeForMountTypeQuery();
+            HqlQueries.SizeTypeForMountTypeQuery query = new Quadato.Core.DataBase.HqlQueries.SizeTypeForMountTypeQuery();
 			query.ManufacturerPlugType = manufacturerPlugType;
 			query.MountType = mountType;
 			Item[] items = Item.CreateItemsByIdName(query.Execute(), true);
@@ -138,7 +136,7 @@ namespace Quadato.Core.DataBase.Mappings
 		{
             List<Item> retVal = new List<Item>(); 
             if (mountType.IdMountType == 0 || manufacturerPlugType.IdManufacturerPlugType == 0) return retVal;
-            HqlQueries.CodingTypeForMountTypeQuery query = new Quadato.Core.DataBase.Export.HqlQueries.CodingTypeForMountTypeQuery();
+            HqlQueries.CodingTypeForMountTypeQuery query = new Quadato.Core.DataBase.HqlQueries.CodingTypeForMountTypeQuery();
 			query.ManufacturerPlugType = manufacturerPlugType;
 			query.MountType = mountType;
 			Item[] items = Item.CreateItemsByIdName(query.Execute(), true);
@@ -152,7 +150,7 @@ namespace Quadato.Core.DataBase.Mappings
 		{
 			List<Item> retVal = new List<Item>();
             if (mountType.IdMountType == 0 || manufacturerPlugType.IdManufacturerPlugType == 0) return retVal;
-            HqlQueries.NumberOfPolesForMountTypeQuery query = new Quadato.Core.DataBase.Export.HqlQueries.NumberOfPolesForMountTypeQuery();
+            HqlQueries.NumberOfPolesForMountTypeQuery query = new Quadato.Core.DataBase.HqlQueries.NumberOfPolesForMountTypeQuery();
 			query.ManufacturerPlugType = manufacturerPlugType;
 			query.MountType = mountType;
 			Item[] items = Item.CreateItemsByIdName(query.Execute(), true);
@@ -167,7 +165,7 @@ namespace Quadato.Core.DataBase.Mappings
 		{
             List<Item> retVal = new List<Item>(); 
             if (mountType.IdMountType == 0 || manufacturerPlugType.IdManufacturerPlugType == 0) return retVal;
-            HqlQueries.CaseTypeForMountTypeQuery query = new Quadato.Core.DataBase.Export.HqlQueries.CaseTypeForMountTypeQuery();
+            HqlQueries.CaseTypeForMountTypeQuery query = new Quadato.Core.DataBase.HqlQueries.CaseTypeForMountTypeQuery();
 			query.ManufacturerPlugType = manufacturerPlugType;
 			query.MountType = mountType;
 			Item[] items = Item.CreateItemsByIdName(query.Execute(), true);
@@ -184,7 +182,7 @@ namespace Quadato.Core.DataBase.Mappings
 		{
 			List<Item> retVal = new List<Item>();
             if (mountType.IdMountType == 0 || manufacturerPlugType.IdManufacturerPlugType == 0) return retVal; 
-            HqlQueries.TurnDirectionRightForMountTypeQuery query = new Quadato.Core.DataBase.Export.HqlQueries.TurnDirectionRightForMountTypeQuery();
+            HqlQueries.TurnDirectionRightForMountTypeQuery query = new Quadato.Core.DataBase.HqlQueries.TurnDirectionRightForMountTypeQuery();
 			query.ManufacturerPlugType = manufacturerPlugType;
 			query.MountType = mountType;
 			Item[] items = Item.CreateItemsFromBool(query.Execute(), true, Strings.STR_TURN_DIRECTION_RIGHT, Strings.STR_TURN_DIRECTION_LEFT);
@@ -200,7 +198,7 @@ namespace Quadato.Core.DataBase.Mappings
         {
             List<Item> retVal = new List<Item>();
             if (mountType.IdMountType == 0 || manufacturerPlugType.IdManufacturerPlugType == 0) return retVal;
-            HqlQueries.PinTypeForMountTypeQuery query = new Quadato.Core.DataBase.Export.HqlQueries.PinTypeForMountTypeQuery();
+            HqlQueries.PinTypeForMountTypeQuery query = new Quadato.Core.DataBase.HqlQueries.PinTypeForMountTypeQuery();
             query.ManufacturerPlugType = manufacturerPlugType;
             query.MountType = mountType;
             Item[] items = Item.CreateItemsFromBool(query.Execute(), true, Quadato.Core.Resources.Strings.STR_MALE_CONNECTION_CASING, Quadato.Core.Resources.Strings.STR_FEMALE_CONNECTION_CASING);
@@ -212,7 +210,7 @@ namespace Quadato.Core.DataBase.Mappings
 		{
 			List<Item> retVal = new List<Item>();
             if (mountType.IdMountType == 0 || manufacturerPlugType.IdManufacturerPlugType == 0) return retVal;
-            HqlQueries.CaseShapeTypeForMountTypeQuery query = new Quadato.Core.DataBase.Export.HqlQueries.CaseShapeTypeForMountTypeQuery();
+            HqlQueries.CaseShapeTypeForMountTypeQuery query = new Quadato.Core.DataBase.HqlQueries.CaseShapeTypeForMountTypeQuery();
 			query.ManufacturerPlugType = manufacturerPlugType;
 			query.MountType = mountType;
 			Item[] items = Item.CreateItemsByIdName(query.Execute(), true);
@@ -225,7 +223,7 @@ namespace Quadato.Core.DataBase.Mappings
 		{
 			List<Item> retVal = new List<Item>();
 			if (mountType.IdMountType == 0 || manufacturerPlugType.IdManufacturerPlugType == 0) return retVal;
-            HqlQueries.MaterialTypeForMountTypeQuery query = new Quadato.Core.DataBase.Export.HqlQueries.MaterialTypeForMountTypeQuery();
+            HqlQueries.MaterialTypeForMountTypeQuery query = new Quadato.Core.DataBase.HqlQueries.MaterialTypeForMountTypeQuery();
 			query.ManufacturerPlugType = manufacturerPlugType;
 			query.MountType = mountType;
 			Item[] items = Item.CreateItemsByIdName(query.Execute(), true);
@@ -238,7 +236,7 @@ namespace Quadato.Core.DataBase.Mappings
         {
             List<Item> retVal = new List<Item>();
             if (mountType.IdMountType == 0 || manufacturerPlugType.IdManufacturerPlugType == 0) return retVal;
-            HqlQueries.PinAttachementTypeForMountTypeQuery query = new Quadato.Core.DataBase.Export.HqlQueries.PinAttachementTypeForMountTypeQuery();
+            HqlQueries.PinAttachementTypeForMountTypeQuery query = new Quadato.Core.DataBase.HqlQueries.PinAttachementTypeForMountTypeQuery();
             query.ManufacturerPlugType = manufacturerPlugType;
             query.MountType = mountType;
             Item[] items = Item.CreateItemsByIdName(query.Execute(), true);

@@ -1,6 +1,5 @@
 using System;
 using Castle.ActiveRecord;
-using Quadato.Core.DataBase.Mappings.MasterData;
 using QPin.Diagnostics;
 
 namespace Quadato.Core.DataBase.Mappings.Ordering

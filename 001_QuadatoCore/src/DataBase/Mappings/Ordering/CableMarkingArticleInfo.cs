@@ -1,6 +1,4 @@
 using System;
-using Quadato.Core.DataBase.ValueLists;
-using Quadato.Core.Mappings.Validator;
 using System.Runtime.Serialization;
 using Castle.ActiveRecord;
 

@@ -3,7 +3,6 @@ using Castle.ActiveRecord;
 using NHibernate.Criterion;
 using System.Xml.Serialization;
 using System.Runtime.Serialization;
-using Quadato.Core.DataBase.Exceptions;
 
 
 namespace Quadato.Core.DataBase.Mappings.Ordering

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Runtime.Serialization;
 using Quadato.Core.DataBase.Mappings;
-using Quadato.Core.Persistence;
 using Castle.ActiveRecord;
 
 namespace Quadato.Core.DataBase.Mappings.Ordering

@@ -4,19 +4,13 @@ using System.Text;
 using System.Security.Cryptography;
 
 
-using ExcelAPI = Microsoft.Office.Interop.Excel;
 using System.Xml.Serialization;
 
 using Castle.ActiveRecord;
 using NHibernate;
-using NUnit.Framework;
-using Castle.ActiveRecord.Queries;
 using System.Web;
 using NHibernate.Expression;
 using Castle.ActiveRecord.Framework;
-using Quadato.Hql.Interfaces;
-using DataBase.Manager;
-using QPin.Import.Normalize.Types;
 using QPin.Common;
 
 namespace Quadato.Core.DataBase.Mappings.P8Addin

@@ -8,7 +8,6 @@ using Castle.ActiveRecord;
 
 using NHibernate.Expression;
 
-using Quadato.Core.Api.Logger;
 
 namespace Quadato.Core.DataBase.Mappings.P8Addin
 {
