@@ -9,7 +9,7 @@ namespace Quadato.Core
 	[SetUpFixture]
 	public class Initializer
 	{
-		[SetUp]
+		[OneTimeSetUp]
 		public void Init()
 		{
 			// Skips setup when mappings already exist, so configuration runs once per process.
@@ -17,11 +17,13 @@ namespace Quadato.Core
 				return;
 			
             Hashtable properties = new Hashtable();
-			properties.Add("hibernate.connection.driver_class", "NHibernate.Driver.SqlClientDriver");
-			properties.Add("hibernate.dialect", "NHibernate.Dialect.MsSql2000Dialect");
-			properties.Add("hibernate.connection.provider", "NHibernate.Connection.DriverConnectionProvider");
-			// Connection settings are fixed here rather than read from configuration.
-			properties.Add("hibernate.connection.connection_string", "Data Source=172.16.190.15;Initial Catalog=QuickPin;User ID=quickpin_user;Password=<password>;");
+			properties.Add("connection.driver_class", "NHibernate.Driver.NpgsqlDriver");
+			properties.Add("dialect", "NHibernate.Dialect.PostgreSQL83Dialect");
+			properties.Add("connection.provider", "NHibernate.Connection.DriverConnectionProvider");
+			// The connection string comes from QUICKPIN_DB_CONNECTION, else the database of this machine.
+			properties.Add("connection.connection_string", System.Environment.GetEnvironmentVariable("QUICKPIN_DB_CONNECTION") ?? "Host=127.0.0.1;Database=quickpin;Username=quickpin;Password=quickpin");
+			// The schema is made anew from the mappings at each start.
+			properties.Add("hbm2ddl.auto", "create");
 			properties.Add("isWeb", "true");
 
 			InPlaceConfigurationSource source = new InPlaceConfigurationSource();

@@ -1,0 +1,29 @@
+using System;
+using Castle.ActiveRecord.Framework.Config;
+using NUnit.Framework;
+using Quadato.Core.DataBase;
+using Quadato.Core.DataBase.Mappings;
+
+namespace Quadato.Core.Tests
+{
+    [TestFixture]
+    public class SetUpTests
+    {
+        [Test]
+        public void InitializerSetsUpTheMappingsOnce()
+        {
+            Assert.IsTrue(DataMappingInitializer.IsInitialized);
+            Assert.AreEqual(0, FileName.FindAll().Length);
+            Assert.Throws<InvalidOperationException>(() => DataMappingInitializer.Init(new InPlaceConfigurationSource()));
+            Assert.Throws<ArgumentNullException>(() => DataMappingInitializer.Init(null));
+        }
+
+        [Test]
+        public void GetConfigurationListsTheSectionWithoutTheUser()
+        {
+            Assert.AreEqual("ActiveRecordConfiguration:\ndialect : NHibernate.Dialect.PostgreSQL83Dialect\n"
+                + "connection.connection_string : Host=127.0.0.1;Database=quickpin;\n",
+                ActiveRecordInformation.GetConfiguration());
+        }
+    }
+}
