@@ -102,7 +102,8 @@ namespace Castle.ActiveRecord
             return new XElement(Hbm + "bag", new XAttribute("name", property.Name),
                 link != null ? new XAttribute("table", Quote(link.Table)) : null,
                 new XAttribute("inverse", many.Inverse), new XAttribute("lazy", many.Lazy),
-                new XAttribute("cascade", Cascade(many.Cascade.ToString())), Key(keyColumn),
+                new XAttribute("cascade", Cascade(many.Cascade.ToString())),
+                new XAttribute("collection-type", ClassName(typeof(NonGenericBag))), Key(keyColumn),
                 link == null
                     ? new XElement(Hbm + "one-to-many", new XAttribute("class", ClassName(many.MapType)))
                     : new XElement(Hbm + "many-to-many", new XAttribute("class", ClassName(many.MapType)),

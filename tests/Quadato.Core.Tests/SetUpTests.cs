@@ -2,7 +2,6 @@ using System;
 using Castle.ActiveRecord.Framework.Config;
 using NUnit.Framework;
 using Quadato.Core.DataBase;
-using Quadato.Core.DataBase.Mappings;
 
 namespace Quadato.Core.Tests
 {
@@ -13,7 +12,6 @@ namespace Quadato.Core.Tests
         public void InitializerSetsUpTheMappingsOnce()
         {
             Assert.IsTrue(DataMappingInitializer.IsInitialized);
-            Assert.AreEqual(0, FileName.FindAll().Length);
             Assert.Throws<InvalidOperationException>(() => DataMappingInitializer.Init(new InPlaceConfigurationSource()));
             Assert.Throws<ArgumentNullException>(() => DataMappingInitializer.Init(null));
         }

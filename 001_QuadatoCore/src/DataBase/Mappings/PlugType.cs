@@ -85,13 +85,13 @@ namespace Quadato.Core.DataBase.Mappings
         }
 
         /// <summary>
-        /// LikeExpression matches the given text exactly as passed, so a caller that wants a
-        /// partial match must add wildcards itself.
+        /// The name is matched through its LanguageString (found or stored by its exact default
+        /// text), as the other types' name lookups do.
         /// </summary>
         public static PlugType[] FindElementsName(string aPlugTypeName)
         {
             ICriterion[] cs = new ICriterion[] {
-                new LikeExpression("PlugTypeName", aPlugTypeName)
+                new LikeExpression("PlugTypeName", (LanguageString)aPlugTypeName)
             };
             return (PlugType[])ActiveRecordBase.FindAll(typeof(PlugType), cs);
         }
