@@ -68,7 +68,8 @@ namespace Castle.ActiveRecord
                         new XAttribute("column", key.Column ?? property.Name),
                         new XElement(Hbm + "generator", new XAttribute("class", key.Generator == PrimaryKeyType.Native ? "identity" : "assigned"))));
                 else if (joinedKey != null)
-                    map.AddFirst(Key(joinedKey.Column));
+                    map.AddFirst(Key(joinedKey.Column), new XElement(Hbm + "property", new XAttribute("name", property.Name),
+                        new XAttribute("column", joinedKey.Column), new XAttribute("insert", false), new XAttribute("update", false)));
                 else if (column != null)
                     map.Add(new XElement(Hbm + "property", new XAttribute("name", property.Name),
                         new XAttribute("column", column.Column ?? property.Name), new XAttribute("not-null", column.NotNull),
