@@ -18,8 +18,8 @@ namespace NHibernate.Expression
     }
 
     /// <summary>
-    /// LIKE on a text property. On a reference or number NHibernate 1.2 let the database compare the
-    /// key as text (SQL Server converts it); PostgreSQL has no LIKE on numbers, so it is equality there.
+    /// LIKE on a text property. On a reference (the lookups pass a name's LanguageString) the match is
+    /// on its key, which PostgreSQL cannot compare with LIKE: there it is equality.
     /// </summary>
     public class LikeExpression : ICriterion
     {
