@@ -4,6 +4,11 @@ namespace Quadato.Core
 {
     internal class Settings
     {
+        internal static string CableDataFolder
+        {
+            get { return getSetting("CableDataFolder", System.IO.Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "CableData")); }
+        }
+
         /// <summary>
         /// Falls back to the default when the key is missing or its value is empty.
         /// </summary>

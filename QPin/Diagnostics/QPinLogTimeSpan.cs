@@ -48,6 +48,11 @@ namespace QPin.Diagnostics
             QPinLog.General("{0} - {1}: {2} ms", _name, state, _stopwatch.ElapsedMilliseconds);
         }
 
+        public void LogCurrentState(string format, params object[] args)
+        {
+            LogCurrentState(string.Format(format, args));
+        }
+
         public void Dispose()
         {
             if (_disposed) return;

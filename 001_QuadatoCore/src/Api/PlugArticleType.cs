@@ -1,12 +1,3 @@
-using Quadato.Core.DataBase.Mappings;
-using Quadato.Core.DataBase.Services;
-using Quadato.Core.DataBase.Services.ConnectionBlocks;
-using Quadato.Core.DataBase.Services.Casings;
-using Quadato.Core.DataBase.Mappings.Ordering;
-using QPin.Diagnostics;
-using Enums=Quadato.Core.DataBase.Mappings;
-using Quadato.Core.DataBase.Services.PlugMarkers;
-
 namespace Quadato.Core.Api
 {
     #region PlugArticleType

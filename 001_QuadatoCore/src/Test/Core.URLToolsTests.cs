@@ -53,23 +53,21 @@ namespace Quadato.Core.Test
 		/// Test caseing
 		/// </summary>	
 		[Test]
-		[ExpectedException(typeof(ArgumentNullException))]
 		public void GetCableDataURLEmptyStringTest()
 		{
 			// An empty string is treated like a missing value and raises ArgumentNullException
 			// rather than ArgumentException.
-			Paths.NormalizeCableDataUrl("");
+			Assert.Throws<ArgumentNullException>(() => Paths.NormalizeCableDataUrl(""));
 		}
 
 		/// <summary>
 		/// Test caseing
 		/// </summary>	
 		[Test]
-		[ExpectedException(typeof(ArgumentException))]
 		public void GetCableDataURLNoServicesTest()
 		{
 			// A URL without a services segment is rejected with ArgumentException.
-			Paths.NormalizeCableDataUrl(PATH_NO_SERVICES);
+			Assert.Throws<ArgumentException>(() => Paths.NormalizeCableDataUrl(PATH_NO_SERVICES));
 		}
 	}
 }

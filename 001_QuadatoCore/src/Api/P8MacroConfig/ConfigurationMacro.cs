@@ -109,6 +109,14 @@ namespace Quadato.Core.Api.P8MacroConfig
         }
         
         /// <summary>
+        /// Add a terminal to the left side
+        /// </summary>
+        public void AddTerminal(Terminal t)
+        {
+            AddTerminal(t, false);
+        }
+
+        /// <summary>
         /// Add a terminal 
         /// </summary>
         public void AddTerminal(Terminal t, bool toRightSide)
@@ -152,6 +160,14 @@ namespace Quadato.Core.Api.P8MacroConfig
                 _leftPlugBridges.Clear();
                 _leftPlugBridges.AddRange(value);
             }
+        }
+
+        /// <summary>
+        /// Add a bridge to the left side
+        /// </summary>
+        public void AddBridge(Bridge t)
+        {
+            AddBridge(t, false);
         }
 
         /// <summary>
