@@ -22,6 +22,7 @@ namespace Quadato.Core.Excel.Tests
 	public class ExcelToolsTests
 	{
 		private string _dir;
+		private _Workbook _workbook;
 
 		[SetUp]
 		public void MakeTemplate()
@@ -73,8 +74,8 @@ namespace Quadato.Core.Excel.Tests
 
 		private _Worksheet open()
 		{
-			_Workbook workbook = new ApplicationClass().Workbooks.Add(Path.Combine(_dir, "template.xlsx"));
-			return (_Worksheet)workbook.Worksheets[1];
+			_workbook = new ApplicationClass().Workbooks.Add(Path.Combine(_dir, "template.xlsx"));
+			return (_Worksheet)_workbook.Worksheets[1];
 		}
 
 		/// <summary>Saves as ExcelWrapperBase does and reads the saved file back.</summary>
@@ -83,6 +84,7 @@ namespace Quadato.Core.Excel.Tests
 			string target = Path.Combine(_dir, "target.xlsx");
 			worksheet.SaveAs(target, XlFileFormat.xlOpenXMLWorkbook, Type.Missing, Type.Missing, false, false,
 				XlSaveAsAccessMode.xlNoChange, Type.Missing, Type.Missing, Type.Missing);
+			_workbook.Save();
 			using (FileStream stream = File.OpenRead(target))
 				return new XSSFWorkbook(stream).GetSheetAt(0);
 		}
