@@ -1,6 +1,5 @@
 using Quadato.Api.Core;
 using Quadato.Api.Core.IO;
-using Quadato.Api.Core.Log;
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -11,7 +11,7 @@ namespace Quadato.Utils.Core.Model.Transaction
 	/// Scoped model transaction: if the model is already in a transaction, this object joins it and
 	/// its Commit and Rollback only reset its own state. Disposing while still open rolls back.
 	/// </summary>
-	public class GoliatTransaction : Goliat.Disposable
+	public class GoliatTransaction : Disposable
 	{
         private IModel _model;
         private ITransactionData _transactionData;
