@@ -44,7 +44,7 @@ namespace Quadato.Utils.Core.Collections
 			// Empty input records nothing.
 			if (c.Count == 0)
 				return;
-			base.AddRange (c);
+			base.InsertRange (Count, c);
 			if (_addUndoRedoAction)
 				_undoRedoManager.Add (_model, new UndoRedoAddRangeAction (this, -1, new ArrayList (c)));
 		} // AddRange
@@ -53,9 +53,10 @@ namespace Quadato.Utils.Core.Collections
 		{
 			if (Count == 0)
 				return;
+			ArrayList removed = new ArrayList (this);
 			base.Clear ();
 			if (_addUndoRedoAction)
-				_undoRedoManager.Add (_model, new UndoRedoRemoveRangeAction (this, -1, this));   
+				_undoRedoManager.Add (_model, new UndoRedoRemoveRangeAction (this, -1, removed));   
 		} // Clear
 
 		public override void Insert (int index, object value)    //implemented
@@ -76,7 +77,7 @@ namespace Quadato.Utils.Core.Collections
 
 		public override void Remove (object obj)		 //implemented
 		{
-			base.Remove (obj);
+			if (IndexOf (obj) >= 0) base.RemoveAt (IndexOf (obj));
 			if (_addUndoRedoAction)
 				_undoRedoManager.Add (_model, new UndoRedoRemoveAction (this, -1, obj));
 		} // Remove
@@ -156,7 +157,7 @@ namespace Quadato.Utils.Core.Collections
 			if (_addUndoRedoAction)
 			{
 				oldItems = new ArrayList (this);
-				base.Reverse ();
+				base.Reverse (0, Count);
 				newItems = new ArrayList (this);
 				_undoRedoManager.Add (_model, new UndoRedoSetRangeAction (this, -1, oldItems, newItems));
 			} // if
@@ -206,7 +207,7 @@ namespace Quadato.Utils.Core.Collections
 			if (_addUndoRedoAction)
 			{
 				ranges = new ArrayList (this);
-				base.Sort (comparer);
+				base.Sort (0, Count, comparer);
 				newRanges = new ArrayList (this);
 				_undoRedoManager.Add (_model, new UndoRedoSetRangeAction (this, -1, ranges, newRanges));
 			} // if
@@ -222,7 +223,7 @@ namespace Quadato.Utils.Core.Collections
 			if (_addUndoRedoAction)
 			{
 				ranges = new ArrayList (this);
-				base.Sort ();
+				base.Sort (0, Count, Comparer.Default);
 				newRanges = new ArrayList (this);
 				_undoRedoManager.Add (_model, new UndoRedoSetRangeAction (this, -1, ranges, newRanges));
 			} // if

@@ -35,7 +35,7 @@ namespace Quadato.Utils.Core.Collections.Actions
             _list = list;
             _old = old;
             _new = aNew;
-            _index = index;
+            _index = Math.Max(index, 0);
         }
         #endregion
 
