@@ -20,7 +20,7 @@ namespace Quadato.Utils.Core.DllHelpers
             // straight from file offsets.
             _bytesPtr = Marshal.AllocHGlobal(_bytes.Length);
             // Every read below adds a file offset to this base address.
-            _bytesInt = _bytesPtr.ToInt32();
+            _bytesInt = _bytesPtr.ToInt64();
             Marshal.Copy(_bytes, 0, _bytesPtr, _bytes.Length);
 
             loadImports();
@@ -150,7 +150,7 @@ namespace Quadato.Utils.Core.DllHelpers
         }
         private byte[] _bytes;
         private IntPtr _bytesPtr;
-        private int _bytesInt;
+        private long _bytesInt;
         private StringCollection _importDlls = new StringCollection();
     }
 
