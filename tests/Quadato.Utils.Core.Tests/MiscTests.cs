@@ -187,7 +187,7 @@ namespace Quadato.Utils.Core.Tests
     [Test]
     public void ProcessHelperRunsAProgramAndGivesItsExitCode()
     {
-      Assert.AreEqual(3, ProcessHelper.ExecuteProcess("/bin/sh", "-c \"exit 3\"", true));
+      Assert.AreEqual(3, ProcessHelper.ExecuteProcess("/bin/sh", "-c \"sleep 0.5; exit 3\"", true));
       Assert.AreEqual(-1, ProcessHelper.ExecuteProcess("/bin/sh", "-c \"exit 3\"", false));
       Assert.Throws<ArgumentException>(() => ProcessHelper.ExecuteProcess("/bin/sh", "", true));
     }
