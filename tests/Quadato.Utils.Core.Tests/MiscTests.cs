@@ -119,11 +119,12 @@ namespace Quadato.Utils.Core.Tests
 
     private class SelectionListener : ISelectionListener
     {
-      public readonly List<string> Seen = new List<string>();
+      private readonly List<string> _seen;
+      public SelectionListener(List<string> seen) { _seen = seen; }
       public void OnSelectionChangedEvent(ISelection selection)
       {
-        Seen.Add(string.Join(",", selection.Objects));
-        selection.AddSelectionListener(new SelectionListener());
+        _seen.Add(string.Join(",", selection.Objects));
+        selection.AddSelectionListener(new SelectionListener(_seen));
       }
     }
 
@@ -131,7 +132,8 @@ namespace Quadato.Utils.Core.Tests
     public void SelectionHoldsEachObjectOnceAndTellsItsListenersWhenFired()
     {
       var selection = new Selection();
-      var listener = new SelectionListener();
+      var seen = new List<string>();
+      var listener = new SelectionListener(seen);
       selection.AddSelectionListener(listener);
       selection.AddSelectionListener(listener);
       selection.Add("a");
@@ -140,13 +142,13 @@ namespace Quadato.Utils.Core.Tests
       selection.Remove("b");
       selection.FireSelectionChanged();
       selection.FireSelectionChanged();
-      Assert.AreEqual(new[] { "a", "a" }, listener.Seen);
+      Assert.AreEqual(new[] { "a", "a" }, seen);
       Assert.IsTrue(selection.Contains("a"));
       selection.Clear();
       Assert.IsTrue(selection.IsEmpty);
       selection.RemoveSelectionListener(listener);
       selection.FireSelectionChanged();
-      Assert.AreEqual(2, listener.Seen.Count);
+      Assert.AreEqual(2, seen.Count);
     }
 
     private interface ITextLoader : IFileLoader { }
