@@ -178,7 +178,7 @@ namespace Quadato.QuariLio.QuickPin.Gui.MacroManagerControl {
     /// Must run after InitializeComponent, which creates _columnModel and _table.
     /// </summary>
     private void initializeTable() {
-      _downloadIndicatorImage = Resources.downloadIndicator;
+      _downloadIndicatorImage = Properties.Resources.downloadIndicator;
 
       _configurationCellRenderer = new ConfigurationCellRenderer(_downloadIndicatorImage);
       _configurationGroupHolderCellRenderer = new ConfigurationGroupHolderCellRenderer();
