@@ -140,11 +140,15 @@ namespace Quadato.QuariLio.QuickPin.Tests
         }
 
         [Test]
-        public void MacroManagerInformsAboutAMissingMacroFileAndRefusesAnEmptyPath()
+        public void MacroManagerAsksForHelpAndInformsAboutAMissingMacroFileAndRefusesAnEmptyPath()
         {
             using (var form = new MacroManagerForm())
             {
                 form.Show();
+                int helps = 0;
+                ((IMacroManagerView)form).HelpRequestedEvent += (s, e) => helps++;
+                typeof(Control).GetMethod("OnHelpRequested", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { new HelpEventArgs(System.Drawing.Point.Empty) });
+                Assert.AreEqual(1, helps);
                 string shown = null;
                 ClickWhenShown("OK", box => shown = string.Join("|", box.Controls.Cast<Control>().Select(c => c.Text)));
                 ((IMacroManagerView)form).InformThatMacroFileDoesntExist("cable.ema");

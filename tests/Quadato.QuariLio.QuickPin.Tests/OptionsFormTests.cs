@@ -1,10 +1,13 @@
 using System;
+using System.ComponentModel;
+using System.Drawing;
 using System.Reflection;
 using System.Windows.Forms;
 using NUnit.Framework;
 using Quadato.QuariLio.QuickPin.Domain;
 using Quadato.QuariLio.QuickPin.Gui;
 using Quadato.QuariLio.QuickPin.Gui.Api;
+using Quadato.EplApi.ApplicationFramework;
 using Quadato.Utils.Resources;
 
 namespace Quadato.QuariLio.QuickPin.Tests
@@ -89,6 +92,26 @@ namespace Quadato.QuariLio.QuickPin.Tests
             Field<Button>("_cancelButton").PerformClick();
             Assert.AreEqual(0, applies);
             Assert.AreEqual(DialogResult.Cancel, _form.DialogResult);
+        }
+
+        private class HelpAction : IEplAction
+        {
+            public int Runs;
+            public bool OnRegister(ref string Name, ref int Ordinal) { Name = "ShowQuickPinHelpAction"; return true; }
+            public void GetActionProperties(ref ActionProperties actionProperties) { }
+            public bool Execute(ActionCallingContext actionCallingContext) { Runs++; return true; }
+        }
+
+        [Test]
+        public void HelpRunsTheAddInsHelpActionThroughTheHost()
+        {
+            var help = new HelpAction();
+            ActionManager.Register(help);
+            typeof(Control).GetMethod("OnHelpRequested", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(_form, new object[] { new HelpEventArgs(Point.Empty) });
+            var click = new CancelEventArgs();
+            typeof(Form).GetMethod("OnHelpButtonClicked", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(_form, new object[] { click });
+            Assert.AreEqual(2, help.Runs);
+            Assert.IsTrue(click.Cancel);
         }
 
         [Test]
