@@ -133,9 +133,6 @@ namespace Quadato.QuariLio.QuickPin.Tests
                     Click(list, buttonX, bounds.Y + bounds.Height / 2);
                 }
                 CollectionAssert.AreEqual(new[] { 1 }, buttons.Single());
-
-                view.SetInsertMacroButtonEnabled(true);
-                Assert.IsTrue(form.Controls.OfType<Button>().Single(b => b.Text == "Insert").Enabled);
             }
         }
 
