@@ -11,7 +11,7 @@ namespace Quadato.Core.DataBase.Mappings
     /// through a property is stored as an empty string.
     /// </summary>
     [Serializable]
-    [ActiveRecord("[sd_language_string]", Lazy = true)]
+    [ActiveRecord("[sd_language_string]", Lazy = false)]
     public class LanguageString : CopyableActiveRecord
     {
         int _idLanguageString = 0;
