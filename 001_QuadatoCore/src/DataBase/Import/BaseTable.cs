@@ -5,7 +5,6 @@ using System.Collections.Specialized;
 
 using QPin.Import.Excel;
 using QPin.Diagnostics;
-using QPin.Localization.Serialization;
 using QPin.Import.Plug.Rectangle.Model;
 using QPin.Import.Plug.SubD.Model;
 

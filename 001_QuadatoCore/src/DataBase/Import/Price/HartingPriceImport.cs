@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 namespace Quadato.Core.DataBase.Import.Price
 {
-    using Core.Data.Import;
 
     using Microsoft.Office.Interop.Excel;
     using Quadato.Core.DataBase.Mappings;

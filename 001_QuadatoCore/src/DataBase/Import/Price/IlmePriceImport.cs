@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using QPin.Import.Normalize;
-using QPin.Import.Normalize.Builder;
 using Quadato.Core.DataBase.Mappings;
 using QPin.Import.Plug;
 using QPin.Import.Normalize.Types;

@@ -4,7 +4,6 @@ using System.Globalization;
 
 namespace Quadato.Core.DataBase.Import.Price
 {
-    using Core.Data.Import;
     using Quadato.Core.DataBase.Mappings;
     using Quadato.Core.DataBase.Import.ImportClasses.PxcHtp;
 

@@ -5,7 +5,6 @@ using QPin.Import.Excel;
 using QPin.Common;
 using Quadato.Core.DataBase.Mappings;
 using Castle.ActiveRecord;
-using Castle.ActiveRecord.Queries;
 using Quadato.Core.DataBase.Import.ImportClasses;
 
 namespace Quadato.Core.DataBase.Import.Price

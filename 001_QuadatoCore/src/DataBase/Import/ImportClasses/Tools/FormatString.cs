@@ -4,7 +4,6 @@ using System.Collections.Specialized;
 using System.Globalization;
 using System.IO;
 
-using Quadato.Core.Api.Logger;
 namespace Quadato.Core.DataBase.Import.ImportClasses.Tools
 {
   public class FormatString
