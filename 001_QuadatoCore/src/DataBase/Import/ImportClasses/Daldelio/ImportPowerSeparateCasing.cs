@@ -46,7 +46,7 @@ namespace Quadato.Core.DataBase.Import.ImportClasses.Daldelio
             {
                 // Pole types are reused by their wire size range; a new one is created only when
                 // no existing type has the same max and min.
-                PoleType poleType = PoleType.FindMaxMininThickness(eXlPoleType._maxWireSize, eXlPoleType._minWireSize);
+                PoleType poleType = PoleType.FindMaxMininThickness(eXlPoleType._minWireSize, eXlPoleType._maxWireSize);
                 if (poleType == null)
                 {
                     poleType = new PoleType();

@@ -195,8 +195,8 @@ namespace Quadato.Core.DataBase.Import.ImportClasses.Ftc
             PoleType poleType;
             foreach (QPin.Import.Plug.SubD.Model.PoleType aExcelPoleType in aExcelConnBlock._poleTypes)
             {
-                poleType = PoleType.FindMaxMininThickness(aExcelPoleType._maxWireSize,
-                    aExcelPoleType._minWireSize);
+                poleType = PoleType.FindMaxMininThickness(aExcelPoleType._minWireSize,
+                    aExcelPoleType._maxWireSize);
                 if (poleType == null)
                 {
                     poleType = new PoleType();
