@@ -143,5 +143,74 @@ namespace Quadato.Core.Tests
                 Assert.IsNotNull(MountType.FindMountTypeName(name, false) ?? (object)CaseType.FindCaseTypeName(name, false), name);
             Assert.AreEqual(1, PlugType.FindElementsName(PlugName.PlugNameFreeWire).Length);
         }
+
+        private static Casing Stored(string articleNumber)
+        {
+            return Casing.FindAll().SingleOrDefault(c => c.ArticleNumber == articleNumber);
+        }
+
+        private static string Linked(Casing casing)
+        {
+            return string.Join(",", ConnectionBlockCasing.FindAll().Where(l => l.Casing.IdCasing == casing.IdCasing)
+                .Select(l => l.ConnectionBlock.ArticleNumber + (l.IsMaleConnectionCasing ? "+" : "-")).OrderBy(a => a));
+        }
+
+        private static string Hole(Casing casing)
+        {
+            return casing.HoleSizeType.HoleSizeTypeValueMin + "-" + casing.HoleSizeType.HoleSizeTypeValueMax;
+        }
+
+        [Test]
+        public void RectangleInsertsFollowTheAttachmentCodeAndThePinPlating()
+        {
+            using (new TransactionScope())
+            {
+                Assert.IsNull(Stored("CHO 99"), "no insert of its size");
+                Casing casing = Stored("CHO 10");
+                Assert.AreEqual("2000-2000", Hole(casing));
+                Assert.AreEqual("Tüllengehäuse/Ohne Codierung/Einbügel", casing.CaseType.CaseTypeName.Default + "/" + casing.CodingType.CodingTypeName.Default + "/" + casing.MountType.MountTypeName.Default);
+                Assert.AreEqual("CDD 10 M+,CDD 10 M+,CNE 10 M-", Linked(casing));
+                var blocks = Blocks(Family(new DataBase.Import.ImportClasses.Ilme.IlmeBaseType()))
+                    .Select(b => b.PinAttachementType.PinAttachementTypeName.Default + ":" + b.PoleDataFile.Name + ":"
+                        + string.Join(",", ConnectionBlockPin.FindAll().Where(p => p.ConnectionBlock.IdConnectionBlock == b.IdConnectionBlock).Select(p => p.Pin.ArticleNumber)));
+                CollectionAssert.AreEquivalent(new[] { "Crimp vergoldet:cdd10:CDM G", "Crimp versilbert:cdd10:CDM S", "Schraubanschluss:cne10:" }, blocks);
+                Assert.AreEqual(NormalizePiaAttachmentType.Kafigzugfeder, Stored("HAN 10").ConnectionBlocks.Cast<ConnectionBlock>().Single().PinAttachementType.PinAttachementTypeName.Default);
+            }
+        }
+
+        [Test]
+        public void PowerCasingsTakeTheirMountTypeTheirHoleAndTheirInsertsAndClampsTheirAccessories()
+        {
+            using (new TransactionScope())
+            {
+                Assert.IsNull(Stored("P3"), "no insert of its id");
+                Assert.IsNull(Stored("P4"), "no mount type");
+                Assert.IsNull(Stored("Q3"), "no mount type");
+                string[] casings = { "P1", "P2", "Q1", "Q2" };
+                CollectionAssert.AreEqual(new[] {
+                    "Stecker UWM 100-100 E4+,E6+", "Kupplung AG 600-1000 E4+", "Stecker einzeln UWM 300-300 F4+,F5-", "Kupplung einzeln AG 900-1400 F4+" },
+                    casings.Select(a => Stored(a).MountType.MountTypeName.Default + " " + Hole(Stored(a)) + " " + Linked(Stored(a))));
+                CollectionAssert.AreEquivalent(new[] { "KL1 150 5-8 1", "KL2 100 3-6 2" },
+                    Clamp.FindAll().Select(c => c.ArticleNumber + " " + c.SizeType + " " + c.MinWireSize + "-" + c.MaxWireSize + " " + c.Coding));
+                ClampAccessory accessory = (ClampAccessory)ActiveRecordBase.FindAll(typeof(ClampAccessory)).Cast<ClampAccessory>().Single();
+                CollectionAssert.AreEquivalent(new[] { "KL1", "KL2" }, accessory.Clamps.Cast<Clamp>().Select(c => c.ArticleNumber));
+            }
+        }
+
+        [Test]
+        public void AnImportThatBreaksTheCasingRuleLeavesTheCatalogueAsItWas()
+        {
+            string before = Counts(Family(new DataBase.Import.ImportClasses.Ilme.IlmeBaseType()));
+            // The power workbook's insert has the numbers of Ilme's screw insert: linking it to a
+            // power casing joins two plug families.
+            string broken = Workbooks.Write("Leistung - Gr 1 broken.xlsx",
+                "Gehause", "ArtNumber|MatNumber|Size|ShapeType|MinHole|MaxHole|Picture|ConnectionBlockId|MountTypeParam0|MountTypeParam1|PinCountVariants",
+                "P9|709|1|Gerade|||p9.gif|1|1|1|10",
+                "Einsatze", "RefId|ArtNumber|MatNumber|PoleCount|PoleFileName|Picture|IsMale|PinIds", "1|CNE 10 M|201|10|e|e.gif|1|");
+            Importer(Files[0], broken).Start(null);
+            Assert.AreEqual(before, Counts(Family(new DataBase.Import.ImportClasses.Ilme.IlmeBaseType())));
+            Assert.IsNotNull(Stored("Q1"));
+            Assert.IsNull(Stored("P9"));
+        }
     }
 }
