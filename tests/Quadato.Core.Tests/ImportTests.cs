@@ -97,6 +97,13 @@ namespace Quadato.Core.Tests
             importer.Start(null);
         }
 
+        /// <summary>The other tests find no imported articles.</summary>
+        [OneTimeTearDown]
+        public void RemoveArticles()
+        {
+            DataBase.Import.ImportClasses.Tools.ArticleTablesRemover.RemoveAll();
+        }
+
         private static ManufacturerPlugType Family(IBaseTypeImport baseTypes)
         {
             baseTypes.CreateBaseTypes();

@@ -73,7 +73,8 @@ namespace Quadato.Core.Tests
             new PinShapeType { PinShapeTypeName = name }.Create();
             new MaterialTypePin { PinShapeTypeName = name }.Create();
             new PlugType { PlugTypeName = name }.Create();
-            new Manufacturer { ManufacturerName = PlugName.ManufacturerTalsania }.Create();
+            if (Manufacturer.TalsaniaManufacturer == null) // the catalogue import stores it too
+                new Manufacturer { ManufacturerName = PlugName.ManufacturerTalsania }.Create();
             PoleType poleType = new PoleType { MinPinThickness = 0.5, MaxPinThickness = 2.5 };
             poleType.Create();
             Assert.AreEqual(LanguageString.FindLanguageString(name).IdLanguageString,
