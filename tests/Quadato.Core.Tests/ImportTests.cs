@@ -219,5 +219,16 @@ namespace Quadato.Core.Tests
             Assert.IsNotNull(Stored("Q1"));
             Assert.IsNull(Stored("P9"));
         }
+
+        [Test]
+        public void TheCatalogueQueriesFindWhatTheImportStored()
+        {
+            ManufacturerPlugType power = Family(new DataBase.Import.ImportClasses.Daldelio.DaldelioPowerBaseTypes());
+            Casing[] casings = Casing.GetCasingsForManufacturerPlugId(power.IdManufacturerPlugType).Cast<Casing>().ToArray();
+            CollectionAssert.AreEqual(new[] { "P1", "P2", "Q1", "Q2" }, casings.Select(c => c.ArticleNumber));
+            CollectionAssert.AreEquivalent(new[] { "F4", "F5" }, Casing.GetConnectionBlockForCasing(casings[2].IdCasing).Cast<ConnectionBlock>().Select(b => b.ArticleNumber));
+            CollectionAssert.AreEquivalent(new[] { NormalizeMountType.SteckerUWM, NormalizeMountType.KupplungAG, NormalizeMountType.SteckerEinzelUMW, NormalizeMountType.KupplunkgEinzelAG },
+                MountType.ItemsAll(power).Where(i => i.Id != 0).Select(i => i.ItemName));
+        }
     }
 }
