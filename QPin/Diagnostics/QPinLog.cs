@@ -35,6 +35,12 @@ namespace QPin.Diagnostics
             Log.Error(Format(format, args));
         }
 
+        /// <summary>Logs the message with the exception (its type, message and stack trace).</summary>
+        public static void Error(string message, Exception exception)
+        {
+            Log.Error(message, exception);
+        }
+
         /// <summary>Logs a message with the place that it comes from (the first frame of the trace).</summary>
         public static void ForLocation(StackTrace stackTrace, string message)
         {
