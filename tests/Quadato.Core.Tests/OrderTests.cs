@@ -8,7 +8,7 @@ namespace Quadato.Core.Tests
     [TestFixture]
     public class OrderTests
     {
-        private static T Created<T>(T record) where T : ActiveRecordBase
+        internal static T Created<T>(T record) where T : ActiveRecordBase
         {
             record.Create();
             return record;
