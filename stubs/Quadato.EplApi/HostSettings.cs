@@ -2,10 +2,14 @@
 // variable QUADATO_HOST_SETTINGS, else "host.settings" beside the application. Keys in use:
 // Version (the host version it plays), USER.SYSTEM.GUI.LANGUAGE (the GUI language, e.g. "en_US"),
 // USER.TrDMProject.Masterdata.Pathnames.Projects (the projects folder), and per verification
-// settings path "{path}.Schemes" and "{path}.LastUsed" (Base.SchemeSetting).
+// settings path "{path}.Schemes" and "{path}.LastUsed" (Base.SchemeSetting), QuietMode ("true" when
+// the host runs without its user interface).
 using global::System;
 using global::System.Collections.Generic;
 using global::System.IO;
+
+// The host program stand-in (stubs/QuickPinHost) reaches the project's pages and functions.
+[assembly: global::System.Runtime.CompilerServices.InternalsVisibleTo("QuickPinHost")]
 
 namespace Quadato.EplApi
 {

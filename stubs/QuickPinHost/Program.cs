@@ -1,0 +1,138 @@
+// Stand-in for the CAD host program: does the host's part with an add-in and no more. It loads the
+// add-in (its IQuariLio module: OnRegister, OnInit, OnInitGui, the host event "onMainStart", and
+// OnExit at the end), registers the add-in's actions and verifications by name (EplApiModuleAction),
+// opens a project file of the API stand-in's format, selects objects, runs actions by name and
+// prints what the host shows: the menu, the toolbars and the project's messages; then it saves
+// the project. A dialog that opens is answered by the clicks given with --click (the user's part).
+//
+//   QuickPinHost.exe [--addin DLL] [--project FILE] [--page NAME] [--select DEVICETAG]...
+//                    [--click TEXT]... [ACTION [name=value]...]...
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Quadato.EplApi.ApplicationFramework;
+using Quadato.EplApi.DataModel;
+using Quadato.EplApi.EServices;
+using Quadato.EplApi.Gui;
+using Menu = Quadato.EplApi.Gui.Menu;
+using Quadato.EplApi.HEServices;
+
+namespace QuickPinHost
+{
+    public static class Program
+    {
+        private static readonly Queue<string> Clicks = new Queue<string>();
+
+        [STAThread]
+        public static int Main(string[] args)
+        {
+            string addIn = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Quadato.QuariLio.QuickPin.dll");
+            string projectFile = null;
+            var selection = new List<string>();
+            var actions = new List<KeyValuePair<string, ActionCallingContext>>();
+            for (int i = 0; i < args.Length; i++)
+            {
+                switch (args[i])
+                {
+                    case "--addin": addIn = Path.GetFullPath(args[++i]); break;
+                    case "--project": projectFile = args[++i]; break;
+                    case "--page":
+                    case "--select": selection.Add(args[++i]); break;
+                    case "--click": Clicks.Enqueue(args[++i]); break;
+                    default:
+                        int equals = args[i].IndexOf('=');
+                        if (equals > 0 && actions.Count > 0) actions.Last().Value.AddParameter(args[i].Substring(0, equals), args[i].Substring(equals + 1));
+                        else actions.Add(new KeyValuePair<string, ActionCallingContext>(args[i], new ActionCallingContext()));
+                        break;
+                }
+            }
+
+            // The host's main window; the add-in is loaded and run on its (GUI) thread.
+            int failures = 0;
+            var mainWindow = new Form { Text = "QuickPin host", ShowInTaskbar = false };
+            mainWindow.Shown += delegate
+            {
+                failures = Run(addIn, projectFile, selection, actions);
+                mainWindow.Close();
+            };
+            var user = new Timer { Interval = 100 };
+            user.Tick += delegate { Click(); };
+            user.Start();
+            Application.Run(mainWindow);
+            return failures;
+        }
+
+        private static int Run(string addIn, string projectFile, List<string> selection, List<KeyValuePair<string, ActionCallingContext>> actions)
+        {
+            var assembly = Assembly.LoadFrom(addIn);
+            var module = (IQuariLio)Activator.CreateInstance(assembly.GetTypes().First(t => typeof(IQuariLio).IsAssignableFrom(t) && !t.IsAbstract));
+            bool loadOnStart = false;
+            module.OnRegister(ref loadOnStart);
+            var register = new ActionCallingContext();
+            register.AddParameter("register", addIn);
+            new CommandLineInterpreter().Execute("EplApiModuleAction", register);
+            module.OnInit();
+            module.OnInitGui();
+            Quadato.EplApi.ApplicationFramework.EventHandler.Raise("onMainStart");
+
+            Console.WriteLine("Menu:");
+            foreach (string item in Menu.Items) Console.WriteLine("  " + item);
+            foreach (var toolbar in Toolbar.Toolbars)
+            {
+                Console.WriteLine("Toolbar " + toolbar.Key + ":");
+                foreach (var button in toolbar.Value) Console.WriteLine("  " + button.Key + " " + button.Value);
+            }
+
+            Project project = null;
+            if (projectFile != null)
+            {
+                project = new ProjectManager().OpenProject(projectFile);
+                if (project == null) Console.WriteLine("Project " + projectFile + " cannot be opened.");
+            }
+            if (project != null)
+            {
+                // Device tags select functions, names select pages (the page open in the editor).
+                SelectionSet.Select(selection.SelectMany(name => project.Functions.Where(f => (string)f.Properties.FUNC_FULLDEVICETAG == name).Cast<StorableObject>()
+                                                                        .Concat(project.Pages.Where(p => p.IdentifyingName == name))).ToArray());
+            }
+
+            int failures = 0;
+            foreach (var action in actions)
+            {
+                bool done = new CommandLineInterpreter().Execute(action.Key, action.Value);
+                Console.WriteLine("Action " + action.Key + ": " + (done ? "done" : "failed"));
+                if (!done) failures++;
+            }
+
+            if (project != null)
+            {
+                Console.WriteLine("Messages:");
+                foreach (var message in new PrjMessagesCollection(project)) Console.WriteLine("  " + message);
+                project.Close();
+            }
+            module.OnExit();
+            return failures;
+        }
+
+        /// <summary>The user: clicks the next given text (a button, a check box) in the dialog that is open.</summary>
+        private static void Click()
+        {
+            Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible);
+            if (dialog == null || Clicks.Count == 0) return;
+            var control = Controls(dialog).OfType<ButtonBase>().FirstOrDefault(c => c.Text == Clicks.Peek() && c.Enabled && c.Visible);
+            if (control == null) return;
+            Clicks.Dequeue();
+            var checkBox = control as CheckBox;
+            if (checkBox != null) checkBox.Checked = !checkBox.Checked;
+            else ((Button)control).PerformClick();
+        }
+
+        private static IEnumerable<Control> Controls(Control parent)
+        {
+            return parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Controls(c)));
+        }
+    }
+}
