@@ -78,6 +78,8 @@ namespace QuickPinHost
             module.OnInitGui();
             Quadato.EplApi.ApplicationFramework.EventHandler.Raise("onMainStart");
 
+            Console.WriteLine("Actions: " + string.Join(", ", ActionManager.Registered.Keys.OrderBy(k => k)));
+            Console.WriteLine("Verifications: " + string.Join(", ", HostActions.Verifications.Keys.OrderBy(k => k)));
             Console.WriteLine("Menu:");
             foreach (string item in Menu.Items) Console.WriteLine("  " + item);
             foreach (var toolbar in Toolbar.Toolbars)
@@ -117,7 +119,7 @@ namespace QuickPinHost
             return failures;
         }
 
-        /// <summary>The user: clicks the next given text (a button, a check box) in the dialog that is open.</summary>
+        /// <summary>The user: clicks the next given text (a button, a check box) in the dialog that is open, and says so.</summary>
         private static void Click()
         {
             Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible);
@@ -125,6 +127,7 @@ namespace QuickPinHost
             var control = Controls(dialog).OfType<ButtonBase>().FirstOrDefault(c => c.Text == Clicks.Peek() && c.Enabled && c.Visible);
             if (control == null) return;
             Clicks.Dequeue();
+            Console.WriteLine("Dialog \"{0}\" ({1}): {2}", dialog.Text, string.Join(" | ", Controls(dialog).OfType<Label>().Select(l => l.Text).Where(t => t.Length > 0)), control.Text);
             var checkBox = control as CheckBox;
             if (checkBox != null) checkBox.Checked = !checkBox.Checked;
             else ((Button)control).PerformClick();

@@ -14,24 +14,26 @@ using Quadato.QuariLio.QuickPin.Persistence.Options;
 
 namespace Quadato.QuariLio.QuickPin.Tests
 {
+    using MacroManager = Quadato.QuariLio.QuickPin.Infrastructure.MacroManager;
+
     [TestFixture]
     public class InfrastructureTests
     {
         private string _folder;
 
-        private class ProxyDao : IWindowsProxySettingsDao
+        internal class ProxyDao : IWindowsProxySettingsDao
         {
             public WindowsProxySettingsDescriptor Load() { return new WindowsProxySettingsDescriptor("proxy.example", 3128); }
         }
 
-        private class OptionsDao : IOptionsFormDao
+        internal class OptionsDao : IOptionsFormDao
         {
             public OptionsFormSettings Options = new OptionsFormSettings();
             public IQuariLioOptions LoadOptions() { return Options; }
             public void SaveOptions(IQuariLioOptions optionsSettings) { }
         }
 
-        private class MemorySerializer : ISessionListSerializer
+        internal class MemorySerializer : ISessionListSerializer
         {
             public UserConfigurations List = new UserConfigurations();
             public int Saves;
@@ -54,7 +56,7 @@ namespace Quadato.QuariLio.QuickPin.Tests
             Directory.Delete(_folder, true);
         }
 
-        private static MacroManager NewMacroManager(ISessionListSerializer serializer, IOptionsFormDao optionsDao)
+        internal static MacroManager NewMacroManager(ISessionListSerializer serializer, IOptionsFormDao optionsDao)
         {
             return (MacroManager)Activator.CreateInstance(typeof(MacroManager), BindingFlags.Instance | BindingFlags.NonPublic, null,
                                                           new object[] { serializer, new P8Service(), optionsDao }, null);

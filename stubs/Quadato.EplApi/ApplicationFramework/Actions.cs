@@ -82,7 +82,7 @@ namespace Quadato.EplApi.ApplicationFramework
 
     public class ActionManager
     {
-        private static readonly Dictionary<string, IEplAction> Registered = new Dictionary<string, IEplAction>(StringComparer.OrdinalIgnoreCase);
+        internal static readonly Dictionary<string, IEplAction> Registered = new Dictionary<string, IEplAction>(StringComparer.OrdinalIgnoreCase);
 
         /// <summary>Registers an add-in action under the name its OnRegister gives (a later one of the same name replaces it).</summary>
         public static string Register(IEplAction action)
