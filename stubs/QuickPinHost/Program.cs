@@ -1,9 +1,10 @@
 // Stand-in for the CAD host program: does the host's part with an add-in and no more. It loads the
 // add-in (its IQuariLio module: OnRegister, OnInit, OnInitGui, the host event "onMainStart", and
-// OnExit at the end), registers the add-in's actions and verifications by name (EplApiModuleAction),
-// opens a project file of the API stand-in's format, selects objects, runs actions by name and
-// prints what the host shows: the menu, the toolbars and the project's messages; then it saves
-// the project. A dialog that opens is answered by the clicks given with --click (the user's part).
+// OnExit at the end), registers the add-in's actions, verifications and message kinds by name
+// (EplApiModuleAction), opens a project file of the API stand-in's format, selects objects, runs
+// actions by name and prints what the host shows: the menu, the toolbars and the project's
+// messages; then it saves the project. A dialog that opens is answered by the clicks given with
+// --click (the user's part).
 //
 //   QuickPinHost.exe [--addin DLL] [--project FILE] [--page NAME] [--select DEVICETAG]...
 //                    [--click TEXT]... [ACTION [name=value]...]...
@@ -80,6 +81,7 @@ namespace QuickPinHost
 
             Console.WriteLine("Actions: " + string.Join(", ", ActionManager.Registered.Keys.OrderBy(k => k)));
             Console.WriteLine("Verifications: " + string.Join(", ", HostActions.Verifications.Keys.OrderBy(k => k)));
+            Console.WriteLine("Message kinds: " + string.Join(", ", HostActions.Messages.OrderBy(m => m.Key).Select(m => m.Key + " " + m.Value)));
             Console.WriteLine("Menu:");
             foreach (string item in Menu.Items) Console.WriteLine("  " + item);
             foreach (var toolbar in Toolbar.Toolbars)

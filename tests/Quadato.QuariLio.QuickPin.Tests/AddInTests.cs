@@ -76,13 +76,14 @@ namespace Quadato.QuariLio.QuickPin.Tests
         };
 
         [Test]
-        public void TheHostLoadsTheAddInWithItsActionsVerificationsMenuAndToolbar()
+        public void TheHostLoadsTheAddInWithItsActionsVerificationsMessagesMenuAndToolbar()
         {
             string output = Host();
 
             StringAssert.Contains("Actions: CleanUpCableAction, OpenConfiguratorAction, OpenConfiguratorFromEditorAction, OpenMacroManagerAction, OpenOptionsDialogAction, QuickPinCleanup, " +
                                   "QuickPinVerification, ReconfigureCableConfigurationAction, ShowQuickPinHelpAction, SynchronizeDevicesForCablesAction, VerifyCableConfigurationAction", output);
-            StringAssert.Contains("Verifications: QuickPinCableConnectedDevicesVerification, QuickPinCableVerification", output);
+            StringAssert.Contains("Verifications: QuickPinCableConnectedDevicesVerification, QuickPinCableVerification\n" +
+                                  "Message kinds: 30.444 QuickPinCableVerification (Warning), 30.445 QuickPinCableConnectedDevicesVerification (", output.Replace("\r", ""));
             var lines = output.Split('\n').Select(l => l.TrimEnd('\r')).ToList();
             var menu = lines.SkipWhile(l => l != "Menu:").Skip(1).TakeWhile(l => l.StartsWith("  ")).ToList();
             Assert.AreEqual("  1 0 QuickPin -> ", menu[0]);

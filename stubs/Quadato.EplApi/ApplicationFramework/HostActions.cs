@@ -1,5 +1,6 @@
 // Stand-in for the CAD host's built-in actions that the add-in runs by name:
-//   EplApiModuleAction           "register" = assembly path: registers its actions and verifications
+//   EplApiModuleAction           "register" = assembly path: registers its actions, verifications and
+//                                message kinds
 //   XGedStartInteractionAction   "Name" = "XMIaInsertMacro", "filename" = macro file: places the macro
 //                                on the open page (a macro is a file of the project format with root
 //                                <macro> holding <function> and <connection> elements; its ids are
@@ -22,6 +23,9 @@ namespace Quadato.EplApi.ApplicationFramework
     {
         /// <summary>The verifications registered by EplApiModuleAction, by name.</summary>
         internal static readonly Dictionary<string, IVerification> Verifications = new Dictionary<string, IVerification>();
+
+        /// <summary>The message kinds registered by EplApiModuleAction, by "region.id": their creator and classification.</summary>
+        internal static readonly Dictionary<string, string> Messages = new Dictionary<string, string>();
 
         internal static Func<ActionCallingContext, bool> Find(string name)
         {
@@ -58,6 +62,15 @@ namespace Quadato.EplApi.ApplicationFramework
                     int ordinal = 0;
                     verification.OnRegister(ref name, ref ordinal);
                     Verifications[name] = verification;
+                }
+                if (typeof(IMessage).IsAssignableFrom(type))
+                {
+                    string creator = null;
+                    var region = IMessage.Region.Externals;
+                    int id = 0, ordinal = 0;
+                    var classification = IMessage.Classification.Error;
+                    ((IMessage)Activator.CreateInstance(type)).OnRegister(ref creator, ref region, ref id, ref classification, ref ordinal);
+                    Messages[(int)region + "." + id] = creator + " (" + classification + ")";
                 }
             }
             return true;
