@@ -46,22 +46,29 @@ namespace Quadato.QuariLio.QuickPin.Tests
             File.WriteAllText(Path.Combine(_folder, "host.settings"), "Version=2.0.0\nUSER.SYSTEM.GUI.LANGUAGE=" + language + "\n" + more);
         }
 
-        /// <summary>Runs the start command with the arguments; gives what it printed.</summary>
+        /// <summary>
+        /// Runs the start command with the arguments; gives what it printed. Run once more when the X
+        /// display refused the connection (seen now and then where several runs share Xvfb).
+        /// </summary>
         private string Host(params string[] args)
         {
             var start = new ProcessStartInfo("mono", "\"" + Path.Combine(TestContext.CurrentContext.TestDirectory, "QuickPinHost.exe") + "\" " +
                                                      string.Join(" ", args.Select(a => "\"" + a + "\"")))
             {
-                UseShellExecute = false, RedirectStandardOutput = true, WorkingDirectory = _folder,
+                UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true, WorkingDirectory = _folder,
             };
             start.EnvironmentVariables["QUADATO_HOST_SETTINGS"] = Path.Combine(_folder, "host.settings");
             start.EnvironmentVariables["XDG_DATA_HOME"] = Path.Combine(_folder, "data");
-            using (var host = Process.Start(start))
+            for (int run = 1; ; run++)
             {
-                var output = host.StandardOutput.ReadToEndAsync();
-                if (!host.WaitForExit(60000)) host.Kill();
-                TestContext.WriteLine(output.Result);
-                return output.Result;
+                using (var host = Process.Start(start))
+                {
+                    var output = host.StandardOutput.ReadToEndAsync();
+                    var errors = host.StandardError.ReadToEndAsync();
+                    if (!host.WaitForExit(60000)) host.Kill();
+                    TestContext.WriteLine(output.Result + errors.Result);
+                    if (run == 2 || !errors.Result.Contains("Could not open display")) return output.Result;
+                }
             }
         }
 
