@@ -86,7 +86,7 @@ namespace Quadato.QuariLio.QuickPin.Tests
         /// <summary>The factory's manager, keeping its list in the test's folder.</summary>
         private IMacroManager Manager()
         {
-            var manager = Activator.CreateInstance(typeof(MacroManager), BindingFlags.Instance | BindingFlags.NonPublic, null,
+            var manager = Activator.CreateInstance(typeof(Infrastructure.MacroManager), BindingFlags.Instance | BindingFlags.NonPublic, null,
                 new object[] { new SessionListSerializer(_folder), new P8Service(), new OptionsFormDao(_folder, new WindowsProxySettingsDao()) }, null);
             typeof(MacroManagerFactory).GetField("_instance", Statics).SetValue(null, manager);
             return new MacroManagerFactory().Create();
