@@ -9,6 +9,7 @@
 //                    [--click TEXT]... [ACTION [name=value]...]...
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -29,6 +30,8 @@ namespace QuickPinHost
         [STAThread]
         public static int Main(string[] args)
         {
+            // A URL the add-in opens goes to the browser (xdg-open on the PATH), as on a desktop.
+            Browser.ShellUrlOpening.Install();
             string addIn = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Quadato.QuariLio.QuickPin.dll");
             string projectFile = null;
             var selection = new List<string>();
@@ -119,18 +122,34 @@ namespace QuickPinHost
             return failures;
         }
 
-        /// <summary>The user: clicks the next given text (a button, a check box) in the dialog that is open, and says so.</summary>
+        /// <summary>
+        /// The user: clicks the next given text (a button, a check box, an item of a context menu) in the
+        /// dialog that is open, selects its list's row N for "#N", presses F1 for "F1", and says so.
+        /// </summary>
         private static void Click()
         {
             Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible);
             if (dialog == null || Clicks.Count == 0) return;
-            var control = Controls(dialog).OfType<ButtonBase>().FirstOrDefault(c => c.Text == Clicks.Peek() && c.Enabled && c.Visible);
-            if (control == null) return;
+            string text = Clicks.Peek();
+            var control = Controls(dialog).OfType<ButtonBase>().FirstOrDefault(c => c.Text == text && c.Enabled && c.Visible);
+            var menuItem = Controls(dialog).Where(c => c.ContextMenuStrip != null).SelectMany(c => c.ContextMenuStrip.Items.Cast<ToolStripItem>())
+                                           .FirstOrDefault(i => i.Text == text && i.Available);
+            var list = Controls(dialog).OfType<ListBox>().FirstOrDefault();
+            int row;
+            bool selectsRow = text.StartsWith("#") && int.TryParse(text.Substring(1), out row) && list != null && list.Items.Count >= row;
+            if (control == null && menuItem == null && !selectsRow && text != "F1") return;
             Clicks.Dequeue();
-            Console.WriteLine("Dialog \"{0}\" ({1}): {2}", dialog.Text, string.Join(" | ", Controls(dialog).OfType<Label>().Select(l => l.Text).Where(t => t.Length > 0)), control.Text);
-            var checkBox = control as CheckBox;
-            if (checkBox != null) checkBox.Checked = !checkBox.Checked;
-            else ((Button)control).PerformClick();
+            Console.WriteLine("Dialog \"{0}\" ({1}): {2}", dialog.Text, string.Join(" | ", Controls(dialog).OfType<Label>().Select(l => l.Text).Where(t => t.Length > 0)), text);
+            // After this tick, so that a dialog the click opens gets the next clicks.
+            dialog.BeginInvoke((MethodInvoker)delegate
+            {
+                var checkBox = control as CheckBox;
+                if (checkBox != null) checkBox.Checked = !checkBox.Checked;
+                else if (control != null) ((Button)control).PerformClick();
+                else if (menuItem != null) menuItem.PerformClick();
+                else if (selectsRow) list.SetSelected(int.Parse(text.Substring(1)) - 1, true);
+                else typeof(Control).GetMethod("OnHelpRequested", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(dialog, new object[] { new HelpEventArgs(Point.Empty) });
+            });
         }
 
         private static IEnumerable<Control> Controls(Control parent)

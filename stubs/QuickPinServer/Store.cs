@@ -114,6 +114,7 @@ namespace QuickPinServer
             int id = 0;
             Func<string, object, XElement> property = (name, value) => new XElement("property", new XAttribute("name", name), value);
             var cable = new XElement("function", new XAttribute("id", ++id), new XAttribute("category", "Cable"),
+                property("FUNC_FULLDEVICETAG", "-W" + Id),
                 property("FUNC_DEVICETAG_FULLNAME", "-W" + Id),
                 property("FUNC_CABLETYPE", CableType),
                 property("FUNC_CABLELENGTH_VALUE", Length),
