@@ -135,7 +135,7 @@ namespace QuickPinHost
             var menuItem = Controls(dialog).Where(c => c.ContextMenuStrip != null).SelectMany(c => c.ContextMenuStrip.Items.Cast<ToolStripItem>())
                                            .FirstOrDefault(i => i.Text == text && i.Available);
             var list = Controls(dialog).OfType<ListBox>().FirstOrDefault();
-            int row;
+            int row = 0;
             bool selectsRow = text.StartsWith("#") && int.TryParse(text.Substring(1), out row) && list != null && list.Items.Count >= row;
             if (control == null && menuItem == null && !selectsRow && text != "F1") return;
             Clicks.Dequeue();
@@ -147,7 +147,7 @@ namespace QuickPinHost
                 if (checkBox != null) checkBox.Checked = !checkBox.Checked;
                 else if (control != null) ((Button)control).PerformClick();
                 else if (menuItem != null) menuItem.PerformClick();
-                else if (selectsRow) list.SetSelected(int.Parse(text.Substring(1)) - 1, true);
+                else if (selectsRow) list.SetSelected(row - 1, true);
                 else typeof(Control).GetMethod("OnHelpRequested", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(dialog, new object[] { new HelpEventArgs(Point.Empty) });
             });
         }
