@@ -111,6 +111,8 @@ namespace QuickPinHost
                 if (!done) failures++;
             }
 
+            // The project open now: an action may have closed and opened it again, or opened one itself.
+            project = new SelectionSet().GetCurrentProject(false);
             if (project != null)
             {
                 Console.WriteLine("Messages:");
@@ -121,15 +123,27 @@ namespace QuickPinHost
             return failures;
         }
 
-        /// <summary>The user: clicks the next given text (a button, a check box) in the dialog that is open, and says so.</summary>
+        /// <summary>
+        /// The user: clicks the next given text (a button, a check box) in the dialog that is open, and says so;
+        /// a folder path given picks that folder in the dialog's folder tree.
+        /// </summary>
         private static void Click()
         {
             Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible);
             if (dialog == null || Clicks.Count == 0) return;
+            string texts = string.Join(" | ", Controls(dialog).OfType<Label>().Select(l => l.Text).Where(t => t.Length > 0));
+            var tree = Controls(dialog).OfType<TreeView>().FirstOrDefault();
+            if (tree != null && Path.IsPathRooted(Clicks.Peek()))
+            {
+                // Mono's folder browser tree selects the node of a path through its SelectedPath.
+                tree.GetType().GetProperty("SelectedPath").SetValue(tree, Clicks.Peek());
+                Console.WriteLine("Dialog \"{0}\" ({1}): {2}", dialog.Text, texts, Clicks.Dequeue());
+                return;
+            }
             var control = Controls(dialog).OfType<ButtonBase>().FirstOrDefault(c => c.Text == Clicks.Peek() && c.Enabled && c.Visible);
             if (control == null) return;
             Clicks.Dequeue();
-            Console.WriteLine("Dialog \"{0}\" ({1}): {2}", dialog.Text, string.Join(" | ", Controls(dialog).OfType<Label>().Select(l => l.Text).Where(t => t.Length > 0)), control.Text);
+            Console.WriteLine("Dialog \"{0}\" ({1}): {2}", dialog.Text, texts, control.Text);
             var checkBox = control as CheckBox;
             if (checkBox != null) checkBox.Checked = !checkBox.Checked;
             else ((Button)control).PerformClick();
