@@ -14,7 +14,7 @@ namespace Quadato.QuariLio.QuickPin.Tests
     /// run its own process with its own host settings, add-in settings folder and working folder.
     /// </summary>
     [TestFixture]
-    public class AddInTests
+    public partial class AddInTests
     {
         private string _folder;
 
@@ -27,12 +27,17 @@ namespace Quadato.QuariLio.QuickPin.Tests
             Directory.CreateDirectory(SettingsFolder);
             HostSettings("");
             // The web services at a port of this machine where nothing listens.
-            string url = "http://127.0.0.1:9/Quickpin2/";
+            AddInSettings("http://127.0.0.1:9/Quickpin2/");
+            File.Copy(Path.Combine(TestContext.CurrentContext.TestDirectory, "plant.elk"), Plant);
+        }
+
+        private void AddInSettings(string url)
+        {
             File.WriteAllText(Path.Combine(SettingsFolder, "settings.xml"),
                 "<OptionsFormSettings><MacroDownloadLocation>" + Path.Combine(_folder, "macros") + "</MacroDownloadLocation>" +
-                "<Url.QuickPinRedirectPage>" + url + "redirectQP.aspx</Url.QuickPinRedirectPage><Url.SessionWebService>" + url + "Session</Url.SessionWebService>" +
-                "<Url.UserWebService>" + url + "User</Url.UserWebService><Url.FileWebService>" + url + "File</Url.FileWebService>" +
-                "<Url.CableVerificationWebService>" + url + "Verification</Url.CableVerificationWebService></OptionsFormSettings>");
+                "<Url.QuickPinRedirectPage>" + url + "redirectQP.aspx</Url.QuickPinRedirectPage><Url.SessionWebService>" + url + "P8AddinSessionIdService.svc</Url.SessionWebService>" +
+                "<Url.UserWebService>" + url + "P8AddinUserIdService.svc</Url.UserWebService><Url.FileWebService>" + url + "P8AddinFileService.svc</Url.FileWebService>" +
+                "<Url.CableVerificationWebService>" + url + "P8AddinCableVerificationService.svc</Url.CableVerificationWebService></OptionsFormSettings>");
         }
 
         [TearDown]
@@ -56,6 +61,8 @@ namespace Quadato.QuariLio.QuickPin.Tests
             };
             start.EnvironmentVariables["QUADATO_HOST_SETTINGS"] = Path.Combine(_folder, "host.settings");
             start.EnvironmentVariables["XDG_DATA_HOME"] = Path.Combine(_folder, "data");
+            // Mono's folder dialog offers the folders below the home folder.
+            start.EnvironmentVariables["HOME"] = _folder;
             using (var host = Process.Start(start))
             {
                 var output = host.StandardOutput.ReadToEndAsync();
@@ -116,7 +123,7 @@ namespace Quadato.QuariLio.QuickPin.Tests
             string settings = File.ReadAllText(Path.Combine(SettingsFolder, "settings.xml"));
             StringAssert.Contains("<Proxy.IsRequired>true</Proxy.IsRequired>", settings);
             StringAssert.Contains("<Version>1.0</Version>", settings);
-            StringAssert.Contains("<Url.FileWebService>http://127.0.0.1:9/Quickpin2/File</Url.FileWebService>", settings);
+            StringAssert.Contains("<Url.FileWebService>http://127.0.0.1:9/Quickpin2/P8AddinFileService.svc</Url.FileWebService>", settings);
         }
 
         [Test]

@@ -38,10 +38,14 @@ namespace Quadato.EplApi.DataModel
         /// <summary>The open project (the stand-in holds one at a time).</summary>
         internal static Project Current;
 
-        /// <summary>Opens the project file (backslashes taken as folder separators); null when it can't be read.</summary>
+        /// <summary>
+        /// Opens the project file (backslashes taken as folder separators); null when it can't be read.
+        /// The open project's file gives the open project, with its changes.
+        /// </summary>
         public Project OpenProject(string path)
         {
             path = path.Replace('\\', Path.DirectorySeparatorChar);
+            if (Current != null && Path.GetFullPath(Current.ProjectLinkFilePath) == Path.GetFullPath(path)) return Current;
             try
             {
                 Current = new Project(path, XDocument.Load(path));
