@@ -3,6 +3,8 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Runtime.InteropServices;
+using System.Threading;
 using System.Xml.Linq;
 using NUnit.Framework;
 using QuickPinServer;
@@ -15,6 +17,23 @@ using Quadato.QuariLio.QuickPin.Persistence.ConfigurationData;
 namespace Quadato.QuariLio.QuickPin.Tests
 {
     /// <summary>
+    /// The test process stays a client of the X display while the hosts and the windows come and go:
+    /// Xvfb resets when its last client leaves, and who comes meanwhile finds no display.
+    /// </summary>
+    [SetUpFixture]
+    public class Display
+    {
+        [DllImport("libX11.so.6")]
+        private static extern IntPtr XOpenDisplay(string name);
+
+        [OneTimeSetUp]
+        public void Open()
+        {
+            for (int i = 0; i < 100 && XOpenDisplay(null) == IntPtr.Zero; i++) Thread.Sleep(100);
+        }
+    }
+
+    /// <summary>
     /// The add-in's jobs on the project (plant.elk: configured cables W1, W3..W6 with plug strips,
     /// terminals and devices, W2 without configuration) through the host stand-in.
     /// </summary>
@@ -25,16 +44,6 @@ namespace Quadato.QuariLio.QuickPin.Tests
         private const string FromConfiguration1 = " from original configuration 'QP000001-00'";
 
         private string Plant => Path.Combine(_folder, "plant.elk");
-
-        /// <summary>
-        /// The test process stays a client of the X display while the hosts come and go: Xvfb resets when
-        /// its last client leaves, and a host starting meanwhile finds no display.
-        /// </summary>
-        [OneTimeSetUp]
-        public void KeepTheDisplay()
-        {
-            GC.KeepAlive(new System.Windows.Forms.Control().Handle);
-        }
 
         /// <summary>The property of the function with the device tag in the project file; null when it has none.</summary>
         private static string Property(string file, string tag, string name)
