@@ -122,6 +122,7 @@ namespace Quadato.QuariLio.QuickPin.Tests
             Assert.AreEqual("SideA=@SideB=" + K1, devices("W3"));
             Assert.AreEqual("SideA=" + K1 + "@SideB=" + M1, devices("W6"));
             Assert.AreEqual("SideA=@SideB=", devices("W5"));
+            project.Close();
         }
 
         [Test]
