@@ -10,6 +10,7 @@
 //                    [--click TEXT]... [ACTION [name=value]...]...
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -30,6 +31,8 @@ namespace QuickPinHost
         [STAThread]
         public static int Main(string[] args)
         {
+            // A URL the add-in opens goes to the browser (xdg-open on the PATH), as on a desktop.
+            Browser.ShellUrlOpening.Install();
             string addIn = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Quadato.QuariLio.QuickPin.dll");
             string projectFile = null;
             var selection = new List<string>();
@@ -124,29 +127,38 @@ namespace QuickPinHost
         }
 
         /// <summary>
-        /// The user: clicks the next given text (a button, a check box) in the dialog that is open, and says so;
-        /// a folder path given picks that folder in the dialog's folder tree.
+        /// The user: clicks the next given text (a button, a check box, an item of a context menu) in the
+        /// dialog that is open, selects its list's row N for "#N", presses F1 for "F1", picks the folder of
+        /// a folder path in the dialog's folder tree, and says so.
         /// </summary>
         private static void Click()
         {
             Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible);
             if (dialog == null || Clicks.Count == 0) return;
-            string texts = string.Join(" | ", Controls(dialog).OfType<Label>().Select(l => l.Text).Where(t => t.Length > 0));
+            string text = Clicks.Peek();
+            var control = Controls(dialog).OfType<ButtonBase>().FirstOrDefault(c => c.Text == text && c.Enabled && c.Visible);
+            var menuItem = Controls(dialog).Where(c => c.ContextMenuStrip != null).SelectMany(c => c.ContextMenuStrip.Items.Cast<ToolStripItem>())
+                                           .FirstOrDefault(i => i.Text == text && i.Available);
+            var list = Controls(dialog).OfType<ListBox>().FirstOrDefault();
             var tree = Controls(dialog).OfType<TreeView>().FirstOrDefault();
-            if (tree != null && Path.IsPathRooted(Clicks.Peek()))
-            {
-                // Mono's folder browser tree selects the node of a path through its SelectedPath.
-                tree.GetType().GetProperty("SelectedPath").SetValue(tree, Clicks.Peek());
-                Console.WriteLine("Dialog \"{0}\" ({1}): {2}", dialog.Text, texts, Clicks.Dequeue());
-                return;
-            }
-            var control = Controls(dialog).OfType<ButtonBase>().FirstOrDefault(c => c.Text == Clicks.Peek() && c.Enabled && c.Visible);
-            if (control == null) return;
+            int row = 0;
+            bool selectsRow = text.StartsWith("#") && int.TryParse(text.Substring(1), out row) && list != null && list.Items.Count >= row;
+            bool picksFolder = tree != null && Path.IsPathRooted(text);
+            if (control == null && menuItem == null && !selectsRow && !picksFolder && text != "F1") return;
             Clicks.Dequeue();
-            Console.WriteLine("Dialog \"{0}\" ({1}): {2}", dialog.Text, texts, control.Text);
-            var checkBox = control as CheckBox;
-            if (checkBox != null) checkBox.Checked = !checkBox.Checked;
-            else ((Button)control).PerformClick();
+            Console.WriteLine("Dialog \"{0}\" ({1}): {2}", dialog.Text, string.Join(" | ", Controls(dialog).OfType<Label>().Select(l => l.Text).Where(t => t.Length > 0)), text);
+            // After this tick, so that a dialog the click opens gets the next clicks.
+            dialog.BeginInvoke((MethodInvoker)delegate
+            {
+                var checkBox = control as CheckBox;
+                if (checkBox != null) checkBox.Checked = !checkBox.Checked;
+                else if (control != null) ((Button)control).PerformClick();
+                else if (menuItem != null) menuItem.PerformClick();
+                else if (selectsRow) list.SetSelected(row - 1, true);
+                // Mono's folder browser tree selects the node of a path through its SelectedPath.
+                else if (picksFolder) tree.GetType().GetProperty("SelectedPath").SetValue(tree, text);
+                else typeof(Control).GetMethod("OnHelpRequested", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(dialog, new object[] { new HelpEventArgs(Point.Empty) });
+            });
         }
 
         private static IEnumerable<Control> Controls(Control parent)
