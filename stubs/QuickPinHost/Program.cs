@@ -114,6 +114,8 @@ namespace QuickPinHost
                 if (!done) failures++;
             }
 
+            // The project open now: an action may have closed and opened it again, or opened one itself.
+            project = new SelectionSet().GetCurrentProject(false);
             if (project != null)
             {
                 Console.WriteLine("Messages:");
@@ -126,7 +128,8 @@ namespace QuickPinHost
 
         /// <summary>
         /// The user: clicks the next given text (a button, a check box, an item of a context menu) in the
-        /// dialog that is open, selects its list's row N for "#N", presses F1 for "F1", and says so.
+        /// dialog that is open, selects its list's row N for "#N", presses F1 for "F1", picks the folder of
+        /// a folder path in the dialog's folder tree, and says so.
         /// </summary>
         private static void Click()
         {
@@ -137,9 +140,11 @@ namespace QuickPinHost
             var menuItem = Controls(dialog).Where(c => c.ContextMenuStrip != null).SelectMany(c => c.ContextMenuStrip.Items.Cast<ToolStripItem>())
                                            .FirstOrDefault(i => i.Text == text && i.Available);
             var list = Controls(dialog).OfType<ListBox>().FirstOrDefault();
+            var tree = Controls(dialog).OfType<TreeView>().FirstOrDefault();
             int row = 0;
             bool selectsRow = text.StartsWith("#") && int.TryParse(text.Substring(1), out row) && list != null && list.Items.Count >= row;
-            if (control == null && menuItem == null && !selectsRow && text != "F1") return;
+            bool picksFolder = tree != null && Path.IsPathRooted(text);
+            if (control == null && menuItem == null && !selectsRow && !picksFolder && text != "F1") return;
             Clicks.Dequeue();
             Console.WriteLine("Dialog \"{0}\" ({1}): {2}", dialog.Text, string.Join(" | ", Controls(dialog).OfType<Label>().Select(l => l.Text).Where(t => t.Length > 0)), text);
             // After this tick, so that a dialog the click opens gets the next clicks.
@@ -150,6 +155,8 @@ namespace QuickPinHost
                 else if (control != null) ((Button)control).PerformClick();
                 else if (menuItem != null) menuItem.PerformClick();
                 else if (selectsRow) list.SetSelected(row - 1, true);
+                // Mono's folder browser tree selects the node of a path through its SelectedPath.
+                else if (picksFolder) tree.GetType().GetProperty("SelectedPath").SetValue(tree, text);
                 else typeof(Control).GetMethod("OnHelpRequested", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(dialog, new object[] { new HelpEventArgs(Point.Empty) });
             });
         }
