@@ -131,18 +131,18 @@ namespace Quadato.QuariLio.QuickPin.Tests
             string backups = Path.Combine(_folder, "backups"), archive = Path.Combine(backups, "plant.zw1");
             Directory.CreateDirectory(backups);
 
-            // The selected cable, without a backup.
-            StringAssert.Contains("(Do you really want to clean up the selected cable? | Information): Yes\nAction CleanUpCableAction: done",
-                                  Host("--project", Plant, "--select", "W3", "--click", "create project backup", "--click", "Yes", "CleanUpCableAction").Replace("\r", ""));
+            // The selected cable, with a backup in the chosen folder: the project is closed, archived and opened again.
+            StringAssert.Contains("(Do you really want to clean up the selected cable? | Information): Yes\n" +
+                                  "Dialog \"Browse For Folder\" (Select backup directory): " + backups + "\n" +
+                                  "Dialog \"Browse For Folder\" (Select backup directory): OK\nAction CleanUpCableAction: done",
+                                  Host("--project", Plant, "--select", "W3", "--click", "Yes", "--click", backups, "--click", "OK", "CleanUpCableAction").Replace("\r", ""));
+            Assert.AreEqual("1", Property(archive, "W3", "40243"));
             Assert.AreEqual(new[] { "", "" }, new[] { Property(Plant, "W3", "40243"), Property(Plant, "W3", "40244") });
             Assert.AreEqual("1", Property(Plant, "W5", "40243"));
 
-            // All cables, with a backup in the chosen folder: the project is closed, archived and opened again.
-            StringAssert.Contains("(Do you really want to clean up all cables? | Information): Yes\n" +
-                                  "Dialog \"Browse For Folder\" (Select backup directory): " + backups + "\n" +
-                                  "Dialog \"Browse For Folder\" (Select backup directory): OK\nAction CleanUpCableAction: done",
-                                  Host("--project", Plant, "--click", "Yes", "--click", backups, "--click", "OK", "CleanUpCableAction").Replace("\r", ""));
-            Assert.AreEqual(new[] { "1", "SideA=@SideB=" }, new[] { Property(archive, "W5", "40243"), Property(archive, "W5", "40244") });
+            // All cables, without a backup.
+            StringAssert.Contains("(Do you really want to clean up all cables? | Information): Yes\nAction CleanUpCableAction: done",
+                                  Host("--project", Plant, "--click", "create project backup", "--click", "Yes", "CleanUpCableAction").Replace("\r", ""));
             Assert.AreEqual(new[] { "", "", "", "", "" }, new[] { "W1", "W4", "W5", "W6" }.Select(w => Property(Plant, w, "40243")).Concat(new[] { Property(Plant, "W5", "40244") }));
 
             // The archive is there: no overwriting ends the clean-up.
