@@ -54,15 +54,25 @@ namespace Quadato.QuariLio.QuickPin.Tests
         /// <summary>Runs the start command with the arguments; gives what it printed.</summary>
         private string Host(params string[] args)
         {
+            return StartHost(_folder, args);
+        }
+
+        /// <summary>
+        /// Runs the start command in the folder (the host's settings, the add-in's data folder and the
+        /// home folder: Mono's folder dialog offers the folders below it), the browser stand-in on its PATH.
+        /// </summary>
+        internal static string StartHost(string folder, params string[] args)
+        {
             var start = new ProcessStartInfo("mono", "\"" + Path.Combine(TestContext.CurrentContext.TestDirectory, "QuickPinHost.exe") + "\" " +
                                                      string.Join(" ", args.Select(a => "\"" + a + "\"")))
             {
-                UseShellExecute = false, RedirectStandardOutput = true, WorkingDirectory = _folder,
+                UseShellExecute = false, RedirectStandardOutput = true, WorkingDirectory = folder,
             };
-            start.EnvironmentVariables["QUADATO_HOST_SETTINGS"] = Path.Combine(_folder, "host.settings");
-            start.EnvironmentVariables["XDG_DATA_HOME"] = Path.Combine(_folder, "data");
-            // Mono's folder dialog offers the folders below the home folder.
-            start.EnvironmentVariables["HOME"] = _folder;
+            start.EnvironmentVariables["QUADATO_HOST_SETTINGS"] = Path.Combine(folder, "host.settings");
+            start.EnvironmentVariables["XDG_DATA_HOME"] = Path.Combine(folder, "data");
+            start.EnvironmentVariables["HOME"] = folder;
+            start.EnvironmentVariables["PATH"] = Path.GetFullPath(Path.Combine(TestContext.CurrentContext.TestDirectory, "../../../../../stubs/Browser")) +
+                                                 Path.PathSeparator + Environment.GetEnvironmentVariable("PATH");
             using (var host = Process.Start(start))
             {
                 var output = host.StandardOutput.ReadToEndAsync();

@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
-using System.Runtime.InteropServices;
 using System.Text.RegularExpressions;
 using System.Xml.Linq;
 using NUnit.Framework;
@@ -17,23 +16,6 @@ using Quadato.QuariLio.QuickPin.Persistence.ConfigurationData;
 
 namespace Quadato.QuariLio.QuickPin.Tests
 {
-    /// <summary>
-    /// Xvfb resets when its last client leaves, and a host process that connects meanwhile finds no
-    /// display; the tests' process stays a client of the display while the tests run.
-    /// </summary>
-    [SetUpFixture]
-    public class DisplayClient
-    {
-        [DllImport("libX11.so.6")]
-        private static extern IntPtr XOpenDisplay(string name);
-
-        [OneTimeSetUp]
-        public void OpenTheDisplay()
-        {
-            XOpenDisplay(null);
-        }
-    }
-
     /// <summary>
     /// The add-in's web-service jobs as the user meets them: each run the host stand-in's process
     /// (as in AddInTests) with the browser stand-in on its PATH, against the server stand-in on a free port.
@@ -102,22 +84,7 @@ namespace Quadato.QuariLio.QuickPin.Tests
         /// <summary>Runs the start command with the arguments; gives what it printed.</summary>
         private string Host(params string[] args)
         {
-            var start = new ProcessStartInfo("mono", "\"" + Path.Combine(TestContext.CurrentContext.TestDirectory, "QuickPinHost.exe") + "\" " +
-                                                     string.Join(" ", args.Select(a => "\"" + a + "\"")))
-            {
-                UseShellExecute = false, RedirectStandardOutput = true, WorkingDirectory = _folder,
-            };
-            start.EnvironmentVariables["QUADATO_HOST_SETTINGS"] = Path.Combine(_folder, "host.settings");
-            start.EnvironmentVariables["XDG_DATA_HOME"] = Path.Combine(_folder, "data");
-            start.EnvironmentVariables["PATH"] = Path.GetFullPath(Path.Combine(TestContext.CurrentContext.TestDirectory, "../../../../../stubs/Browser")) +
-                                                 Path.PathSeparator + Environment.GetEnvironmentVariable("PATH");
-            using (var host = Process.Start(start))
-            {
-                var output = host.StandardOutput.ReadToEndAsync();
-                if (!host.WaitForExit(60000)) host.Kill();
-                TestContext.WriteLine(output.Result);
-                return output.Result.Replace("\r", "");
-            }
+            return AddInTests.StartHost(_folder, args).Replace("\r", "");
         }
 
         private UserConfigurations List => new SessionListSerializer(SettingsFolder).Load();
