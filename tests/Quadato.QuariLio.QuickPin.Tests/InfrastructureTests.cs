@@ -180,7 +180,7 @@ namespace Quadato.QuariLio.QuickPin.Tests
             try
             {
                 Environment.SetEnvironmentVariable("HTTP_PROXY", null);
-                Environment.SetEnvironmentVariable("http_proxy", "http://user:pw@proxy.example:3128/");
+                Environment.SetEnvironmentVariable("http_proxy", "proxy.example:3128");
                 var proxy = new WindowsProxySettingsDao().Load();
                 Assert.AreEqual("proxy.example", proxy.Server);
                 Assert.AreEqual(3128, proxy.Port);

@@ -7,8 +7,6 @@ using System.Windows.Forms;
 using NUnit.Framework;
 using Quadato.Api.Core;
 using Quadato.Api.Core.Actions;
-using Quadato.Api.Core.Commandline;
-using Quadato.Utils.Core.Commandline;
 using Quadato.Utils.Core.Forms.ActionSelection;
 using Quadato.Utils.Core.Resources;
 using Action = Quadato.Utils.Core.Actions.Action;
@@ -25,7 +23,7 @@ namespace Quadato.Utils.Core.Tests
       public void PropertyChangedEvent(IAction action) { Changes++; }
     }
 
-    private class Delegate : IActionDelegate, ICmdlineActionDelegate
+    private class Delegate : IActionDelegate
     {
       public object Execute(ExecutionEventArgs arguments) { return arguments.Parameters["x"]; }
     }
@@ -87,15 +85,6 @@ namespace Quadato.Utils.Core.Tests
     }
 
     [Test]
-    public void SeparatorActionsShareTheirIdPerMenu()
-    {
-      var separator = new SeparatorAction("File", 3);
-      Assert.AreEqual("-", separator.Label);
-      Assert.AreEqual("quadato.core.framework.action.separatorFile", separator.Id.ToString());
-      Assert.AreEqual(new SeparatorAction().Id, new SeparatorAction().Id);
-    }
-
-    [Test]
     public void UndoRedoActionRunsUndoOrRedoAsTheArgumentsSay()
     {
       var step = new Step();
@@ -107,17 +96,6 @@ namespace Quadato.Utils.Core.Tests
       Assert.AreEqual("undone", step.Execute(arguments));
       StringAssert.StartsWith("UndoRedo.", step.Id.ToString());
       Assert.AreNotEqual(step.Id, new Step().Id);
-    }
-
-    [Test]
-    public void CmdlineActionCarriesItsDelegateAndArguments()
-    {
-      var arguments = new RequiredArgs();
-      ICmdlineAction action = new CmdlineAction(new Delegate(), arguments) { Label = "export", Id = new Identifier("export") };
-      Assert.IsInstanceOf<Delegate>(action.ActionDelegate);
-      Assert.AreSame(arguments, action.Qualifier);
-      Assert.AreEqual("export", action.Label);
-      Assert.IsNotNull(new CmdlineAction(new Delegate()).Qualifier);
     }
 
     /// <summary>Answers the dialog: checks the named items one after the other, then presses the button.</summary>

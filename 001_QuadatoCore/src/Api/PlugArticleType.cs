@@ -1,3 +1,8 @@
+using Quadato.Core.DataBase.Mappings;
+using Quadato.Core.DataBase.Mappings.Ordering;
+using QPin.Diagnostics;
+using Enums=Quadato.Core.DataBase.Mappings;
+
 namespace Quadato.Core.Api
 {
     #region PlugArticleType

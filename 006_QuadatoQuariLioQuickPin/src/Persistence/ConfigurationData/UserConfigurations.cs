@@ -118,8 +118,8 @@ namespace Quadato.QuariLio.QuickPin.Persistence.ConfigurationData
             _cableConfigurations.ForEach(
                                             delegate(CableConfiguration configuration)
                                             {
-                                                // Only entries currently marked Exists are checked,
-                                                // so entries already Invalid or in another state are
+                                                // Only entries currently marked Downloaded are checked,
+                                                // so entries already Failed or in another state are
                                                 // never promoted back by this method.
                                                 if (configuration.MacroFileStatus != MacroFileStatus.Downloaded) return;
                                                 // MacroFilePath is treated as relative to the

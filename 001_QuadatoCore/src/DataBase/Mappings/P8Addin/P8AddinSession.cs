@@ -4,6 +4,7 @@ using System.Text;
 using System.Security.Cryptography;
 
 
+using ExcelAPI = Microsoft.Office.Interop.Excel;
 using System.Xml.Serialization;
 
 using Castle.ActiveRecord;
@@ -11,6 +12,7 @@ using NHibernate;
 using System.Web;
 using NHibernate.Expression;
 using Castle.ActiveRecord.Framework;
+using QPin.Import.Normalize.Types;
 using QPin.Common;
 
 namespace Quadato.Core.DataBase.Mappings.P8Addin
