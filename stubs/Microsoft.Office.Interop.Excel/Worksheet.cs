@@ -114,6 +114,50 @@ namespace Microsoft.Office.Interop.Excel
 			return anchor.graphicFrame == null ? 0 : anchor.graphicFrame.nvGraphicFramePr.cNvPr.id;
 		}
 
+		/// <summary>
+		/// Moves all rows from first (0-based) to the sheet's end by count, as Excel's insert (count &gt; 0)
+		/// or delete (count &lt; 0, after the deleted rows were emptied) does: NPOI moves the cells, the names
+		/// and the comments; the drawings' anchors and the comment boxes are moved here.
+		/// </summary>
+		internal void MoveRows(int first, int count)
+		{
+			int last = NPOI.SS.SpreadsheetVersion.EXCEL2007.LastRowIndex;
+			if (count > 0)
+				Sheet.ShiftRows(first, last - count, count, true, false);
+			else
+				Sheet.ShiftRows(first - count, last, count, true, false);
+			XSSFDrawing drawing = (XSSFDrawing)Sheet.DrawingPatriarch;
+			if (drawing == null)
+				return;
+			foreach (CT_TwoCellAnchor anchor in drawing.GetCTDrawing().CellAnchors.OfType<CT_TwoCellAnchor>())
+			{
+				anchor.from.row = moved(anchor.from.row, first, count);
+				anchor.to.row = moved(anchor.to.row, first, count);
+			}
+			// A comment's box keeps its anchor when NPOI moves the comment, so it is made anew where it belongs.
+			foreach (CellAddress address in Sheet.GetCellComments().Keys.ToList())
+			{
+				IComment comment = Sheet.GetCellComment(address);
+				IClientAnchor anchor = comment.ClientAnchor;
+				if (anchor == null || moved(anchor.Row1, first, count) == anchor.Row1 && moved(anchor.Row2, first, count) == anchor.Row2)
+					continue;
+				IComment box = drawing.CreateCellComment(new XSSFClientAnchor(anchor.Dx1, anchor.Dy1, anchor.Dx2, anchor.Dy2,
+					anchor.Col1, moved(anchor.Row1, first, count), anchor.Col2, moved(anchor.Row2, first, count)));
+				box.Author = comment.Author;
+				box.String = comment.String;
+				box.Visible = comment.Visible;
+				ICell cell = Cell(address.Row + 1, address.Column + 1);
+				cell.RemoveCellComment();
+				cell.CellComment = box;
+			}
+		}
+
+		/// <summary>A row index after MoveRows(first, count); a row that was deleted gives first.</summary>
+		private static int moved(int row, int first, int count)
+		{
+			return row < first ? row : Math.Max(first, row + count);
+		}
+
 		internal ICell Cell(int row, int column)
 		{
 			IRow sheetRow = Sheet.GetRow(row - 1) ?? Sheet.CreateRow(row - 1);
@@ -201,8 +245,7 @@ namespace Microsoft.Office.Interop.Excel
 		public object Insert(object Shift, object CopyOrigin)
 		{
 			int count = _lastRow - _row + 1;
-			if (_row - 1 <= _worksheet.Sheet.LastRowNum)
-				_worksheet.Sheet.ShiftRows(_row - 1, _worksheet.Sheet.LastRowNum, count, true, false);
+			_worksheet.MoveRows(_row - 1, count);
 			_row += count;
 			_lastRow += count;
 			return true;
@@ -219,8 +262,7 @@ namespace Microsoft.Office.Interop.Excel
 				if (row != null)
 					_worksheet.Sheet.RemoveRow(row);
 			}
-			if (_lastRow <= _worksheet.Sheet.LastRowNum)
-				_worksheet.Sheet.ShiftRows(_lastRow, _worksheet.Sheet.LastRowNum, -count, true, false);
+			_worksheet.MoveRows(_row - 1, -count);
 			return true;
 		}
 

@@ -7,6 +7,7 @@ using System.Reflection;
 using System.Text.RegularExpressions;
 using Microsoft.Office.Interop.Excel;
 using NPOI.SS.UserModel;
+using NPOI.SS.Util;
 using NPOI.XSSF.UserModel;
 using NUnit.Framework;
 using Quadato.Core.Tools;
@@ -16,7 +17,8 @@ namespace Quadato.Core.Tests
 	/// <summary>
 	/// The worksheet tools on a workbook file, made by the test: comments "Length" (B3), "Note" (B4),
 	/// "Row" (A5, a header above the template row "line" and "Footer"), "CellTotal" and "CellSum" (D8, D9),
-	/// "Dup" (E2, E3) and "Bad name" (F2); the workbook name "Total" (D10); a text box "Box".
+	/// "Dup" (E2, E3) and "Bad name" (F2); the workbook name "Total" (D10); text boxes "Box" (rows 2-10)
+	/// and "Below" (rows 12-14).
 	/// </summary>
 	[TestFixture]
 	public class ExcelToolsTests
@@ -46,6 +48,7 @@ namespace Quadato.Core.Tests
 			total.NameName = "Total";
 			total.RefersToFormula = "Order!$D$10";
 			drawing.CreateTextbox(new XSSFClientAnchor(0, 0, 0, 0, 5, 1, 9, 9)).Name = "Box";
+			drawing.CreateTextbox(new XSSFClientAnchor(0, 0, 0, 0, 0, 11, 2, 13)).Name = "Below";
 			save(book, Path.Combine(_dir, "template.xlsx"));
 		}
 
@@ -131,16 +134,22 @@ namespace Quadato.Core.Tests
 		}
 
 		[Test]
-		public void RowsAreInsertedBelowACommentMarker()
+		public void RowsAreInsertedBelowACommentMarkerAndDeletedWithAllThatLiesBelowThem()
 		{
 			_Worksheet worksheet = open();
 			using (RowsSheet sheet = new RowsSheet(worksheet))
 				sheet.InsertBelow("Row", 2);
+			Assert.AreEqual(12, ExcelTools.GetCellLocation(worksheet, "Total").Row);
+			ExcelTools.DeleteRow(worksheet, "CellTotal");
 
 			ISheet saved = saveAndReopen(worksheet);
 			CollectionAssert.AreEqual(new[] { "Header", "line", "line", "line", "Footer" }, Enumerable.Range(4, 5).Select(r => text(saved, r, 0)));
 			Assert.AreEqual(1, saved.GetCellComments().Keys.Count(a => a.Column == 0), "copies carry no marker comment");
-			CollectionAssert.AreEquivalent(new[] { "D10", "D11" }, saved.GetCellComments().Keys.Where(a => a.Column == 3).Select(a => a.FormatAsString()));
+			CollectionAssert.AreEquivalent(new[] { "D10" }, saved.GetCellComments().Keys.Where(a => a.Column == 3).Select(a => a.FormatAsString()));
+			Assert.AreEqual(9, saved.GetCellComment(new CellAddress("D10")).ClientAnchor.Row1, "the comment's box moved with it");
+			Assert.AreEqual("Order!$D$11", saved.Workbook.GetName("Total").RefersToFormula);
+			XSSFShape below = ((XSSFDrawing)saved.DrawingPatriarch).GetShapes().Single(s => s.Name == "Below");
+			Assert.AreEqual(12, ((XSSFClientAnchor)below.GetAnchor()).Row1);
 		}
 
 		[Test]
@@ -163,9 +172,9 @@ namespace Quadato.Core.Tests
 
 			ISheet saved = saveAndReopen(worksheet);
 			XSSFShape[] shapes = ((XSSFDrawing)saved.DrawingPatriarch).GetShapes().ToArray();
-			CollectionAssert.AreEqual(new[] { "Box", "Photo" }, shapes.Select(s => s.Name));
+			CollectionAssert.AreEqual(new[] { "Box", "Below", "Photo" }, shapes.Select(s => s.Name));
 			Assert.AreEqual("Casing", ((XSSFSimpleShape)shapes[0]).Text);
-			Assert.AreEqual(10, ((XSSFPicture)shapes[1]).GetImageDimension().Width);
+			Assert.AreEqual(10, ((XSSFPicture)shapes[2]).GetImageDimension().Width);
 		}
 
 		private string picture(string name, int width, int height)
