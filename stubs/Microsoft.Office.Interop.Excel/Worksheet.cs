@@ -139,10 +139,13 @@ namespace Microsoft.Office.Interop.Excel
 			{
 				IComment comment = Sheet.GetCellComment(address);
 				IClientAnchor anchor = comment.ClientAnchor;
-				if (anchor == null || moved(anchor.Row1, first, count) == anchor.Row1 && moved(anchor.Row2, first, count) == anchor.Row2)
+				if (anchor == null)
+					continue;
+				int row1 = moved(anchor.Row1, first, count), row2 = moved(anchor.Row2, first, count);
+				if (row1 == anchor.Row1 && row2 == anchor.Row2)
 					continue;
 				IComment box = drawing.CreateCellComment(new XSSFClientAnchor(anchor.Dx1, anchor.Dy1, anchor.Dx2, anchor.Dy2,
-					anchor.Col1, moved(anchor.Row1, first, count), anchor.Col2, moved(anchor.Row2, first, count)));
+					anchor.Col1, row1, anchor.Col2, row2));
 				box.Author = comment.Author;
 				box.String = comment.String;
 				box.Visible = comment.Visible;
