@@ -87,21 +87,25 @@ namespace Quadato.QuariLio.QuickPin.Infrastructure
             get
             {
                 checkNotDisposed();
-                var validConfigurations = new List<CableConfiguration>();
-                // Sets the flag on the shared configuration objects, not on copies. It is true
-                // only when the state is Normal.
-                bool generatedInUnknownSession = _userConfigurations.State ==
-                                                 UserConfigurationsState.Normal;
-                List<CableConfiguration> configurations =
-                    _userConfigurations.CableConfigurations.FindAll(
-                        delegate(CableConfiguration configuration) { return configuration.VisibleInList; });
-                configurations.ForEach(
-                    delegate(CableConfiguration configuration)
-                        {
-                            configuration.GeneratedInUnknownSession = generatedInUnknownSession;
-                        });
-                validConfigurations.AddRange(configurations);
-                return validConfigurations;
+                // Read under the lock, as the retriever thread merges into the same list.
+                lock (_lock)
+                {
+                    var validConfigurations = new List<CableConfiguration>();
+                    // Sets the flag on the shared configuration objects, not on copies. It is true
+                    // only when the state is Normal.
+                    bool generatedInUnknownSession = _userConfigurations.State ==
+                                                     UserConfigurationsState.Normal;
+                    List<CableConfiguration> configurations =
+                        _userConfigurations.CableConfigurations.FindAll(
+                            delegate(CableConfiguration configuration) { return configuration.VisibleInList; });
+                    configurations.ForEach(
+                        delegate(CableConfiguration configuration)
+                            {
+                                configuration.GeneratedInUnknownSession = generatedInUnknownSession;
+                            });
+                    validConfigurations.AddRange(configurations);
+                    return validConfigurations;
+                }
             }
         }
 

@@ -79,8 +79,7 @@ namespace Quadato.QuariLio.QuickPin.Infrastructure
                         _optionsSettingsInstance.HostForProxy = proxy.Server;
                         _optionsSettingsInstance.PortForProxy = proxy.Port;
                     }
-                    // SaveOptions encrypts PasswordForProxy in place, so the decrypt below turns
-                    // it back to plain text.
+                    // The defaults hold no password, so the decrypt below leaves it empty.
                     this.SaveOptions(_optionsSettingsInstance);
                 }
 
@@ -176,9 +175,8 @@ namespace Quadato.QuariLio.QuickPin.Infrastructure
         }
 
         /// <summary>
-        /// Mutates the passed object: its password becomes the encrypted form and Version is
-        /// stamped. Callers holding the cached instance see the encrypted value until the next
-        /// reload.
+        /// Stamps Version on the passed object; only the written file holds the encrypted
+        /// password, and the object keeps its plain one.
         /// </summary>
         public void SaveOptions(IQuariLioOptions optionsSettings)
         {
@@ -203,8 +201,10 @@ namespace Quadato.QuariLio.QuickPin.Infrastructure
             }
 
             optionsSettings.Version = OptionsFormDao.CURRENTLY_SUPPORTED_SETTINGS_VERSION;
-            optionsSettings.PasswordForProxy = encrypt(optionsSettings.PasswordForProxy);
+            string password = optionsSettings.PasswordForProxy;
+            optionsSettings.PasswordForProxy = encrypt(password);
            PersistenceHelper.SerializeXml(((OptionsFormSettings)optionsSettings), settingsFilePath);
+            optionsSettings.PasswordForProxy = password;
         }
     }
 }

@@ -50,8 +50,12 @@ namespace Quadato.QuariLio.QuickPin.Infrastructure
 
             string serverWithProtocol = proxySettings[0];
             NumberStyles numberStyle = NumberStyles.Integer;
-            // Int32.Parse throws on port text that isn't a plain integer.
-            int port = Int32.Parse(proxySettings[1], numberStyle);
+            // Port text that isn't a plain integer, such as a per-protocol list, is no usable proxy.
+            int port;
+            if (!Int32.TryParse(proxySettings[1], numberStyle, null, out port))
+            {
+                return null;
+            }
 
             return new WindowsProxySettingsDescriptor(serverWithProtocol, port);
         }

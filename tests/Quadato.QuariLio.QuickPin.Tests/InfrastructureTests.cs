@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
+using System.Threading;
 using NUnit.Framework;
 using QPin.Api.P8Addin.Connection;
 using Quadato.QuariLio.QuickPin.Domain;
@@ -68,7 +69,7 @@ namespace Quadato.QuariLio.QuickPin.Tests
         }
 
         [Test]
-        public void OptionsStartWithDefaultsAndTheSystemProxyAndKeepThePasswordEncrypted()
+        public void OptionsStartWithDefaultsAndTheSystemProxyAndKeepThePasswordEncryptedOnEverySave()
         {
             var dao = new OptionsFormDao(_folder, new ProxyDao());
             IQuariLioOptions options = dao.LoadOptions();
@@ -83,13 +84,27 @@ namespace Quadato.QuariLio.QuickPin.Tests
             options.PasswordForProxy = "secret";
             options.MacroDownloadLocation = Path.Combine(_folder, "macros");
             dao.SaveOptions(options);
+            dao.SaveOptions(options);
             StringAssert.DoesNotContain("secret", File.ReadAllText(Path.Combine(_folder, "settings.xml")));
-            Assert.AreNotEqual("secret", options.PasswordForProxy);
+            Assert.AreEqual("secret", options.PasswordForProxy);
 
             options = new OptionsFormDao(_folder, new ProxyDao()).LoadOptions();
             Assert.AreEqual("secret", options.PasswordForProxy);
             Assert.AreEqual("1.0", options.Version);
             Assert.IsTrue(Directory.Exists(Path.Combine(_folder, "macros")));
+        }
+
+        [Test]
+        public void TheRetrievingThreadGoesOnAfterAFailedCheck()
+        {
+            int checks = 0;
+            using (var thread = new CableConfigurationRetrievingThread(50))
+            {
+                thread.OnCheckNow += () => { if (Interlocked.Increment(ref checks) == 1) throw new InvalidOperationException("server unreachable"); };
+                thread.Start();
+                for (int i = 0; i < 100 && Volatile.Read(ref checks) < 2; i++) Thread.Sleep(20);
+                Assert.GreaterOrEqual(Volatile.Read(ref checks), 2);
+            }
         }
 
         [Test]
@@ -187,6 +202,8 @@ namespace Quadato.QuariLio.QuickPin.Tests
 
                 Environment.SetEnvironmentVariable("http_proxy", "proxy.example");
                 Assert.IsNull(new WindowsProxySettingsDao().Load(), "no port");
+                Environment.SetEnvironmentVariable("http_proxy", "http=proxy.example:3128;https=proxy.example:3129");
+                Assert.IsNull(new WindowsProxySettingsDao().Load(), "per protocol");
                 Environment.SetEnvironmentVariable("http_proxy", null);
                 Assert.IsNull(new WindowsProxySettingsDao().Load());
             }

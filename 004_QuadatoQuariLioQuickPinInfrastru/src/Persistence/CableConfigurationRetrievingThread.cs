@@ -92,7 +92,15 @@ namespace Quadato.QuariLio.QuickPin.Infrastructure.Persistence
             lock (_lock)
             {
                 var methodInvoker = OnCheckNow;
-                if (methodInvoker != null) methodInvoker();
+                try
+                {
+                    if (methodInvoker != null) methodInvoker();
+                }
+                catch (Exception exception)
+                {
+                    // A failed check is logged, and the loop goes on with the next one.
+                    QPinLog.Error(this.GetType().Name, exception);
+                }
                 // Set after every check and not cleared in this class.
                 _wasCheckNowInvokedAfterResume = true;
             }

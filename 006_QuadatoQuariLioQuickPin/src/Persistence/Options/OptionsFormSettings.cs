@@ -302,7 +302,7 @@ namespace Quadato.QuariLio.QuickPin.Persistence.Options
         [XmlElement(ElementName = "Proxy.Password")]
         public string PasswordForProxy
         {
-            // Written to the options file as plain element text.
+            // OptionsFormDao, the writer of the options file, encrypts it there.
             get { return this._proxyPassword; }
             set { this._proxyPassword = value; }
         }
