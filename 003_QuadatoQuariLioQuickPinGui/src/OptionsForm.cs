@@ -174,16 +174,16 @@ namespace Quadato.QuariLio.QuickPin.Gui
         }
 
            /// <summary>
-           /// The selection is read by its localized text. Any text matching neither known entry is
-           /// read as None.
+           /// The selection is read by its localized text. No selection, or any text matching neither
+           /// known entry, is read as None.
            /// </summary>
            public MarkingGenerationMode MarkingGenerationMode 
         { 
             get 
             {
-                if (this._comboBoxMarkingGenerationMode.SelectedItem.ToString() == ((String)StringDefinitions.OPTIONFORM_GENERATIONMODE_FIRSTDEVICEINCONNECTION).ToString())
+                if (Convert.ToString(this._comboBoxMarkingGenerationMode.SelectedItem) == ((String)StringDefinitions.OPTIONFORM_GENERATIONMODE_FIRSTDEVICEINCONNECTION).ToString())
                     return MarkingGenerationMode.OnlyFirst;
-                if (this._comboBoxMarkingGenerationMode.SelectedItem.ToString() == ((String)StringDefinitions.OPTIONFORM_GENERATIONMODE_ALLDEVICESINCONNECTION).ToString())
+                if (Convert.ToString(this._comboBoxMarkingGenerationMode.SelectedItem) == ((String)StringDefinitions.OPTIONFORM_GENERATIONMODE_ALLDEVICESINCONNECTION).ToString())
                     return MarkingGenerationMode.AllSeparated;
                 
                 return MarkingGenerationMode.None;
@@ -237,10 +237,10 @@ namespace Quadato.QuariLio.QuickPin.Gui
 
         public char MarkingSeparator 
         { 
-            // Char.Parse needs exactly one character. The box is limited to one, but empty text
-            // throws a FormatException, so a separator must be set before this is read.
-            get { return Char.Parse(this._textBoxSeparator.Text); }
-            set { this._textBoxSeparator.Text = value.ToString(); }
+            // Char.Parse needs exactly one character. The box is limited to one; an emptied box
+            // reads as the separator the form was given.
+            get { return this._textBoxSeparator.Text.Length == 0 ? this._markingSeparator : Char.Parse(this._textBoxSeparator.Text); }
+            set { this._markingSeparator = value; this._textBoxSeparator.Text = value.ToString(); }
         }
 
         public void EnableTextChange(bool enabled)
@@ -356,6 +356,11 @@ namespace Quadato.QuariLio.QuickPin.Gui
         /// do not enable OK.
         /// </summary>
         private bool _enableTextChange = false;
+
+        /// <summary>
+        /// The separator last given to the form, read back while the separator box is empty.
+        /// </summary>
+        private char _markingSeparator;
 
         private System.Windows.Forms.FolderBrowserDialog _folderBrowserDialog1;
         private System.Windows.Forms.Label _macroSaveLocationLabel;
@@ -602,7 +607,7 @@ namespace Quadato.QuariLio.QuickPin.Gui
             this._textBoxProxy.Name = "_textBoxProxy";
             this._textBoxProxy.Size = new System.Drawing.Size(162, 20);
             this._textBoxProxy.TabIndex = 2;
-            this._textBoxProxy.Validated += new System.EventHandler(this._macroLocalizationTextBox_TextChanged);
+            this._textBoxProxy.TextChanged += new System.EventHandler(this._macroLocalizationTextBox_TextChanged);
             // 
             // _checkBoxRequiredProxy
             // 

@@ -52,8 +52,12 @@ namespace Quadato.QuariLio.QuickPin.Tests
             Assert.AreEqual("/tmp/macros", _view.MacroLocalizationText);
             Assert.AreEqual(8080, _view.ProxyPort);
             Assert.AreEqual('-', _view.MarkingSeparator);
+            // An emptied separator box keeps the separator given.
+            Field<TextBox>("_textBoxSeparator").Text = "";
+            Assert.AreEqual('-', _view.MarkingSeparator);
 
-            // The generation mode is kept as the text of its list entry and read back from it.
+            // The generation mode is kept as the text of its list entry and read back from it; none selected is None.
+            Assert.AreEqual(MarkingGenerationMode.None, _view.MarkingGenerationMode);
             _view.MarkingGenerationMode = MarkingGenerationMode.OnlyFirst;
             Assert.AreEqual("First device in connection", Field<ComboBox>("_comboBoxMarkingGenerationMode").Text);
             _view.MarkingGenerationMode = MarkingGenerationMode.AllSeparated;
