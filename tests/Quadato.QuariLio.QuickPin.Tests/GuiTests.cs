@@ -84,6 +84,12 @@ namespace Quadato.QuariLio.QuickPin.Tests
                 Assert.AreEqual(3, list.Items.Count);
                 Click(list, groupA.X + 5, groupA.Y + groupA.Height / 2);
                 Assert.AreEqual(5, list.Items.Count);
+
+                // A collapsed group stays collapsed when a refill moves it up.
+                var groupB = list.GetItemRectangle(3);
+                Click(list, groupB.X + 5, groupB.Y + groupB.Height / 2);
+                view.CableConfigurations = new List<CableConfiguration> { b2 };
+                Assert.AreEqual(1, list.Items.Count);
             }
         }
 

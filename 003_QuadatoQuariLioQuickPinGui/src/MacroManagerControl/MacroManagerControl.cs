@@ -51,7 +51,7 @@ namespace Quadato.QuariLio.QuickPin.Gui.MacroManagerControl {
     private ConfigurationCellRenderer _configurationCellRenderer;
     private ConfigurationGroupHolderCellRenderer _configurationGroupHolderCellRenderer;
 
-    private readonly List<int> _collapsedRowsIndexes = new List<int>();
+    private readonly List<string> _collapsedGroupDescriptions = new List<string>();
 
     private bool _ignoreExpandSubRowsEvent;
 
@@ -228,11 +228,13 @@ namespace Quadato.QuariLio.QuickPin.Gui.MacroManagerControl {
     }
 
     private void collapseRows() {
-      // The flag stops the handler from re-adding these indexes and from raising
+      // The flag stops the handler from re-adding these descriptions and from raising
       // RowsExpandedOrCollapsed for collapses made in code.
       _ignoreExpandSubRowsEvent = true;
-      foreach (int index in _collapsedRowsIndexes) {
-        Row row = _tableModel.Rows[index];
+      foreach (Row row in _tableModel.Rows) {
+        if (row.Parent != null || !_collapsedGroupDescriptions.Contains(((CableConfiguration)row.Tag).UserConfigurationDescription)) {
+          continue;
+        }
         foreach (Cell cell in row.Cells) {
           _groupCellRenderer.GetGroupRendererData(cell).Grouped = true;
         }
@@ -343,16 +345,16 @@ namespace Quadato.QuariLio.QuickPin.Gui.MacroManagerControl {
       if (e.EventType != RowEventType.ExpandSubRowsChanged) {
         return;
       }
-      // Only top-level group rows are tracked, and they are tracked by index.
+      // Only top-level group rows are tracked, and they are tracked by their group's description.
       if (e.Row.Parent != null) {
         return;
       }
 
       if (!e.Row.ExpandSubRows) {
-        _collapsedRowsIndexes.Add(e.Index);
+        _collapsedGroupDescriptions.Add(((CableConfiguration)e.Row.Tag).UserConfigurationDescription);
       } else {
-        // Remove drops only the first matching index.
-        _collapsedRowsIndexes.Remove(e.Index);
+        // Remove drops only the first matching description.
+        _collapsedGroupDescriptions.Remove(((CableConfiguration)e.Row.Tag).UserConfigurationDescription);
       }
 
       EventHandlingHelper.RaiseEvent(RowsExpandedOrCollapsed, this, EventArgs.Empty);
