@@ -363,6 +363,9 @@ namespace Quadato.QuariLio.QuickPin.Gui.MacroManagerControl {
     //Overriden to satisfy FXCOP
     [SuppressMessage("Microsoft.Usage", "CA1816:CallGCSuppressFinalizeCorrectly", Justification = "FXCop: Implementation is ok")]
     protected override void Dispose(bool disposing) {
+      if (disposing) {
+        _imageAnimator.StopAnimate();
+      }
       if (disposing && (components != null)) {
         components.Dispose();
       }
