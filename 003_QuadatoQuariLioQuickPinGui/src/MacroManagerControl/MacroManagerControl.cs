@@ -321,7 +321,6 @@ namespace Quadato.QuariLio.QuickPin.Gui.MacroManagerControl {
       // been created yet.
       Invoke(new MethodInvoker(() => _imageAnimator.UpdateFrames(_downloadIndicatorImage)));
 
-      _imageAnimator.UpdateFrames(_downloadIndicatorImage);
       _table.Invalidate();//IMPORTANT, rendering may be overlapped
     }
 
