@@ -317,6 +317,8 @@ namespace Quadato.QuariLio.QuickPin.Gui
         /// <param name="e">An EventArgs that contains the event data.</param>
         protected override void OnLoad(EventArgs e)
         {
+            base.OnLoad(e);
+
             // Raises the view's Loading event so the presenter can fill the dialog before it is
             // first shown.
             EventHandlingHelper.RaiseEvent(_loading, this, EventArgs.Empty);

@@ -67,7 +67,10 @@ namespace Quadato.QuariLio.QuickPin.Tests
             {
                 IMacroManagerView view = form;
                 view.Loading += (s, e) => view.CableConfigurations = new List<CableConfiguration> { a1, b2, a3 };
+                int loads = 0;
+                form.Load += (s, e) => loads++;
                 form.Show();
+                Assert.AreEqual(1, loads);
 
                 Assert.IsNotNull(form.Icon);
                 Assert.IsNotNull(Find<PictureBox>(form).Image);
