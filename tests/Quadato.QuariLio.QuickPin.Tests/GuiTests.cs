@@ -67,7 +67,10 @@ namespace Quadato.QuariLio.QuickPin.Tests
             {
                 IMacroManagerView view = form;
                 view.Loading += (s, e) => view.CableConfigurations = new List<CableConfiguration> { a1, b2, a3 };
+                int loads = 0;
+                form.Load += (s, e) => loads++;
                 form.Show();
+                Assert.AreEqual(1, loads);
 
                 Assert.IsNotNull(form.Icon);
                 Assert.IsNotNull(Find<PictureBox>(form).Image);
@@ -84,6 +87,12 @@ namespace Quadato.QuariLio.QuickPin.Tests
                 Assert.AreEqual(3, list.Items.Count);
                 Click(list, groupA.X + 5, groupA.Y + groupA.Height / 2);
                 Assert.AreEqual(5, list.Items.Count);
+
+                // A collapsed group stays collapsed when a refill moves it up.
+                var groupB = list.GetItemRectangle(3);
+                Click(list, groupB.X + 5, groupB.Y + groupB.Height / 2);
+                view.CableConfigurations = new List<CableConfiguration> { b2 };
+                Assert.AreEqual(1, list.Items.Count);
             }
         }
 
