@@ -57,11 +57,13 @@ namespace Quadato.Core.Tests
         }
 
         [Test]
-        public void DeletingASessionDeletesItsUser()
+        public void DeletingASessionKeepsItsUserAndTheUsersOtherSessions()
         {
             P8AddinUser user = User();
+            P8AddinSession other = Session(user);
             Session(user).Delete();
-            Assert.IsNull(P8AddinUser.FindByUserName(user.UserName));
+            Assert.IsNotNull(P8AddinUser.FindByUserName(user.UserName));
+            Assert.IsNotNull(P8AddinSession.FindBySessionId(other.SessionIdForWs));
         }
     }
 }

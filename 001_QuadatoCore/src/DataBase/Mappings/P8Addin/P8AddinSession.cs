@@ -70,9 +70,9 @@ namespace Quadato.Core.DataBase.Mappings.P8Addin
 		}
 		
 		/// <summary>
-		/// With Cascade Delete on this reference, deleting a session also deletes its user row.
+		/// Deleting a session leaves its user row, with the user's other sessions and macro files.
 		/// </summary>
-		[BelongsTo("id_p8_user", NotNull = true, Cascade=CascadeEnum.Delete)]
+		[BelongsTo("id_p8_user", NotNull = true)]
 		public virtual P8AddinUser User
 		{
 			get { return _user; }
