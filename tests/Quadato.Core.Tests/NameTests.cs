@@ -85,5 +85,25 @@ namespace Quadato.Core.Tests
             Assert.AreEqual(PlugName.ManufacturerTalsania, Manufacturer.TalsaniaManufacturer.ManufacturerName);
             Assert.AreEqual(poleType.IdPoleType, PoleType.FindMaxMininThickness(0.5, 2.5).IdPoleType);
         }
+
+        [Test]
+        public void DeletingAPinLeavesTheTypesItSharesWithOtherPins()
+        {
+            string name = Catalogue.Unique("shared");
+            WireAttachementType wire = new WireAttachementType { WireAttachementTypeName = name };
+            wire.Create();
+            PinShapeType shape = new PinShapeType { PinShapeTypeName = name };
+            shape.Create();
+            MaterialTypePin material = new MaterialTypePin { PinShapeTypeName = name };
+            material.Create();
+            ManufacturerPlugType plugType = Catalogue.PlugType();
+            foreach (string number in new[] { "P1", "P2" })
+                new Pin { ManufacturerPlugType = plugType, ArticleNumber = number, MaterialNumber = number,
+                    WireAttachementType = wire, PinShapeType = shape, MaterialTypePin = material }.Create();
+            Pin.FindAllFromManufacturer(plugType)[0].Delete();
+            Assert.IsNotNull(WireAttachementType.FindByTypeName(name));
+            Assert.IsNotNull(PinShapeType.FindByShapeName(name));
+            Assert.IsNotNull(MaterialTypePin.FindByShapeName(name));
+        }
     }
 }

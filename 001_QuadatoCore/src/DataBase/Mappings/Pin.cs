@@ -76,11 +76,10 @@ namespace Quadato.Core.DataBase.Mappings
         /// <summary>
         /// Wire attachement type.
         /// </summary>
-        [BelongsTo("id_wire_attachement_type", NotNull = false, Cascade = CascadeEnum.Delete)]
+        [BelongsTo("id_wire_attachement_type", NotNull = false)]
         public virtual WireAttachementType WireAttachementType
         {
-            // Cascade delete: deleting this pin also deletes the referenced WireAttachementType
-            // row.
+            // A shared lookup row: deleting this pin leaves the WireAttachementType row in place.
             get { return _wireAttachementType; }
             set { _wireAttachementType = value; }
         }
@@ -88,10 +87,10 @@ namespace Quadato.Core.DataBase.Mappings
         /// <summary>
         /// Pin shape type.
         /// </summary>
-        [BelongsTo("id_pin_shape_type", NotNull = false, Cascade = CascadeEnum.Delete)]
+        [BelongsTo("id_pin_shape_type", NotNull = false)]
         public virtual PinShapeType PinShapeType
         {
-            // Cascade delete: deleting this pin also deletes the referenced PinShapeType row.
+            // A shared lookup row: deleting this pin leaves the PinShapeType row in place.
             get { return _pinShapeType; }
             set { _pinShapeType = value; }
         }
@@ -110,10 +109,10 @@ namespace Quadato.Core.DataBase.Mappings
         /// <summary>
         /// Material type pin.
         /// </summary>
-        [BelongsTo("id_material_type_pin", NotNull = false, Cascade = CascadeEnum.Delete)]
+        [BelongsTo("id_material_type_pin", NotNull = false)]
         public virtual MaterialTypePin MaterialTypePin
         {
-            // Cascade delete: deleting this pin also deletes the referenced MaterialTypePin row.
+            // A shared lookup row: deleting this pin leaves the MaterialTypePin row in place.
             get { return _materialTypePin; }
             set { _materialTypePin = value; }
         }
