@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using Castle.ActiveRecord;
 using NUnit.Framework;
 using Quadato.Core.Api;
 using Quadato.Core.Api.QueryParams;
@@ -163,6 +164,21 @@ namespace Quadato.Core.Tests
             Assert.AreEqual(2.5, Clamp.FindByValues(clampNumber, "K1").MaxWireSize);
             Assert.IsNull(Clamp.FindByValues(clampNumber, "K2"));
             Assert.IsTrue(Clamp.FindAll().Any(c => c.ArticleNumber == clampNumber));
+        }
+
+        [Test]
+        public void AClampAndAnAccessoryLinkedOnBothSidesAreLinkedOnce()
+        {
+            ClampAccessory accessory = new ClampAccessory { ArticleNumber = Catalogue.Unique("accessory") };
+            using (new TransactionScope())
+            {
+                Clamp clamp = new Clamp { ArticleNumber = Catalogue.Unique("clamp"), MaterialNumber = "K3" };
+                clamp.ClampAccessories.Add(accessory);
+                accessory.Clamps.Add(clamp);
+                clamp.Create();
+            }
+            using (new TransactionScope())
+                Assert.AreEqual(1, ((ClampAccessory)ActiveRecordBase.FindByPrimaryKey(typeof(ClampAccessory), accessory.IdClampAccessory)).Clamps.Count);
         }
 
         [Test]

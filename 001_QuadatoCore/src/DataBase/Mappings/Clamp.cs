@@ -131,7 +131,8 @@ namespace Quadato.Core.DataBase.Mappings
 		/// Gets or sets the ClampAccessory's.
 		/// </summary>
 		/// <value>The Clamp Accessory's.</value>
-		[HasAndBelongsToMany(typeof(ClampAccessory), Lazy = false, Table = "[sx_clamp_accessory]", ColumnKey = "id_clamp", ColumnRef = "id_accessory", Inverse = false, Cascade = ManyRelationCascadeEnum.SaveUpdate)]
+		/// <remarks>Inverse: the accessory's Clamps own the sx_clamp_accessory rows, so each link is written once.</remarks>
+		[HasAndBelongsToMany(typeof(ClampAccessory), Lazy = false, Table = "[sx_clamp_accessory]", ColumnKey = "id_clamp", ColumnRef = "id_accessory", Inverse = true, Cascade = ManyRelationCascadeEnum.SaveUpdate)]
 		public virtual IList ClampAccessories
 		{
 			get { return _clampAccessories; }
