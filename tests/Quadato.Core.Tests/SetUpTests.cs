@@ -1,4 +1,7 @@
 using System;
+using System.Collections;
+using System.Reflection;
+using Castle.ActiveRecord;
 using Castle.ActiveRecord.Framework.Config;
 using NUnit.Framework;
 using Quadato.Core.DataBase;
@@ -14,6 +17,25 @@ namespace Quadato.Core.Tests
             Assert.IsTrue(DataMappingInitializer.IsInitialized);
             Assert.Throws<InvalidOperationException>(() => DataMappingInitializer.Init(new InPlaceConfigurationSource()));
             Assert.Throws<ArgumentNullException>(() => DataMappingInitializer.Init(null));
+        }
+
+        [Test]
+        public void AFailedSetUpLeavesTheInitializerNotSetUp()
+        {
+            FieldInfo instance = typeof(DataMappingInitializer).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static);
+            object initialized = instance.GetValue(null);
+            instance.SetValue(null, null);
+            try
+            {
+                InPlaceConfigurationSource source = new InPlaceConfigurationSource();
+                source.Add(typeof(ActiveRecordBase), new Hashtable { { "dialect", "NoSuchDialect" } });
+                Assert.Catch(() => DataMappingInitializer.Init(source));
+                Assert.IsFalse(DataMappingInitializer.IsInitialized);
+            }
+            finally
+            {
+                instance.SetValue(null, initialized);
+            }
         }
 
         [Test]

@@ -45,7 +45,7 @@ namespace Quadato.Core.DataBase
 		{
 			if (configurationSource == null)
 				throw new System.ArgumentNullException("configurationSource");
-			// A second call throws, even if the first call's database setup failed.
+			// A second call throws once a first call's database setup succeeded.
 			if (_instance != null)
 				throw new InvalidOperationException(
 					"DataMappingInitializer already initialized.");
@@ -115,9 +115,10 @@ namespace Quadato.Core.DataBase
 			}
 			catch (Exception ex)
 			{
-				// Setup errors are written to the console and not rethrown, so Init still
-				// completes and marks the initializer as set up.
+				// Setup errors are written to the console and rethrown, so Init fails and the
+				// initializer stays not set up.
 				Console.WriteLine(ex);
+				throw;
 			}
 		}
 
