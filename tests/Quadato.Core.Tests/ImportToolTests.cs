@@ -46,13 +46,16 @@ namespace Quadato.Core.Tests
             import.ImportFile(Workbooks.Write("Daldelio_power.xlsx", "Kontakt", "ArtNumber|Size"), console, 0, 1);
             Assert.IsInstanceOf<DaldelioPowerBaseTypes>(GeneralBaseTypes.CurrentType);
             import.proceedSheetCodierung(sheet, "Daldelio_power.xlsx");
+            import.ImportFile(Workbooks.Write("Daldelio_power_size_1_5_and_3.xlsx", "Kontakt", "ArtNumber|Size"), console, 0, 1);
+            import.proceedSheetKontakte(sheet, "Daldelio_power_size_1_5_and_3.xlsx");
             import.ImportFile(Workbooks.Write("Other.xlsx", "Kontakt", "ArtNumber|Size"), console, 0, 1);
             Assert.IsNull(GeneralBaseTypes.CurrentType);
             import.proceedSheetGehause(sheet, "Other.xlsx");
             // Ilme's contact sheet is read by the override (which reads nothing), the unknown maker's only logged.
             CollectionAssert.AreEqual(new[] {
                 "[Harting.xls] Please implement method 'proceedRowsHartingForKontakte' in ConnectionBlockPin class.",
-                "[Daldelio_power.xlsx] Please implement method 'proceedRowsDaldelioForCodierung' in ConnectionBlockPin class." }, console.Messages);
+                "[Daldelio_power.xlsx] Please implement method 'proceedRowsDaldelioForCodierung' in ConnectionBlockPin class.",
+                "[Daldelio_power_size_1_5_and_3.xlsx] Please implement method 'proceedRowsDaldelioForKontakte' in ConnectionBlockPin class." }, console.Messages);
             Assert.Throws<FileNotFoundException>(() => import.ImportFile(Path.Combine(Workbooks.Folder, "none.xls"), console, 0, 1));
             Assert.AreEqual("Red+blue", BaseTable.TrimFirstUpperLetter(" RED+Blue "));
             Assert.AreEqual(10.5, import.ConvertThicknessToDouble("10,5 mm"));

@@ -95,8 +95,8 @@ namespace Quadato.Core.DataBase.Import
                     GeneralBaseTypes.CurrentType = new ImportClasses.Daldelio.DaldelioPowerBaseTypes();
                     GeneralBaseTypes.CurrentType.CreateBaseTypes();
                     break;
-                // This key gets power base types. The proceedSheet switches do not list this key,
-                // so its sheets reach the QPinLog error branch.
+                // This key gets power base types, and the proceedSheet switches send its sheets to
+                // the power handlers.
                 case "daldelio_power_size_1_5_and_3":
                     ImportClasses.Daldelio.DaldelioPowerBaseTypes t = new ImportClasses.Daldelio.DaldelioPowerBaseTypes();
                     GeneralBaseTypes.CurrentType = t;
@@ -221,9 +221,9 @@ namespace Quadato.Core.DataBase.Import
             if (aThickness.Length == 0)
                 return 0.0;
 
-            // No culture is passed here, so the current thread culture decides the decimal
-            // separator. Under a comma culture, "0,5" parses as 0.5.
-            double dblval = System.Convert.ToDouble(aThickness);
+            // As in ConvertThicknessToDouble, a comma becomes a point and the invariant culture
+            // parses it, so "0,5" is 0.5 whatever the thread culture is.
+            double dblval = System.Convert.ToDouble(aThickness.Replace(",", "."), CultureInfo.InvariantCulture);
 
             return dblval;
         }
@@ -242,6 +242,7 @@ namespace Quadato.Core.DataBase.Import
                     return;
 
                 case "daldelio_power":
+                case "daldelio_power_size_1_5_and_3":
                     proceedRowsDaldelioPowerForKontakt (aDataTable, aFileName);
                     return;
 
@@ -277,6 +278,7 @@ namespace Quadato.Core.DataBase.Import
                     return;
 
                 case "daldelio_power":
+                case "daldelio_power_size_1_5_and_3":
                     proceedRowsDaldelioPowerForKontakteinsatz (aDataTable, aFileName);
                     return;
 
@@ -312,6 +314,7 @@ namespace Quadato.Core.DataBase.Import
                     return;
 
                 case "daldelio_power":
+                case "daldelio_power_size_1_5_and_3":
                     proceedRowsDaldelioPowerForIsolierkyrper (aDataTable, aFileName);
                     return;
 
@@ -345,6 +348,7 @@ namespace Quadato.Core.DataBase.Import
                     return;
 
                 case "daldelio_power":
+                case "daldelio_power_size_1_5_and_3":
                     proceedRowsDaldelioPowerForKontakte (aDataTable, aFileName);
                     return;
 
@@ -379,6 +383,7 @@ namespace Quadato.Core.DataBase.Import
                     return;
 
                 case "daldelio_power":
+                case "daldelio_power_size_1_5_and_3":
                     proceedRowsDaldelioPowerForGehause (aDataTable, aFileName);
                     return;
 
@@ -413,6 +418,7 @@ namespace Quadato.Core.DataBase.Import
                     return;
 
                 case "daldelio_power":
+                case "daldelio_power_size_1_5_and_3":
                     proceedRowsDaldelioPowerForHauben(aDataTable, aFileName);
                     return;
 
@@ -447,6 +453,7 @@ namespace Quadato.Core.DataBase.Import
                     return;
 
                 case "daldelio_power":
+                case "daldelio_power_size_1_5_and_3":
                     proceedRowsDaldelioPowerForEinSatze(aDataTable, aFileName);
                     return;
 
@@ -481,6 +488,7 @@ namespace Quadato.Core.DataBase.Import
                     return;
 
                 case "daldelio_power":
+                case "daldelio_power_size_1_5_and_3":
                     proceedRowsDaldelioPowerForCodierung(aDataTable, aFileName);
                     return;
 
