@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using NUnit.Framework;
@@ -50,6 +51,14 @@ namespace Quadato.Core.Tests
 			property.SetComparer(Item.CompareFloatNumbers);
 			property.Items = new List<Item> { new Item(1, "x", true), new Item(2, "2.5", true), new Item(3, "-1", true) };
 			CollectionAssert.AreEqual(new[] { "-1", "2.5", "x" }, names(property.Items));
+			// Assigning items replaces the old ones, also when the list is the property's own.
+			property.Items = property.Items;
+			CollectionAssert.AreEqual(new[] { "-1", "2.5", "x" }, names(property.Items));
+			// Two names that are no numbers compare as text, and a name equals itself.
+			Item x = property.Items[2], y = new Item(4, "y", true);
+			Assert.AreEqual(0, Item.CompareFloatNumbers(x, x));
+			Assert.AreEqual(-1, Math.Sign(Item.CompareFloatNumbers(x, y)));
+			Assert.AreEqual(1, Math.Sign(Item.CompareFloatNumbers(y, x)));
 
 			property = new Property("types");
 			property.Items = new List<Item> { new Item(2, "a", true), new Item(1, "b", true), new Item(1, "a", true) };

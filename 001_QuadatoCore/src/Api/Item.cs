@@ -131,9 +131,8 @@ namespace Quadato.Core.Api
                 ystr = itemY._itemName.Replace(LanguageManager.NotTranslatedStringPrefix, "");
             }
 
-            // An unparsable x sorts after everything, and otherwise an unparsable y sorts first;
-            // two unparsable names return 1 both ways, so the order is not symmetric.
-            if (!double.TryParse(xstr, out x)) return 1;
+            // An unparsable name sorts after every number; two unparsable names compare as text.
+            if (!double.TryParse(xstr, out x)) return double.TryParse(ystr, out y) ? 1 : string.Compare(xstr, ystr);
             if (!double.TryParse(ystr, out y)) return -1;
 
             double res = x - y;

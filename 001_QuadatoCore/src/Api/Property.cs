@@ -43,7 +43,8 @@ namespace Quadato.Core.Api
 					_items = new List<Item>();
 					return;
 				}
-				// copy new content
+				// copy new content into a new list, which replaces the old items
+				_items = new List<Item>();
 				foreach (Item property in value)
 				{
 					this._items.Add(new Item(property));
