@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using NUnit.Framework;
@@ -36,12 +37,13 @@ namespace Quadato.Core.Tests
 			Assert.IsTrue(bridge.Equals(new Bridge(2, 5)));
 			Assert.IsFalse(bridge.Equals(new Bridge(2, 6)));
 			Assert.IsFalse(bridge.Equals(null));
+			Assert.AreEqual(1, new HashSet<Bridge> { bridge, new Bridge(2, 5) }.Count);
 		}
 
 		[Test]
 		public void PlugArticleNumbersGetTheManufacturerPrefix()
 		{
-			Assert.AreEqual("HAR.HAR.7", new PlugArticle("Harting", "HAR.7", PlugArticleType.Casing).ArticleNumber);
+			Assert.AreEqual("HAR.7", new PlugArticle("Harting", "HAR.7", PlugArticleType.Casing).ArticleNumber);
 			Assert.AreEqual("UNK.7", new PlugArticle("harting", "7", PlugArticleType.Pins).ArticleNumber);
 
 			PlugArticle article = new PlugArticle();

@@ -87,9 +87,16 @@ namespace Quadato.Core.Api.P8
 		/// <returns></returns>
 		public bool Equals(Bridge other)
 		{
-			// Equality compares only the two indexes; GetHashCode is not overridden here, so
-			// hashed collections fall back to reference hashing.
+			// Equality compares only the two indexes, and so does GetHashCode.
 			return other != null && this._firstTerminalIndex == other.FirstTerminalIndex && this._secondTerminalIndex == other._secondTerminalIndex;
+		}
+
+		/// <summary>
+		/// Hash code of the two indexes, so equal bridges hash alike.
+		/// </summary>
+		public override int GetHashCode()
+		{
+			return this._firstTerminalIndex ^ (this._secondTerminalIndex << 16);
 		}
 
 		#endregion

@@ -22,9 +22,8 @@ namespace Quadato.Core.Api.P8MacroConfig
         public PlugArticle(string manufacturer, string articleNumber, PlugArticleType articleType)
         {
             _manufacturer = manufacturer;
-            // Prefixes unconditionally, unlike the setters: ("Harting", "HAR.7") gives
-            // "HAR.HAR.7".
-            _articleNumber = PlugArticle.getArticleWithManufacturerPrefix(manufacturer, articleNumber);
+            // Prefixed as the setters do: ("Harting", "HAR.7") stays "HAR.7".
+            ArticleNumber = articleNumber;
             _type = articleType;
         }
 
