@@ -175,6 +175,10 @@ namespace Quadato.Core.Tests
 			CollectionAssert.AreEqual(new[] { "Box", "Below", "Photo" }, shapes.Select(s => s.Name));
 			Assert.AreEqual("Casing", ((XSSFSimpleShape)shapes[0]).Text);
 			Assert.AreEqual(10, ((XSSFPicture)shapes[2]).GetImageDimension().Width);
+			// Unscaled, a picture fills the box.
+			Shape filled = ExcelTools.InsertPicture(worksheet, "Box", tall, "Filled", false);
+			Assert.AreEqual(box.Width, filled.Width, 0.5);
+			Assert.AreEqual(box.Height, filled.Height, 0.5);
 		}
 
 		private string picture(string name, int width, int height)

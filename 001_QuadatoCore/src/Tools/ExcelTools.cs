@@ -771,8 +771,8 @@ namespace Quadato.Core.Tools
 			// measuring code
 			using (QPinLogTimeSpan timeElapsed = new QPinLogTimeSpan("ExcelTools.InsertPicture: '{0}' at '{1}'.", imageFileName, newPictureElementName))
 			{
-				// determine size ratio
-				float ratio = 1;
+				// determine size ratio: without scaling, the target box's own, so the picture fills it
+				float ratio = targetRectangle.Height / targetRectangle.Width;
 				timeElapsed.LogCurrentState("Ratio");
 				if (scaleImage)
 				{
@@ -797,8 +797,8 @@ namespace Quadato.Core.Tools
 
 				// This fits the picture inside the target while keeping the ratio. For example, a
 				// 100x100 target with ratio 2 gives a newWidth of 50, which fits, so the picture
-				// becomes 50 wide and 100 high. Without scaling the ratio stays 1, so the result
-				// is a square.
+				// becomes 50 wide and 100 high. Without scaling the ratio is the target's, so the
+				// result is the target box.
 				if (ratio > 1.0F)
 				{
 					// height * width = newWidth
