@@ -214,7 +214,7 @@ namespace Quadato.Core.Tests
                 "Gehause", "ArtNumber|MatNumber|Size|ShapeType|MinHole|MaxHole|Picture|ConnectionBlockId|MountTypeParam0|MountTypeParam1|PinCountVariants",
                 "P9|709|1|Gerade|||p9.gif|1|1|1|10",
                 "Einsatze", "RefId|ArtNumber|MatNumber|PoleCount|PoleFileName|Picture|IsMale|PinIds", "1|CNE 10 M|201|10|e|e.gif|1|");
-            Importer(Files[0], broken).Start(null);
+            Assert.Catch(() => Importer(Files[0], broken).Start(null));
             Assert.AreEqual(before, Counts(Family(new DataBase.Import.ImportClasses.Ilme.IlmeBaseType())));
             Assert.IsNotNull(Stored("Q1"));
             Assert.IsNull(Stored("P9"));

@@ -584,7 +584,14 @@ namespace Quadato.Core.Tools
 				return;
 			}
 
-			process.Kill();
+			// Excel may finish exiting after the check; Kill then throws InvalidOperationException.
+			try
+			{
+				process.Kill();
+			}
+			catch( InvalidOperationException )
+			{
+			}
 		}
 
 		

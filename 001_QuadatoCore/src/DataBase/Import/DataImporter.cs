@@ -70,8 +70,8 @@ namespace Quadato.Core.DataBase.Import
         }
         
         /// <summary>
-        /// Everything runs in one transaction scope. Any exception is logged and rolls back the
-        /// whole import, including the table removal, and is not rethrown to the caller.
+        /// Everything runs in one transaction scope. Any exception is logged, rolls back the
+        /// whole import, including the table removal, and is rethrown to the caller.
         /// </summary>
         public void Start(IConsole aConsole)
         {
@@ -130,6 +130,7 @@ namespace Quadato.Core.DataBase.Import
                 {
                     QPinLog.Error("Import fails. ", aE);                                        
                     scope.VoteRollBack();
+                    throw;
                 }
             }
         }

@@ -32,10 +32,8 @@ namespace Quadato.Core.DataBase.Mappings
             foreach (var pair in fieldToProperty)
             {
                 FieldInfo fieldInfo = pair.Key;
-                // IsSubclassOf is true only for classes, and IList is an interface, so this branch
-                // is taken only if the field's type inherits a class named IList. An IList field
-                // usually takes the simple path and is stored as one value.
-                if (fieldInfo.FieldType.IsSubclassOf(typeof(IList)))
+                // A field whose type is or implements IList is read back element by element.
+                if (typeof(IList).IsAssignableFrom(fieldInfo.FieldType))
                     retrieveArrayField(fieldInfo, info);
                 else
                     retrieveSimpleField(fieldInfo, info);
@@ -79,7 +77,7 @@ namespace Quadato.Core.DataBase.Mappings
                 // The value is read through the property, not the field, so a lazy NHibernate
                 // proxy loads its real data before it is stored.
                 object value = pair.Value.GetValue(this, null);
-                if (fieldInfo.FieldType.IsSubclassOf(typeof(IList)))
+                if (typeof(IList).IsAssignableFrom(fieldInfo.FieldType))
                     storeArrayField(fieldInfo, (IList)value, info, context);
                 else
                     storeSimpleField(fieldInfo, value, info, context);

@@ -35,12 +35,11 @@ namespace Quadato.Core.DataBase.Mappings
         }
 
         /// <summary>
-        /// Hash code comes from the base and not from the texts compared in Equals, so equal
-        /// instances may hash differently in dictionaries and sets.
+        /// Hash code of the texts compared in Equals, so equal instances hash alike.
         /// </summary>
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return (_default + "\n" + _de + "\n" + _en).GetHashCode();
         }
 
         /// <summary>

@@ -21,9 +21,9 @@ namespace Quadato.Core.DataBase.Import.ImportClasses.Language_support
         public static void Serialize(List<LanguageStringTranslation> StringTable, string FileName)
         {
 
-            // FileMode.Create overwrites any existing file with the same name.
-            System.IO.FileStream fs = new System.IO.FileStream(FileName, System.IO.FileMode.Create);
-
+            // FileMode.Create overwrites any existing file with the same name; the file is closed
+            // also when serialization throws.
+            using (System.IO.FileStream fs = new System.IO.FileStream(FileName, System.IO.FileMode.Create))
             if (fs != null)
             {
                 XmlSerializer mySerializer = new XmlSerializer(typeof(List<LanguageStringTranslation>));
@@ -39,8 +39,8 @@ namespace Quadato.Core.DataBase.Import.ImportClasses.Language_support
             // Construct an instance of the XmlSerializer with the type
             // of object that is being deserialized.
             XmlSerializer mySerializer = new XmlSerializer(typeof(List<LanguageStringTranslation>));
-            // To read the file, create a FileStream.
-            System.IO.FileStream myFileStream = new System.IO.FileStream(FileName, System.IO.FileMode.Open);
+            // To read the file, create a FileStream, closed also when deserialization throws.
+            using (System.IO.FileStream myFileStream = new System.IO.FileStream(FileName, System.IO.FileMode.Open))
             if (myFileStream != null)
             {
                 System.Xml.XmlReaderSettings settings = new System.Xml.XmlReaderSettings();
