@@ -89,6 +89,29 @@ namespace Quadato.Utils.Core.Tests
     }
 
     [Test]
+    public void ListsKeepRecordingWhenTheirUndoStepsAreDisposed()
+    {
+      var model = new TestModel("m");
+      var list = new UndoRedoArrayList(model);
+      var transactionList = new TransactionUndoRedoArrayList(model);
+      list.Add("a");
+      list.SetRange(0, new[] { "b" });
+      for (int i = 0; i < 2; i++)
+      {
+        using (var transaction = new GoliatTransaction(model, "add"))
+        {
+          transaction.Begin();
+          transactionList.Add("c");
+          transaction.Commit();
+        }
+        foreach (IDisposable step in UndoRedo.GetUndoSteps(model))
+          step.Dispose();
+      }
+      list.Add("d");
+      Assert.AreEqual(5, UndoRedo.GetUndoSteps(model).Length);
+    }
+
+    [Test]
     public void TransactionUndoRedoArrayListMakesOneUndoStepPerCommittedTransaction()
     {
       var model = new TestModel("m");
@@ -199,6 +222,29 @@ namespace Quadato.Utils.Core.Tests
       collection.Add(new TestItem(2));
       Assert.AreEqual(2, collection.Count);
       Assert.AreEqual(0, UndoRedo.GetUndoSteps(model).Length);
+    }
+
+    [Test]
+    public void CollectionsDisposedWithAPendingSnapshotDisposeOnlyTheItemsTheyNoLongerHold()
+    {
+      var model = new TestModel("m");
+      var items = new[] { new TestItem(1), new TestItem(2), new TestItem(3), new TestItem(4), new TestItem(5), new TestItem(6) };
+      var collection = new TransactionUndoRedoCollection<TestItem>(model, new[] { items[0], items[1] }, Goliat.Instance);
+      var transactionList = new TransactionUndoRedoArrayList(model, new[] { items[2], items[3] });
+      var list = new UndoRedoArrayList(model);
+      list.AddRange(new[] { items[4], items[5] });
+      list.CreateSnapshot();
+      list.Remove(items[5]);
+      using (var transaction = new GoliatTransaction(model))
+      {
+        transaction.Begin();
+        collection.Remove(items[1]);
+        transactionList.Remove(items[3]);
+        collection.Dispose();
+        transactionList.Dispose();
+        list.Dispose();
+      }
+      Assert.AreEqual("False,True,False,True,False,True", string.Join(",", Array.ConvertAll(items, i => i.Disposed)));
     }
 
     [Test]

@@ -563,12 +563,13 @@ namespace Quadato.Utils.Core.Collections
 				DetachFromTransactionManager ();
 				if (_snapshot != null)
 				{
-					// Model items in the snapshot are disposed here. On the finalizer path only
-					// the references are dropped.
+					// Model items held only by the snapshot are disposed here; items still in the
+					// list are left to their owner. On the finalizer path only the references are
+					// dropped.
 					foreach (object o in _snapshot)
 					{
 						IModelItem modelItem = o as IModelItem;
-						if (modelItem != null)
+						if (modelItem != null && !Contains (modelItem))
 							modelItem.Dispose ();
 					}
 				}

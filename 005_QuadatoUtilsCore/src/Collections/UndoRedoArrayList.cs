@@ -288,11 +288,12 @@ namespace Quadato.Utils.Core.Collections
 		{
 			if (disposing && _snapshot != null)
 			{
-				// Model items in a snapshot that was not released are disposed with the list.
+				// Model items held only by a snapshot that was not released are disposed with the
+				// list; items still in the list are left to their owner.
 				foreach (object o in _snapshot)
 				{
 					IModelItem modelItem = o as IModelItem;
-					if (modelItem != null)
+					if (modelItem != null && !Contains (modelItem))
 						modelItem.Dispose ();
 				} // foreach
 			} // if

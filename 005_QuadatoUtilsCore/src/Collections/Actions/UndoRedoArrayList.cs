@@ -89,17 +89,11 @@ namespace Quadato.Utils.Core.Collections.Actions
 
 
     /// <summary>
-    /// The action disposes the list it was given, so every action created on one list disposes that
-    /// same list.
+    /// The list belongs to its owner and to the other actions on it, so the action only drops its
+    /// references and leaves the list alone.
     /// </summary>
     protected override void Dispose(bool disposing)
     {
-      if (disposing)
-      {
-        if (_list != null)
-          _list.Dispose();
-      }
-
       _list = null;
       _element = null;
     }
@@ -201,12 +195,6 @@ namespace Quadato.Utils.Core.Collections.Actions
 
     protected override void Dispose(bool disposing)
     {
-      if (disposing)
-      {
-        if (_list != null)
-          _list.Dispose();
-      }
-
       _list = null;
       _elements = null;
     }
@@ -297,12 +285,6 @@ namespace Quadato.Utils.Core.Collections.Actions
 
     protected override void Dispose(bool disposing)
     {
-      if (disposing)
-      {
-        if (_list != null)
-          _list.Dispose();
-      }
-
       _list = null;
       _element = null;
     }
@@ -405,12 +387,6 @@ namespace Quadato.Utils.Core.Collections.Actions
 
     protected override void Dispose(bool disposing)
     {
-      if (disposing)
-      {
-        if (_list != null)
-          _list.Dispose();
-      }
-
       _list = null;
       _elements = null;
     }
@@ -498,13 +474,6 @@ namespace Quadato.Utils.Core.Collections.Actions
 
     protected override void Dispose(bool disposing)
     {
-      if (disposing)
-      {
-        if (_list != null)
-        {
-          _list.Dispose();
-        }
-      }
       _list = null;
       _new = null;
       _old = null;

@@ -106,13 +106,8 @@ namespace Quadato.Utils.Core.Collections.Actions
         /// <param name="disposing"><i>true</i> if the resources should also be released, otherwise <i>false</i>.</param>
         protected override void Dispose(bool disposing)
         {
-            // The list is disposed only on explicit disposal, but the fields are cleared either
-            // way, so undo and redo cannot run afterwards.
-            if(disposing)
-            {
-                if (_list != null)
-                    _list.Dispose();
-            }
+            // The list belongs to its owner and the other actions on it, so only the fields are
+            // cleared; undo and redo cannot run afterwards.
             _list = null;
             _new = null;
             _old = null;

@@ -82,17 +82,11 @@ namespace Quadato.Utils.Core.Collections.Actions
     #endregion
 
     /// <summary>
-    /// The action owns the list and disposes it, so the list must not be used once this action is
-    /// disposed.
+    /// The list belongs to its owner and the other actions on it, so only the references are
+    /// dropped.
     /// </summary>
     protected override void Dispose(bool disposing)
     {
-      if (disposing)
-      {
-        if (_list != null)
-          _list.Dispose();
-      }
-
       _list = null;
       _new = null;
       _old = null;

@@ -691,7 +691,8 @@ namespace Quadato.Utils.Core.Collections.Generic
                     // Items held only by a pending snapshot are disposed. Items still in the
                     // collection are left to their owner.
                     foreach (T item in _snapshot)
-                        item.Dispose();
+                        if (!Contains(item))
+                            item.Dispose();
                 }
             }
 
