@@ -300,18 +300,19 @@ namespace Quadato.Utils.Core.Tests
     }
 
     [Test]
-    public void OrderedDictionaryRefusesBadKeysAndIsInvalidAfterAFailedChange()
+    public void OrderedDictionaryRefusesBadKeysAndIndexesAndStaysUsable()
     {
       var dictionary = new OrderedDictionary<string, int>();
       dictionary.Add("a", 1);
       Assert.Throws<ArgumentNullException>(() => dictionary.Add(null, 1));
-      Assert.Throws<InvalidOperationException>(() => dictionary.Add("b", 2));
-      var other = new OrderedDictionary<string, int>();
-      Assert.Throws<ArgumentOutOfRangeException>(() => other.Insert(1, "a", 1));
-      var valid = new OrderedDictionary<string, int>();
-      valid.Add("a", 1);
-      Assert.Throws<ArgumentException>(() => valid.Add("a", 2));
-      Assert.Throws<InvalidOperationException>(() => { var count = valid.Count; });
+      Assert.Throws<ArgumentNullException>(() => ((IDictionary<string, int>)dictionary)[null] = 1);
+      Assert.Throws<ArgumentNullException>(() => dictionary.Remove((string)null));
+      Assert.Throws<ArgumentException>(() => dictionary.Add("a", 2));
+      Assert.Throws<ArgumentOutOfRangeException>(() => dictionary.Insert(2, "b", 2));
+      Assert.Throws<ArgumentOutOfRangeException>(() => dictionary.RemoveAt(1));
+      Assert.IsFalse(dictionary.Remove(new KeyValuePair<string, int>("a", 2)));
+      dictionary.Add("b", 2);
+      Assert.AreEqual("a,b", string.Join(",", dictionary.Keys));
     }
 
     [Test]

@@ -104,9 +104,9 @@ namespace Quadato.Utils.Core.Collections
 		public bool Contains(KeyValuePair<TKey, TValue> item)
 		{
 			if (this._isInvalid) ThrowHelper.ThrowInvalidOperationException(null);
-			// Only the key is tested; a pair with the same key and a different value still counts
-			// as contained.
-			return _dictionary.ContainsKey(item.Key);
+			// The key and the value are tested; a pair with the same key and a different value is
+			// not contained.
+			return ((ICollection<KeyValuePair<TKey, TValue>>) _dictionary).Contains(item);
 		}
 
 		/// <summary>Copies the elements of the <see cref="T:System.Collections.Generic.ICollection`1" /> to an 
@@ -139,12 +139,12 @@ namespace Quadato.Utils.Core.Collections
 			{
 				if (this._isInvalid) ThrowHelper.ThrowInvalidOperationException(null);
 
+				// The key and the value are compared, so a pair with a matching key and a different
+				// value is not removed. A null key throws here and leaves the collection valid.
+				if (!Contains(item)) return false;
+
 				try
 				{
-					// Only the key is compared; the value in item is ignored, so a pair with a
-					// matching key and a different value is still removed.
-					if (!_dictionary.ContainsKey(item.Key)) return false;
-
 					var result = _dictionary.Remove(item.Key);
 					// Linear scan to find the pair's position, so removal costs O(n) in the number
 					// of entries. Keys are compared with Equals on the key, which throws
@@ -260,10 +260,10 @@ namespace Quadato.Utils.Core.Collections
 
 			lock (_syncRoot)
 			{
+				if (!_dictionary.ContainsKey(key)) return false;
+
 				try
 				{
-					if (!_dictionary.ContainsKey(key)) return false;
-
 					var result = _dictionary.Remove(key);
 					for (var i = 0; i < _list.Count; i++)
 					{
@@ -336,12 +336,12 @@ namespace Quadato.Utils.Core.Collections
 				{
 					if (this._isInvalid) ThrowHelper.ThrowInvalidOperationException(null);
 
+					// The dictionary is written first, where a null key throws and leaves the
+					// collection valid; the loop below then either replaces the pair at its
+					// existing position, keeping the order, or appends a new key at the end.
+					_dictionary[key] = value;
 					try
 					{
-						// The dictionary is written first; the loop below then either replaces the
-						// pair at its existing position, keeping the order, or appends a new key
-						// at the end.
-						_dictionary[key] = value;
 						for (var i = 0; i < _list.Count; i++)
 						{
 							if (_list[i].Key.Equals(key))
@@ -423,11 +423,11 @@ namespace Quadato.Utils.Core.Collections
 
 			lock (_syncRoot)
 			{
+				// Reading the key first also validates the index; an index outside 0 to Count - 1
+				// throws here and leaves the collection valid.
+				var key = _list[index].Key;
 				try
 				{
-					// Reading the key first also validates the index; an index outside 0 to Count
-					// - 1 throws here, and the catch then marks the whole collection invalid.
-					var key = _list[index].Key;
 					_list.RemoveAt(index);
 					// The list entry is removed before the dictionary entry. Both must stay in
 					// step, since the Remove methods treat a key found in one store but not the
@@ -484,9 +484,9 @@ namespace Quadato.Utils.Core.Collections
 
 		#region helper
 		/// <summary>
-		/// Single path for every insertion, both Add overloads and Insert. It runs under _syncRoot,
-		/// and any exception here, including the argument checks, sets _isInvalid, so one rejected
-		/// key or bad index locks the whole collection against all later calls.
+		/// Single path for every insertion, both Add overloads and Insert. It runs under _syncRoot;
+		/// a rejected key or bad index throws before anything changes and leaves the collection
+		/// valid, any later exception sets _isInvalid.
 		/// </summary>
 		private void insert(int index, TKey key, TValue value)
 		{
@@ -494,18 +494,18 @@ namespace Quadato.Utils.Core.Collections
 			{
 				if (this._isInvalid) ThrowHelper.ThrowInvalidOperationException(null);
 
+				// Null check only for reference or nullable-style keys. For value types
+				// default(TKey) such as 0 is a legal key, so the IsValueType test keeps it
+				// from being rejected.
+				if (object.Equals(key, default(TKey)) && !typeof(TKey).IsValueType) ThrowHelper.ThrowArgumentNullException("key");
+				if (_dictionary.ContainsKey(key)) ThrowHelper.ThrowArgumentException("key", key);
+				// Valid range is 0 to Count inclusive, because inserting at Count appends. The
+				// message reports Count - 1 as the maximum, so with 3 items index 3 is
+				// accepted although the text says the maximum is 2.
+				if (!(index >= 0 && index <= _list.Count)) ThrowHelper.ThrowArgumentOutOfRange("index", index, 0, _list.Count - 1);
+
 				try
 				{
-					// Null check only for reference or nullable-style keys. For value types
-					// default(TKey) such as 0 is a legal key, so the IsValueType test keeps it
-					// from being rejected.
-					if (object.Equals(key, default(TKey)) && !typeof(TKey).IsValueType) ThrowHelper.ThrowArgumentNullException("key");
-					if (_dictionary.ContainsKey(key)) ThrowHelper.ThrowArgumentException("key", key);
-					// Valid range is 0 to Count inclusive, because inserting at Count appends. The
-					// message reports Count - 1 as the maximum, so with 3 items index 3 is
-					// accepted although the text says the maximum is 2.
-					if (!(index >= 0 && index <= _list.Count)) ThrowHelper.ThrowArgumentOutOfRange("index", index, 0, _list.Count - 1);
-
 					// The list is updated before the dictionary. If the list insert throws, the
 					// dictionary is untouched; the catch still marks the collection invalid either
 					// way.
