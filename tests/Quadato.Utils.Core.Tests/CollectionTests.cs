@@ -41,6 +41,7 @@ namespace Quadato.Utils.Core.Tests
       list.InsertRange(1, new[] { "x", "y" });
       list.RemoveRange(0, 2);
       list.Remove("a");
+      list.Remove("q");
       list.SetRange(0, new[] { "z" });
       list.Sort(StringComparer.Ordinal);
       list.Sort();
@@ -59,7 +60,7 @@ namespace Quadato.Utils.Core.Tests
       Assert.AreEqual("z,b", Join(list));
       UndoRedo.Undo(model);
       UndoRedo.Undo(model);
-      Assert.AreEqual("y,b,a", Join(list));
+      Assert.AreEqual("y,a,b", Join(list));
       Assert.AreEqual("|", UndoAllRedoAll(model, list));
     }
 

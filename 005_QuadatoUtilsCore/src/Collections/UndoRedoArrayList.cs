@@ -77,9 +77,13 @@ namespace Quadato.Utils.Core.Collections
 
 		public override void Remove (object obj)		 //implemented
 		{
-			if (IndexOf (obj) >= 0) base.RemoveAt (IndexOf (obj));
+			// An object not in the list records nothing; undo puts a removed one back at its index.
+			int index = IndexOf (obj);
+			if (index < 0)
+				return;
+			base.RemoveAt (index);
 			if (_addUndoRedoAction)
-				_undoRedoManager.Add (_model, new UndoRedoRemoveAction (this, -1, obj));
+				_undoRedoManager.Add (_model, new UndoRedoRemoveAction (this, index, obj));
 		} // Remove
 
 		public override void RemoveAt (int index)		//implemented
