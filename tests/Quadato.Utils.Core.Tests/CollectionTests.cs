@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using NUnit.Framework;
 using Quadato.Api.Core;
+using Quadato.Api.Core.Host;
 using Quadato.Utils.Core.Collections;
 using Quadato.Utils.Core.Collections.Generic;
 using Quadato.Utils.Core.Model.Transaction;
@@ -210,17 +211,20 @@ namespace Quadato.Utils.Core.Tests
     public void TransactionUndoRedoCollectionCreatedInATransactionOrDetachedRecordsNothing()
     {
       var model = new TestModel("m");
-      TransactionUndoRedoCollection<TestItem> collection;
+      var withoutUndo = new GoliatApplication { UndoRedoManager = null, TransactionManager = Goliat.TransactionManager };
+      TransactionUndoRedoCollection<TestItem> collection, unrecorded;
       using (var transaction = new GoliatTransaction(model, "create"))
       {
         transaction.Begin();
         collection = new TransactionUndoRedoCollection<TestItem>(model, Goliat.Instance);
+        unrecorded = new TransactionUndoRedoCollection<TestItem>(model, withoutUndo);
         collection.Add(new TestItem(1));
         transaction.Commit();
       }
       Assert.AreEqual(0, UndoRedo.GetUndoSteps(model).Length);
       collection.DetachFromTransactionManager();
       collection.Add(new TestItem(2));
+      unrecorded.Add(new TestItem(3));
       Assert.AreEqual(2, collection.Count);
       Assert.AreEqual(0, UndoRedo.GetUndoSteps(model).Length);
     }

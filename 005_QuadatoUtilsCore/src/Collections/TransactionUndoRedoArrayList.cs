@@ -421,6 +421,7 @@ namespace Quadato.Utils.Core.Collections
 			updateRevision ();
 			if (_canCreateSnapshot && _snapshot == null)
 			{
+				ValidateIsInTransaction ();
 				ArrayList snapshot = new ArrayList (this);
 				base.SetRange (index, c);
 				createSnapshot (snapshot);
@@ -546,13 +547,13 @@ namespace Quadato.Utils.Core.Collections
 
 		#region Private methods
 		/// <summary>
-		/// From here the collection takes snapshots like any other. Unlike EndUndoRedo, this checks
-		/// only the model, not the undo/redo manager.
+		/// From here the collection takes snapshots like any other. Like EndUndoRedo, this checks
+		/// the undo/redo manager and the model, so a detached collection stays detached.
 		/// </summary>
 		private void ClearCreatedInTransactionFlag ()
 		{
 			_createdInTransaction = false;
-			_canCreateSnapshot = (_model != null);
+			_canCreateSnapshot = (_undoRedoManager != null && _model != null);
 		}
 
 		private void Dispose (bool disposing)

@@ -668,13 +668,13 @@ namespace Quadato.Utils.Core.Collections.Generic
         #region Private methods
 
         /// <summary>
-        /// Unlike collectionSupportUndoRedo, this does not check the undo manager, so snapshots may
-        /// resume when only the model is set.
+        /// Snapshots resume only when an undo manager and a model are still present, so a detached
+        /// collection stays detached.
         /// </summary>
         private void ClearCreatedInTransactionFlag()
         {
             _createdInTransaction = false;
-            _canCreateSnapshot = _model != null;
+            _canCreateSnapshot = collectionSupportUndoRedo();
         }
 
         /// <summary>
