@@ -164,6 +164,7 @@ namespace Quadato.Utils.Core.Tests
       var options = new Options { Name = "n", Size = 4, Secret = "x" };
       var settings = new SimpleSettings("Simple", new SimpleSettings("Test", true));
       Assert.IsFalse(settings.Exists());
+      Assert.IsFalse(new SimpleSettings("Simple", new SimpleSettings("NoParent", true)).Exists());
       Assert.IsTrue(settings.Write(options));
       Assert.AreEqual("Test\\Simple", settings.Id.ToString());
       var read = new Options();
@@ -171,6 +172,10 @@ namespace Quadato.Utils.Core.Tests
       Assert.AreEqual("n 4 s", read.Name + " " + read.Size + " " + read.Secret);
       Assert.IsNull(OptionIO.ReadOption("Test\\Simple", "Secret", true));
       Assert.Throws<ArgumentException>(() => new SimpleSettings("a\\b", true));
+      var installed = new SimpleSettings("Installed", true);
+      installed.Install(new Options());
+      installed.Read(read);
+      Assert.AreEqual("default 1", read.Name + " " + read.Size);
 
       var dictionary = new DictionarySettings("Dictionary", false);
       dictionary.Install(options, "one");

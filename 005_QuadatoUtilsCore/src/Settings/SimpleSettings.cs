@@ -106,8 +106,8 @@ namespace Quadato.Utils.Core.Settings
 				if (item != null)
 				{
 					// Stored text is parsed with the invariant culture, matching Write, so values
-					// do not depend on the user's locale.
-					property.SetValue(a_object, converter.ConvertFromInvariantString((string)item.Value));
+					// do not depend on the user's locale; a raw value stored by Install is set as it is.
+					property.SetValue(a_object, item.Value is string ? converter.ConvertFromInvariantString((string)item.Value) : item.Value);
 				}
 			}
 
@@ -203,10 +203,10 @@ namespace Quadato.Utils.Core.Settings
 			{
 				// Only the parent's Id is used as a top-level category name, so for a grandchild
 				// the path "a\b" becomes one category name; with a_createIfNotFound false a
-				// missing parent yields null and the next line throws.
+				// missing parent yields null, and so does this category.
 				XmlConfigurationCategory cat = config.Categories[_parent.Id.ToString(), a_createIfNotFound];
 				System.Diagnostics.Debug.Assert(config != null);
-				return cat.Categories[_name, a_createIfNotFound];
+				return cat == null ? null : cat.Categories[_name, a_createIfNotFound];
 			}
 
 			return config.Categories[_name, a_createIfNotFound];
