@@ -60,21 +60,19 @@ namespace Quadato.Utils.Core
 
         //compare them
         int
-          stringsCompared,
-          intX, intY;
+          stringsCompared;
 
         // A numeric run compares by value only when both chunks are digits; a mixed pair falls
         // back to string comparison.
         if (char.IsDigit(charCollectionX[0]) && char.IsDigit(charCollectionY[0]))
         {
-          //if they are numbers, first convert them to proper numerical data types
-          intX = int.Parse(stringX);
-          // A run of digits whose value exceeds int.MaxValue makes int.Parse throw
-          // OverflowException.
-          intY = int.Parse(stringY);
+          //if they are numbers, drop the padding and leading zeros, so a run of any length compares
+          //by value: the longer run is the larger, runs of one length compare digit by digit
+          stringX = stringX.TrimEnd('\0').TrimStart('0');
+          stringY = stringY.TrimEnd('\0').TrimStart('0');
 
           //now compare the numbers
-          stringsCompared = intX.CompareTo(intY);
+          stringsCompared = stringX.Length != stringY.Length ? stringX.Length.CompareTo(stringY.Length) : string.CompareOrdinal(stringX, stringY);
         }
         else
         {

@@ -327,6 +327,7 @@ namespace Quadato.Utils.Core.Tests
       names.Sort(new AlphanumericStringComparer());
       Assert.AreEqual("a,b,item1,item1b,item2,item10", string.Join(",", names));
       Assert.Less(new AlphanumericStringComparer().Compare("x9y", "x10"), 0);
+      Assert.Less(new AlphanumericStringComparer().Compare("sn99999999999", "sn100000000000"), 0);
     }
   }
 }
