@@ -15,6 +15,7 @@ using Quadato.Utils.Core.Controls;
 using Quadato.Utils.Core.Diagnostics;
 using Quadato.Utils.Core.DllHelpers;
 using Quadato.Utils.Core.Events;
+using Quadato.Utils.Core.Forms;
 using Quadato.Utils.Core.Gui;
 using Quadato.Utils.Core.IO;
 using Quadato.Utils.Core.Mvp;
@@ -205,6 +206,23 @@ namespace Quadato.Utils.Core.Tests
         using (new WaitCursorHelper())
           Assert.AreEqual(Cursors.Hand, form.Cursor);
         Assert.AreEqual(Cursors.Hand, form.Cursor);
+      }
+    }
+
+    /// <summary>A minimized form is covered without a snapshot of its client area (BitBlt is Windows' own).</summary>
+    [Test]
+    public void PmtTopLevelFormOverlayEndsOnlyForTheTagThatStartedIt()
+    {
+      using (var form = new Form { WindowState = FormWindowState.Minimized })
+      {
+        PmtTopLevelForm.SuspendNormalRefreshing(form, "a");
+        Assume.That(form.OwnedForms.Length, Is.EqualTo(1));
+        PmtTopLevelForm.ResumeNormalRefreshing(form, "b");
+        PmtTopLevelForm.ResumeNormalRefreshing(form, "a");
+        PmtTopLevelForm.SuspendNormalRefreshing(form, "c");
+        Assert.AreEqual(1, form.OwnedForms.Length);
+        PmtTopLevelForm.ResumeNormalRefreshing(form, "c");
+        Assert.AreEqual(0, form.OwnedForms.Length);
       }
     }
 

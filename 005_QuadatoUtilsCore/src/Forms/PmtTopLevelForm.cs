@@ -144,8 +144,8 @@ namespace Quadato.Utils.Core.Forms
 	#region ResumeNormalRefreshing
 		/// <summary>
 		/// Only the caller passing the same tag object (compared by reference) that started the
-		/// overlay can end it. The overlay is disposed on every path once one exists, even when the
-		/// arguments do not match.
+		/// overlay can end it. The overlay is disposed once it has ended; a call whose arguments do
+		/// not match leaves it to its owner.
 		/// </summary>
 		public static void ResumeNormalRefreshing(Form formToHide, object tag)
 		{
@@ -188,8 +188,11 @@ namespace Quadato.Utils.Core.Forms
 			}
 			finally
 			{
-				_instance.Dispose();
-				_instance = null;
+				if( _pmtTopLevelFormTag == null )
+				{
+					_instance.Dispose();
+					_instance = null;
+				}
 			}
 		}
 	#endregion
@@ -212,6 +215,8 @@ namespace Quadato.Utils.Core.Forms
 			// Each device context must be released before its Graphics object is used again.
 			g.ReleaseHdc(hdcSrc);
 			g2.ReleaseHdc(hdcDest);
+			g2.Dispose();
+			g.Dispose();
 			
 			_instance.BackgroundImage = bmp;
 		}
