@@ -19,12 +19,17 @@ namespace Quadato.Utils.Core.Gui
       // Fills the icon bitmaps from the icon made from bmp. The hotspot values are then
       // overwritten.
       User32.GetIconInfo(intPtr, ref icon);
+      // The icon made from bmp is not needed once its bitmaps are filled in.
+      User32.DestroyIcon(intPtr);
       icon.xHotspot = xHotSpot;
       icon.yHotspot = yHotSpot;
       // With fIcon false, CreateIconIndirect builds a cursor instead of an icon, and only cursors
       // use the hotspot set above.
       icon.fIcon = false;
       intPtr = User32.CreateIconIndirect(ref icon);
+      // CreateIconIndirect copies the bitmaps, so the ones GetIconInfo made are freed.
+      Gdi32.DeleteObject(icon.hbmMask);
+      Gdi32.DeleteObject(icon.hbmColor);
       return new System.Windows.Forms.Cursor(intPtr);
     }
   }

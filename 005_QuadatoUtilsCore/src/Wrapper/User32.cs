@@ -26,5 +26,17 @@ namespace Quadato.Wrapper.Win32
 
     [DllImport("user32.dll")]
     public static extern IntPtr CreateIconIndirect(ref IconInfo icon);
+
+    [DllImport("user32.dll")]
+    public static extern bool DestroyIcon(IntPtr hIcon);
+  }
+
+  /// <summary>
+  /// The gdi32 call that frees the bitmaps GetIconInfo hands out.
+  /// </summary>
+  public static class Gdi32
+  {
+    [DllImport("gdi32.dll")]
+    public static extern bool DeleteObject(IntPtr hObject);
   }
 }
