@@ -15,7 +15,7 @@ namespace Quadato.Utils.Core.DllHelpers
     {
         #region Win32 API Declaration
 
-        [DllImport("Kernel32.dll", CharSet = CharSet.Auto)]
+        [DllImport("Kernel32.dll", CharSet = CharSet.Ansi)]
         static extern IntPtr GetProcAddress(
             IntPtr hModule,
             string procName);
