@@ -39,13 +39,20 @@ namespace Quadato.Utils.Core.Processes
       // associations.
       psi.UseShellExecute = false;
 
-      // A start failure surfaces as an exception from Process.Start, not as -1.
-      Process process = Process.Start(psi);
+      // A start failure surfaces as an exception from Process.Start, not as -1. The process
+      // object is disposed when the method returns.
+      using (Process process = Process.Start(psi))
       if (process != null && waitForIdleAndExit)
       {
         // WaitForInputIdle needs a process with a message loop. A console program makes it throw
-        // InvalidOperationException.
-        process.WaitForInputIdle();
+        // InvalidOperationException; it has no idle state to wait for, so only its exit is awaited.
+        try
+        {
+          process.WaitForInputIdle();
+        }
+        catch (InvalidOperationException)
+        {
+        }
         process.WaitForExit();
 
         return process.ExitCode;    
