@@ -100,7 +100,7 @@ namespace Quadato.Utils.Core {
                 return;
 
             // Path parsing throws on illegal characters; the whole stored string is then used as
-            // the file name.
+            // the file name, and no filter is picked by its extension.
             try
             {
                 fileDialog.FileName = Path.GetFileName(lastSelectedFilePath);
@@ -110,7 +110,7 @@ namespace Quadato.Utils.Core {
             {
                 Trace.WriteLine(ex);
                 fileDialog.FileName = lastSelectedFilePath;
-                
+                return;
             }
 
             string lastSelectedFileExtension = Path.GetExtension(lastSelectedFilePath);
