@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using NUnit.Framework;
 using Quadato.Api.Core;
+using Quadato.Api.Core.Host;
 using Quadato.Utils.Core.Collections;
 using Quadato.Utils.Core.Collections.Generic;
 using Quadato.Utils.Core.Model.Transaction;
@@ -41,6 +42,7 @@ namespace Quadato.Utils.Core.Tests
       list.InsertRange(1, new[] { "x", "y" });
       list.RemoveRange(0, 2);
       list.Remove("a");
+      list.Remove("q");
       list.SetRange(0, new[] { "z" });
       list.Sort(StringComparer.Ordinal);
       list.Sort();
@@ -59,7 +61,7 @@ namespace Quadato.Utils.Core.Tests
       Assert.AreEqual("z,b", Join(list));
       UndoRedo.Undo(model);
       UndoRedo.Undo(model);
-      Assert.AreEqual("y,b,a", Join(list));
+      Assert.AreEqual("y,a,b", Join(list));
       Assert.AreEqual("|", UndoAllRedoAll(model, list));
     }
 
@@ -86,6 +88,29 @@ namespace Quadato.Utils.Core.Tests
       list.ReleaseSnapshot();
       Assert.AreEqual(1, UndoRedo.GetUndoSteps(model).Length);
       Assert.AreEqual("a,b|b,c", UndoAllRedoAll(model, list));
+    }
+
+    [Test]
+    public void ListsKeepRecordingWhenTheirUndoStepsAreDisposed()
+    {
+      var model = new TestModel("m");
+      var list = new UndoRedoArrayList(model);
+      var transactionList = new TransactionUndoRedoArrayList(model);
+      list.Add("a");
+      list.SetRange(0, new[] { "b" });
+      for (int i = 0; i < 2; i++)
+      {
+        using (var transaction = new GoliatTransaction(model, "add"))
+        {
+          transaction.Begin();
+          transactionList.Add("c");
+          transaction.Commit();
+        }
+        foreach (IDisposable step in UndoRedo.GetUndoSteps(model))
+          step.Dispose();
+      }
+      list.Add("d");
+      Assert.AreEqual(5, UndoRedo.GetUndoSteps(model).Length);
     }
 
     [Test]
@@ -186,19 +211,45 @@ namespace Quadato.Utils.Core.Tests
     public void TransactionUndoRedoCollectionCreatedInATransactionOrDetachedRecordsNothing()
     {
       var model = new TestModel("m");
-      TransactionUndoRedoCollection<TestItem> collection;
+      var withoutUndo = new GoliatApplication { UndoRedoManager = null, TransactionManager = Goliat.TransactionManager };
+      TransactionUndoRedoCollection<TestItem> collection, unrecorded;
       using (var transaction = new GoliatTransaction(model, "create"))
       {
         transaction.Begin();
         collection = new TransactionUndoRedoCollection<TestItem>(model, Goliat.Instance);
+        unrecorded = new TransactionUndoRedoCollection<TestItem>(model, withoutUndo);
         collection.Add(new TestItem(1));
         transaction.Commit();
       }
       Assert.AreEqual(0, UndoRedo.GetUndoSteps(model).Length);
       collection.DetachFromTransactionManager();
       collection.Add(new TestItem(2));
+      unrecorded.Add(new TestItem(3));
       Assert.AreEqual(2, collection.Count);
       Assert.AreEqual(0, UndoRedo.GetUndoSteps(model).Length);
+    }
+
+    [Test]
+    public void CollectionsDisposedWithAPendingSnapshotDisposeOnlyTheItemsTheyNoLongerHold()
+    {
+      var model = new TestModel("m");
+      var items = new[] { new TestItem(1), new TestItem(2), new TestItem(3), new TestItem(4), new TestItem(5), new TestItem(6) };
+      var collection = new TransactionUndoRedoCollection<TestItem>(model, new[] { items[0], items[1] }, Goliat.Instance);
+      var transactionList = new TransactionUndoRedoArrayList(model, new[] { items[2], items[3] });
+      var list = new UndoRedoArrayList(model);
+      list.AddRange(new[] { items[4], items[5] });
+      list.CreateSnapshot();
+      list.Remove(items[5]);
+      using (var transaction = new GoliatTransaction(model))
+      {
+        transaction.Begin();
+        collection.Remove(items[1]);
+        transactionList.Remove(items[3]);
+        collection.Dispose();
+        transactionList.Dispose();
+        list.Dispose();
+      }
+      Assert.AreEqual("False,True,False,True,False,True", string.Join(",", Array.ConvertAll(items, i => i.Disposed)));
     }
 
     [Test]
@@ -254,18 +305,19 @@ namespace Quadato.Utils.Core.Tests
     }
 
     [Test]
-    public void OrderedDictionaryRefusesBadKeysAndIsInvalidAfterAFailedChange()
+    public void OrderedDictionaryRefusesBadKeysAndIndexesAndStaysUsable()
     {
       var dictionary = new OrderedDictionary<string, int>();
       dictionary.Add("a", 1);
       Assert.Throws<ArgumentNullException>(() => dictionary.Add(null, 1));
-      Assert.Throws<InvalidOperationException>(() => dictionary.Add("b", 2));
-      var other = new OrderedDictionary<string, int>();
-      Assert.Throws<ArgumentOutOfRangeException>(() => other.Insert(1, "a", 1));
-      var valid = new OrderedDictionary<string, int>();
-      valid.Add("a", 1);
-      Assert.Throws<ArgumentException>(() => valid.Add("a", 2));
-      Assert.Throws<InvalidOperationException>(() => { var count = valid.Count; });
+      Assert.Throws<ArgumentNullException>(() => ((IDictionary<string, int>)dictionary)[null] = 1);
+      Assert.Throws<ArgumentNullException>(() => dictionary.Remove((string)null));
+      Assert.Throws<ArgumentException>(() => dictionary.Add("a", 2));
+      Assert.Throws<ArgumentOutOfRangeException>(() => dictionary.Insert(2, "b", 2));
+      Assert.Throws<ArgumentOutOfRangeException>(() => dictionary.RemoveAt(1));
+      Assert.IsFalse(dictionary.Remove(new KeyValuePair<string, int>("a", 2)));
+      dictionary.Add("b", 2);
+      Assert.AreEqual("a,b", string.Join(",", dictionary.Keys));
     }
 
     [Test]
@@ -275,6 +327,7 @@ namespace Quadato.Utils.Core.Tests
       names.Sort(new AlphanumericStringComparer());
       Assert.AreEqual("a,b,item1,item1b,item2,item10", string.Join(",", names));
       Assert.Less(new AlphanumericStringComparer().Compare("x9y", "x10"), 0);
+      Assert.Less(new AlphanumericStringComparer().Compare("sn99999999999", "sn100000000000"), 0);
     }
   }
 }

@@ -77,9 +77,13 @@ namespace Quadato.Utils.Core.Collections
 
 		public override void Remove (object obj)		 //implemented
 		{
-			if (IndexOf (obj) >= 0) base.RemoveAt (IndexOf (obj));
+			// An object not in the list records nothing; undo puts a removed one back at its index.
+			int index = IndexOf (obj);
+			if (index < 0)
+				return;
+			base.RemoveAt (index);
 			if (_addUndoRedoAction)
-				_undoRedoManager.Add (_model, new UndoRedoRemoveAction (this, -1, obj));
+				_undoRedoManager.Add (_model, new UndoRedoRemoveAction (this, index, obj));
 		} // Remove
 
 		public override void RemoveAt (int index)		//implemented
@@ -288,11 +292,12 @@ namespace Quadato.Utils.Core.Collections
 		{
 			if (disposing && _snapshot != null)
 			{
-				// Model items in a snapshot that was not released are disposed with the list.
+				// Model items held only by a snapshot that was not released are disposed with the
+				// list; items still in the list are left to their owner.
 				foreach (object o in _snapshot)
 				{
 					IModelItem modelItem = o as IModelItem;
-					if (modelItem != null)
+					if (modelItem != null && !Contains (modelItem))
 						modelItem.Dispose ();
 				} // foreach
 			} // if

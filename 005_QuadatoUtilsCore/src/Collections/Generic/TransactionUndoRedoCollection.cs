@@ -668,13 +668,13 @@ namespace Quadato.Utils.Core.Collections.Generic
         #region Private methods
 
         /// <summary>
-        /// Unlike collectionSupportUndoRedo, this does not check the undo manager, so snapshots may
-        /// resume when only the model is set.
+        /// Snapshots resume only when an undo manager and a model are still present, so a detached
+        /// collection stays detached.
         /// </summary>
         private void ClearCreatedInTransactionFlag()
         {
             _createdInTransaction = false;
-            _canCreateSnapshot = _model != null;
+            _canCreateSnapshot = collectionSupportUndoRedo();
         }
 
         /// <summary>
@@ -691,7 +691,8 @@ namespace Quadato.Utils.Core.Collections.Generic
                     // Items held only by a pending snapshot are disposed. Items still in the
                     // collection are left to their owner.
                     foreach (T item in _snapshot)
-                        item.Dispose();
+                        if (!Contains(item))
+                            item.Dispose();
                 }
             }
 
