@@ -105,6 +105,13 @@ namespace Quadato.QuariLio.QuickPin.Tests
                                   "Dialog \"Information\" (Cannot clean up cables, because no project is opened | Information): OK\n" +
                                   "Action CleanUpCableAction: failed",
                                   Host("--click", "OK", "--click", "OK", "SynchronizeDevicesForCablesAction", "CleanUpCableAction").Replace("\r", ""));
+
+            // Terminals X3:1 and X3:2 joined by two connections (a loop): the walk from X2 ends there.
+            var plant = XDocument.Load(Plant);
+            plant.Root.Element("connection").AddBeforeSelf(XElement.Parse("<connection id='130' start='53' end='51'/>"), XElement.Parse("<connection id='131' start='51' end='53'/>"));
+            plant.Save(Plant);
+            StringAssert.Contains("count: 1 |", Host("--project", Plant, "--select", "W1", "--click", "OK", "SynchronizeDevicesForCablesAction"));
+            Assert.AreEqual("SideA=" + K1 + "@SideB=", Property(Plant, "W1", "40244"));
         }
 
         [Test]

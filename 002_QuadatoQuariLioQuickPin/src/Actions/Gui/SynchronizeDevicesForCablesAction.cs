@@ -75,12 +75,15 @@ namespace Quadato.QuariLio.QuickPin.Actions.Gui
         }
         /// <summary>
         /// Follows plugs and terminals toward a real device; wireSearchLevel limits hops, starting
-        /// at 2 and falling by one per hop.
+        /// at 2 and falling by one per hop. A plug or terminal reached below zero ends the walk with
+        /// null, so plugs or terminals wired in a loop are not followed round and round.
         /// </summary>
         private static String getConnectedDeviceDT(Function deviceFunction,Connection parentConnection, int wireSearchLevel, string mainCableId)
         {            
             if (deviceFunction is Plug || deviceFunction is Terminal)
             {
+                if (wireSearchLevel < 0)
+                    return null;
                 foreach (Connection connection in deviceFunction.Connections)
                 {
                     //if deviceFunction is terminal or plug, then we should search at that deviceFunctions connections for definition points
