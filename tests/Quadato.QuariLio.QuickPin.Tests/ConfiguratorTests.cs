@@ -164,6 +164,14 @@ namespace Quadato.QuariLio.QuickPin.Tests
             Assert.AreEqual(3, Count(output, "Dialog \"Question\" (Selected configuration is not consistent."));
             Assert.AreEqual(2, Count(output, "Action ReconfigureCableConfigurationAction: done"));
             CollectionAssert.AreEqual(new[] { "QP000001-02", "QP000002-00" }, Configurations.Select(c => c.MaterialNumber));
+
+            // A wire of the cable lost its index: the question comes, and the query leaves no message in the project.
+            var project = XDocument.Load(ProjectFile);
+            project.Descendants("defpoint").Elements("property").First().Remove();
+            project.Save(ProjectFile);
+            output = Host("--project", ProjectFile, "--select", "-W1", "--click", "Cancel", "ReconfigureCableConfigurationAction");
+            StringAssert.Contains("Dialog \"Question\" (Selected configuration is not consistent.", output);
+            StringAssert.DoesNotContain("irreversibly", output);
         }
 
         [Test]

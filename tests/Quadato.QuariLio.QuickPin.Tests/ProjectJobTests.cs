@@ -194,6 +194,13 @@ namespace Quadato.QuariLio.QuickPin.Tests
                 // A scheme "QuickPin" there, another one last used: QuickPin is made the last used, so the checks run.
                 HostSettings("2.XEsInspectionGui.Scheme_Verifications.Schemes=Other;QuickPin\n2.XEsInspectionGui.Scheme_Verifications.LastUsed=Other\n");
                 CollectionAssert.AreEquivalent(Differences.Where(d => d.StartsWith("999.444")), Messages(Host("--project", Plant, "VerifyCableConfigurationAction")).Where(m => m.StartsWith("999.444")));
+
+                // A third wire of W1 from plug X1:2 to K1, and X2 of another part number: X1 is checked by its two plugs, then X2.
+                var plant = XDocument.Load(Plant);
+                plant.Root.Add(XElement.Parse("<connection id='130' start='24' end='43'><defpoint id='131' cable='10'><property name='40243'>3</property></defpoint></connection>"));
+                plant.Descendants("function").Single(f => (string)f.Attribute("id") == "25").Element("article").SetAttributeValue("partnr", "TALSANIA.CON9");
+                plant.Save(Plant);
+                CollectionAssert.Contains(Messages(Host("--project", Plant, "VerifyCableConfigurationAction")), "999.444 (object 25): Cable plug part number is different" + FromConfiguration1);
             }
             finally
             {

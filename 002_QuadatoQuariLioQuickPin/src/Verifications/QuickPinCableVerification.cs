@@ -133,9 +133,6 @@ namespace Quadato.QuariLio.QuickPin.Verifications
             // damaged-macro message is printed and the remaining checks are skipped.
             if (isCableDamaged(cable))
             {
-                // Re-enabled so this message is printed even if an earlier consistency query left
-                // suppression on.
-                getService().SuppressConsoleMessages = false;
                 getService().PrintConsoleMessage(cable.Project, _messageId,
                                                  StringDefinitions.CONSOLEMESSAGE_MACROHASBEENIRREVERSIBLYCHANGED,
                                                  cable);
@@ -471,7 +468,7 @@ namespace Quadato.QuariLio.QuickPin.Verifications
                 : StringDefinitions.CONSOLEMESSAGE_CABLEINTERNALCONNECTIONSAREDIFFERENT;
            
             var plugsInRealOrder = getPlugsInRealOrder(cable, plugStrip);
-            var pinctCount = plugsInRealOrder.Count;
+            var pinctCount = Math.Min(plugsInRealOrder.Count, exactlyTheSamePlugStripDescriptor.Plugs.Count);
             var exactlyTheSamePins = false;
 
             for (var pinIndex = 0; pinIndex < pinctCount; pinIndex++)
@@ -482,8 +479,9 @@ namespace Quadato.QuariLio.QuickPin.Verifications
 
                 var plug = plugsInRealOrder[pinIndex];
                 // Plug positions map one to one onto descriptor plugs by index; the descriptor was
-                // chosen because its plug count equals the strip's plug count. If plugsInRealOrder
-                // holds more entries than Plugs, this index can run past the end.
+                // chosen because its plug count equals the strip's plug count. Wires beyond that
+                // count (several wires per plug, shield wires) are not compared, as in
+                // getExactlyTheSamePlugStripDescriptor.
                 var plugDescriptor = exactlyTheSamePlugStripDescriptor.Plugs[pinIndex];
 
                 foreach (var pin in plug.Pins)
