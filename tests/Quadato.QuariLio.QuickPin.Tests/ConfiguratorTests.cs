@@ -127,8 +127,14 @@ namespace Quadato.QuariLio.QuickPin.Tests
             Settings("OnlyFirst");
             Host("--project", ProjectFile, "--select", "W1", "OpenConfiguratorFromEditorAction");
             Host("--project", ProjectFile, "--select", "K1", "OpenConfiguratorFromEditorAction");
+            // A page first in the selection is passed over for the cable after it.
+            Host("--project", ProjectFile, "--page", "=A1/1", "--select", "W1", "OpenConfiguratorFromEditorAction");
+            // K1 also wired plainly from K22 and K333: W1 and each device once.
+            File.WriteAllText(ProjectFile, Project.Replace("<connection id='40'", "<connection id='46' start='23' end='21'/><connection id='47' start='25' end='21'/><connection id='40'"));
+            Settings("AllSeparated");
+            Host("--project", ProjectFile, "--select", "K1", "OpenConfiguratorFromEditorAction");
 
-            CollectionAssert.AreEqual(new[] { "LiYCY 3x, 2.5 m, K1:K22:K333 - X2", "LiYCY 3x, 2.5 m, K1 - X2", "LiYY 2x, 1 m, K1 - W1" },
+            CollectionAssert.AreEqual(new[] { "LiYCY 3x, 2.5 m, K1:K22:K333 - X2", "LiYCY 3x, 2.5 m, K1 - X2", "LiYY 2x, 1 m, K1 - W1", "LiYCY 3x, 2.5 m, K1 - X2", "LiYY 2x, 1 m, K1 - W1:K22:K" },
                                       Configurations.Select(c => c.ConfigurationDescription));
         }
 

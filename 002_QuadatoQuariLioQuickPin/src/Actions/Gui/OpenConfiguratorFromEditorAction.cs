@@ -89,8 +89,9 @@ namespace Quadato.QuariLio.QuickPin.Actions.Gui
                 foreach (StorableObject obj in cables)
                 {
                     // The selected cable's own tag; the device branch uses it to leave the cable
-                    // out of its device list.
-                    string currentContextereCable = ((Function)obj).Properties.FUNC_DEVICETAG_FULLNAME.ToString(ISOCode.Language.L___);
+                    // out of its device list. Objects that are no functions (pages, texts,
+                    // graphics) have none and are passed over.
+                    string currentContextereCable = obj is Function ? ((Function)obj).Properties.FUNC_DEVICETAG_FULLNAME.ToString(ISOCode.Language.L___) : null;
                     
                     // cable or TALSANIA cable selected
                     var dataCable = obj as Cable;
@@ -200,8 +201,7 @@ namespace Quadato.QuariLio.QuickPin.Actions.Gui
                                 {
                                     foreach (ConnectionDefinitionPoint def_pt in (conn.ConnectionDefPoints))
                                     {
-                                        outputString += (device_A + device_A +
-                                                         (string)def_pt.CableDefinitionLine.Properties.
+                                        outputString += ((string)def_pt.CableDefinitionLine.Properties.
                                                                             FUNC_DEVICETAG_FULLNAME + separator);
                                     }
                                 }
@@ -211,17 +211,15 @@ namespace Quadato.QuariLio.QuickPin.Actions.Gui
                                     // out.
                                     if (!((Function)conn.StartSymbolReference).Properties.FUNC_DEVICETAG_FULLNAME.ToString().Equals(currentContextereCable))
                                     {
-                                        // The += of device_A plus itself doubles the earlier
-                                        // contents on each add, so duplicate tags can appear.
                                         device_A
-                                            += (device_A + (string) ((Function) conn.StartSymbolReference).
+                                            += ((string) ((Function) conn.StartSymbolReference).
                                                                Properties.
                                                                FUNC_DEVICETAG_FULLNAME + separator);
                                     }
                                     if (!((Function)conn.EndSymbolReference).Properties.FUNC_DEVICETAG_FULLNAME.ToString().Equals(currentContextereCable))
                                     {
                                         device_B
-                                            += (device_B + (string) ((Function) conn.EndSymbolReference).Properties.
+                                            += ((string) ((Function) conn.EndSymbolReference).Properties.
                                                                FUNC_DEVICETAG_FULLNAME + separator);
                                     }
                                 }
