@@ -38,26 +38,15 @@ namespace Quadato.EplApi.DataModel
         /// <summary>The open project (the stand-in holds one at a time).</summary>
         internal static Project Current;
 
-        /// <summary>The project closed last: reopening its file unchanged gives it again, with its objects.</summary>
-        private static Project _closed;
-
         /// <summary>
         /// Opens the project file (backslashes taken as folder separators); null when it can't be read.
-        /// The open project's file gives the open project, with its changes; so does the file of the
-        /// project closed last, while it is unchanged (the host's objects stay the same objects).
+        /// The open project's file gives the open project, with its changes; a closed project's file
+        /// opens anew, with new objects (as in the host, the objects of a closed project are done with).
         /// </summary>
-        internal static void Closed(Project project)
-        {
-            if (Current == project) Current = null;
-            _closed = project;
-        }
-
         public Project OpenProject(string path)
         {
             path = path.Replace('\\', Path.DirectorySeparatorChar);
             if (Current != null && Path.GetFullPath(Current.ProjectLinkFilePath) == Path.GetFullPath(path)) return Current;
-            if (_closed != null && Path.GetFullPath(_closed.ProjectLinkFilePath) == Path.GetFullPath(path)
-                && File.GetLastWriteTimeUtc(path) == _closed.SavedAt) return Current = _closed;
             try
             {
                 Current = new Project(path, XDocument.Load(path));
@@ -94,14 +83,12 @@ namespace Quadato.EplApi.DataModel
 
         public string ProjectName { get { return Path.GetFileNameWithoutExtension(ProjectLinkFilePath); } }
         public string ProjectLinkFilePath { get; private set; }
-        internal global::System.DateTime SavedAt { get; private set; }
 
         /// <summary>Writes the project back to its file and closes it.</summary>
         public void Close()
         {
             Document.Save(ProjectLinkFilePath);
-            SavedAt = File.GetLastWriteTimeUtc(ProjectLinkFilePath);
-            ProjectManager.Closed(this);
+            if (ProjectManager.Current == this) ProjectManager.Current = null;
         }
 
         /// <summary>Builds the objects of the project from its XML.</summary>

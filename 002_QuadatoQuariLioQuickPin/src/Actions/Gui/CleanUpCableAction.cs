@@ -57,6 +57,9 @@ namespace Quadato.QuariLio.QuickPin.Actions.Gui
             }
 
             var contextCable = _p8Service.GetSelectedTalsaniaCable() as Cable;
+            // The backup may close and reopen the project, and the objects of a closed project are
+            // no longer valid, so the selected cable is found again afterwards by its database id.
+            string contextCableId = contextCable != null ? contextCable.Properties.PROPUSER_DBOBJECTID.ToString() : null;
 
             // The flag is set only around the confirmation dialogs and reset right after, so other
             // dialogs keep their normal behaviour.
@@ -117,9 +120,8 @@ namespace Quadato.QuariLio.QuickPin.Actions.Gui
                 return true;
             }
             
-            // Only the selected cable is cleaned; _cables was still collected but goes unused
-            // here.
-            _p8Service.RemoveTalsaniaMetadataFromCable(contextCable);
+            // Only the selected cable is cleaned, taken from the cables of the project open now.
+            _p8Service.RemoveTalsaniaMetadataFromCable(_cables.Find(cable => cable.Properties.PROPUSER_DBOBJECTID.ToString() == contextCableId));
             return true;
         }
         
