@@ -108,6 +108,7 @@ namespace Quadato.QuariLio.QuickPin.Tests
                     Assert.IsTrue(proxy.Enabled);
 
                     view.MacroLocalizationText = folder;
+                    view.ProxyUser = @"corp.example\john.doe";
                     string error = null;
                     view.ApplyConfigDataSaving += (s, e) => error = Field<ErrorProvider>(form, "_invalidPathErrorProvider").GetError(Field<TextBox>(form, "_macroLocalizationTextBox"));
                     Field<Button>(form, "_saveChangesButton").PerformClick();
@@ -115,6 +116,7 @@ namespace Quadato.QuariLio.QuickPin.Tests
                     Assert.AreEqual(refused ? "Already cofigured macro download path doesn't exist, please select new path" : "",
                                     error);
                     StringAssert.Contains(refused ? "<Proxy.IsRequired>false</Proxy.IsRequired>" : "<Proxy.IsRequired>true</Proxy.IsRequired>", File.ReadAllText(settings));
+                    if (!refused) Assert.AreEqual(new[] { "corp.example", "john.doe" }, new[] { dao.LoadOptions().DomainForProxy, dao.LoadOptions().UserNameForProxy });
                 }
             }
         }

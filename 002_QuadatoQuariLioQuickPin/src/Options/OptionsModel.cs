@@ -14,7 +14,7 @@ namespace Quadato.QuariLio.QuickPin.Options {
     class OptionsModel : IOptionsModel {
 
         private readonly IOptionsFormDao _dao;
-        private readonly Regex _domainUserRegex = new Regex(@"^((?<domain>\w+)\\)*(?<user>\w+)$");
+        private readonly Regex _domainUserRegex = new Regex(@"^((?<domain>[^\\]+)\\)*(?<user>[^\\]+)$");
 
         public OptionsModel(IOptionsFormDao dao) {
             if (dao == null) {
