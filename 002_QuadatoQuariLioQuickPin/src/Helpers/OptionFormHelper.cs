@@ -16,6 +16,7 @@ namespace Quadato.QuariLio.QuickPin.Helpers {
             ThreadedCableConfigurationRetriever.Pause();
             view.ShowDialog(NativeWindow.FromHandle(Process.GetCurrentProcess().MainWindowHandle));
             ThreadedCableConfigurationRetriever.Resume();
+            view.Dispose();
         }
     }
 }
