@@ -297,6 +297,11 @@ namespace Quadato.Utils.Core.Settings
 		/// <returns>The category, or <see langword="null"/> if the option could not be found.</returns>
 		static private Razor.Configuration.XmlConfigurationCategory getCategory(Razor.Configuration.XmlConfiguration configuration, string pathCategory, bool createIfNotExist)
 		{
+			// This overload also returns null without a hosting engine, even though the
+			// configuration is passed in explicitly.
+			if (Razor.SnapIns.SnapInHostingEngine.Instance == null)
+				return null;
+
 			// A null configuration throws here; only the WriteOptions overload and
 			// CopyConfigurationCategory check for it beforehand.
 			Razor.Configuration.XmlConfigurationCategory category = configuration.Categories[pathCategory, createIfNotExist];
