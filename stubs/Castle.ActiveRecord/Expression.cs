@@ -1,4 +1,4 @@
-// Stand-in for NHibernate 1.2's criteria names (NHibernate.Expression) that 001 uses: thin names
+// Stand-in for NHibernate 1.2's criteria names (NHibernate.Expression) that Quadato.Core uses: thin names
 // over NHibernate 5's NHibernate.Criterion.
 using NHibernate.Criterion;
 using NHCriterion = NHibernate.Criterion.ICriterion;

@@ -1,5 +1,5 @@
 // Stands in for Excel (a host program, reached through Microsoft.Office.Interop.Excel): the application,
-// its workbooks and the enums that 001's ExcelTools and ExcelWrapperBase call. A workbook is an .xlsx
+// its workbooks and the enums that Quadato.Core's ExcelTools and ExcelWrapperBase call. A workbook is an .xlsx
 // file opened, changed and saved through NPOI; there is no Excel process and no window.
 using System;
 using System.Collections.Generic;

@@ -1,6 +1,6 @@
 // Stand-in for the maker's application platform (its "Goliat" facade): one application object
 // holding the managers, the image lists and the service registry; the static Goliat hands every
-// call on to Goliat.Instance. Only what the utility library (005) calls, plus the few calls a host
+// call on to Goliat.Instance. Only what the utility library (Quadato.Utils.Core) calls, plus the few calls a host
 // makes (publishing a service, undo/redo, opening and closing models).
 using System;
 using System.Collections.Generic;

@@ -1,5 +1,5 @@
 // Stand-in for the XPTable table control (third-party, not served): the events and their arguments
-// that the GUI part (003) handles.
+// that the GUI part (Quadato.QuariLio.QuickPin.Gui) handles.
 using System;
 using XPTable.Models;
 

@@ -1,5 +1,5 @@
 // Stand-in for the XPTable table control (third-party, not served): the table model (rows with their
-// sub rows, cells, selection) and the column model that the GUI part (003) fills.
+// sub rows, cells, selection) and the column model that the GUI part (Quadato.QuariLio.QuickPin.Gui) fills.
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;

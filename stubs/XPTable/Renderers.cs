@@ -1,5 +1,5 @@
 // Stand-in for the XPTable table control (third-party, not served): the renderer base classes that
-// the GUI part (003) derives from or sets. Renderers draw with System.Drawing.
+// the GUI part (Quadato.QuariLio.QuickPin.Gui) derives from or sets. Renderers draw with System.Drawing.
 using System;
 using System.Drawing;
 using XPTable.Models;

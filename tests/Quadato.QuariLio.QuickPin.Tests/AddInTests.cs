@@ -10,7 +10,7 @@ using NUnit.Framework;
 namespace Quadato.QuariLio.QuickPin.Tests
 {
     /// <summary>
-    /// The add-in (002) as the user meets it: loaded by the host stand-in (stubs/QuickPinHost), each
+    /// The add-in (Quadato.QuariLio.QuickPin) as the user meets it: loaded by the host stand-in (stubs/QuickPinHost), each
     /// run its own process with its own host settings, add-in settings folder and working folder.
     /// </summary>
     [TestFixture]

@@ -13,7 +13,7 @@ using XPTable.Models;
 namespace Quadato.QuariLio.QuickPin.Tests
 {
     /// <summary>
-    /// The GUI part (003) under Xvfb: the forms are driven through their views, the message boxes
+    /// The GUI part (Quadato.QuariLio.QuickPin.Gui) under Xvfb: the forms are driven through their views, the message boxes
     /// are answered by a timer that clicks in the shown box.
     /// </summary>
     [TestFixture]

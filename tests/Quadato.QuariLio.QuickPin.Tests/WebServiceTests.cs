@@ -22,7 +22,7 @@ using Quadato.QuariLio.QuickPin.Persistence.Options;
 
 namespace Quadato.QuariLio.QuickPin.Tests
 {
-    /// <summary>004's web-service jobs against the server stand-in, started on a free port.</summary>
+    /// <summary>Quadato.QuariLio.QuickPin.Infrastructure's web-service jobs against the server stand-in, started on a free port.</summary>
     [TestFixture]
     public class WebServiceTests
     {
