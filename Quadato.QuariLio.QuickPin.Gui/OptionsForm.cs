@@ -37,34 +37,34 @@ namespace Quadato.QuariLio.QuickPin.Gui
                 return;
             }
 
-            this._macroSaveLocationLabel.Text = (String)StringDefinitions.OPTIONFORM_MACRO_DOWNLOAD_LOCALIZATION_LABEL;
-            this.taskBarCheckBox.Text = (String)StringDefinitions.OPTIONFORM_MACRO_TASKBAR_NOTIFICATION_LABEL;
-            this._saveChangesButton.Text = (String)StringDefinitions.MESSAGE_BOX_OK;
-            this._cancelButton.Text = (String)StringDefinitions.MESSAGE_BOX_CANCEL;
+            this._macroSaveLocationLabel.Text = StringDefinitions.OPTIONFORM_MACRO_DOWNLOAD_LOCALIZATION_LABEL;
+            this.taskBarCheckBox.Text = StringDefinitions.OPTIONFORM_MACRO_TASKBAR_NOTIFICATION_LABEL;
+            this._saveChangesButton.Text = StringDefinitions.MESSAGE_BOX_OK;
+            this._cancelButton.Text = StringDefinitions.MESSAGE_BOX_CANCEL;
 
-            this._groupBoxGeneral.Text = (String)StringDefinitions.OPTIONFORM_GROUPBOX_GENERAL_TEXT;
-            this._groupBoxProxy.Text = (String)StringDefinitions.OPTIONFORM_GROUPBOX_PROXY_TEXT;
-            this._groupBoxMarking.Text = (String)StringDefinitions.OPTIONFORM_GROUPBOX_MARKING_TEXT;
+            this._groupBoxGeneral.Text = StringDefinitions.OPTIONFORM_GROUPBOX_GENERAL_TEXT;
+            this._groupBoxProxy.Text = StringDefinitions.OPTIONFORM_GROUPBOX_PROXY_TEXT;
+            this._groupBoxMarking.Text = StringDefinitions.OPTIONFORM_GROUPBOX_MARKING_TEXT;
 
-            this._checkBoxRequiredProxy.Text = (String)StringDefinitions.OPTIONFORM_CHECKBOX_PROXYREQUIRED_TEXT;
-            this._labelProxy.Text = (String)StringDefinitions.OPTIONFORM_LABEL_PROXY;
-            this._labelPort.Text = (String)StringDefinitions.OPTIONFORM_LABEL_PORT;
-            this._labelUser.Text = (String)StringDefinitions.OPTIONFORM_LABEL_USER;
-            this._labelPassword.Text = (String)StringDefinitions.OPTIONFORM_LABEL_PASSWORD;
+            this._checkBoxRequiredProxy.Text = StringDefinitions.OPTIONFORM_CHECKBOX_PROXYREQUIRED_TEXT;
+            this._labelProxy.Text = StringDefinitions.OPTIONFORM_LABEL_PROXY;
+            this._labelPort.Text = StringDefinitions.OPTIONFORM_LABEL_PORT;
+            this._labelUser.Text = StringDefinitions.OPTIONFORM_LABEL_USER;
+            this._labelPassword.Text = StringDefinitions.OPTIONFORM_LABEL_PASSWORD;
 
-            this._labelMarkingGenerationMode.Text = (String)StringDefinitions.OPTIONS_FORM_LABEL_MARKINGGENERATIONMODE;
+            this._labelMarkingGenerationMode.Text = StringDefinitions.OPTIONS_FORM_LABEL_MARKINGGENERATIONMODE;
 
-            this._labelMarkingSeparator.Text = (String)StringDefinitions.OPTIONS_FORM_MARKING_SEPARATOR;
+            this._labelMarkingSeparator.Text = StringDefinitions.OPTIONS_FORM_MARKING_SEPARATOR;
             // The list holds the localized texts, and the MarkingGenerationMode property maps back
             // by comparing against these same strings, so both places must use the same
             // definitions.
             this._comboBoxMarkingGenerationMode.Items.AddRange(new object[] 
-                                                                  { ((String)StringDefinitions.OPTIONFORM_GENERATIONMODE_FIRSTDEVICEINCONNECTION).ToString(),
-                                                                    ((String)StringDefinitions.OPTIONFORM_GENERATIONMODE_ALLDEVICESINCONNECTION).ToString()
+                                                                  { (String)StringDefinitions.OPTIONFORM_GENERATIONMODE_FIRSTDEVICEINCONNECTION,
+                                                                    (String)StringDefinitions.OPTIONFORM_GENERATIONMODE_ALLDEVICESINCONNECTION
                 });
 
             
-            this.Text = (string)StringDefinitions.OPTIONS_FORM_CAPTION;
+            this.Text = StringDefinitions.OPTIONS_FORM_CAPTION;
 
             // OK starts disabled; the change handlers turn it on once the user edits something.
             this._saveChangesButton.Enabled = false;
@@ -181,9 +181,9 @@ namespace Quadato.QuariLio.QuickPin.Gui
         { 
             get 
             {
-                if (Convert.ToString(this._comboBoxMarkingGenerationMode.SelectedItem) == ((String)StringDefinitions.OPTIONFORM_GENERATIONMODE_FIRSTDEVICEINCONNECTION).ToString())
+                if (Convert.ToString(this._comboBoxMarkingGenerationMode.SelectedItem) == (String)StringDefinitions.OPTIONFORM_GENERATIONMODE_FIRSTDEVICEINCONNECTION)
                     return MarkingGenerationMode.OnlyFirst;
-                if (Convert.ToString(this._comboBoxMarkingGenerationMode.SelectedItem) == ((String)StringDefinitions.OPTIONFORM_GENERATIONMODE_ALLDEVICESINCONNECTION).ToString())
+                if (Convert.ToString(this._comboBoxMarkingGenerationMode.SelectedItem) == (String)StringDefinitions.OPTIONFORM_GENERATIONMODE_ALLDEVICESINCONNECTION)
                     return MarkingGenerationMode.AllSeparated;
                 
                 return MarkingGenerationMode.None;
@@ -194,11 +194,11 @@ namespace Quadato.QuariLio.QuickPin.Gui
                 switch (value)
                 {
                     case MarkingGenerationMode.OnlyFirst: 
-                        this._comboBoxMarkingGenerationMode.SelectedItem = ((String)StringDefinitions.OPTIONFORM_GENERATIONMODE_FIRSTDEVICEINCONNECTION).ToString(); 
+                        this._comboBoxMarkingGenerationMode.SelectedItem = (String)StringDefinitions.OPTIONFORM_GENERATIONMODE_FIRSTDEVICEINCONNECTION; 
                         break;
 
                     case MarkingGenerationMode.AllSeparated:
-                        this._comboBoxMarkingGenerationMode.SelectedItem = ((String)StringDefinitions.OPTIONFORM_GENERATIONMODE_ALLDEVICESINCONNECTION).ToString();
+                        this._comboBoxMarkingGenerationMode.SelectedItem = (String)StringDefinitions.OPTIONFORM_GENERATIONMODE_ALLDEVICESINCONNECTION;
                         break;
                    }
                 }
