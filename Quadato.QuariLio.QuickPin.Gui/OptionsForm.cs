@@ -84,7 +84,7 @@ namespace Quadato.QuariLio.QuickPin.Gui
             EventHandlingHelper.RaiseEvent(this.BrowseMacroSaveFolder, this, new EventArgs());
         }
 
-        private void SaveChangesButton_Click(object sender, System.EventArgs e)
+        private void CancelButton_Click(object sender, System.EventArgs e)
         {
             this.DialogResult = DialogResult.Cancel;
             this.Close();
@@ -92,7 +92,7 @@ namespace Quadato.QuariLio.QuickPin.Gui
 
         private void MacroLocalizationTextBox_Validated(object sender, System.EventArgs e)
         {
-            var invalid = this.txtMacroLocalizationIsValid();
+            var invalid = this.macroLocalizationIsInvalid();
             
             if (invalid == true)
                 this._invalidPathErrorProvider.SetError(this._macroLocalizationTextBox,
@@ -101,7 +101,7 @@ namespace Quadato.QuariLio.QuickPin.Gui
                 this._invalidPathErrorProvider.Clear();
         }
 
-        bool txtMacroLocalizationIsValid()
+        bool macroLocalizationIsInvalid()
         {
             
             if (_macroLocalizationTextBox.Text == string.Empty)
@@ -471,7 +471,7 @@ namespace Quadato.QuariLio.QuickPin.Gui
             this._cancelButton.TabIndex = 4;
             this._cancelButton.Text = "Cancel";
             this._cancelButton.UseVisualStyleBackColor = true;
-            this._cancelButton.Click += new System.EventHandler(this.SaveChangesButton_Click);
+            this._cancelButton.Click += new System.EventHandler(this.CancelButton_Click);
             // 
             // taskBarCheckBox
             // 

@@ -207,7 +207,7 @@ namespace Quadato.QuariLio.QuickPin.Gui.MacroManagerControl {
       _menuItemRemoveFromList.Visible = indicies.Count > 0 && (!SelectedRowsContainGroupRow);
     }
 
-    private Row createExportSettingsTabelRow(CableConfiguration cableConfiguration, bool groupHolderRow) {
+    private Row createConfigurationRow(CableConfiguration cableConfiguration, bool groupHolderRow) {
       if (cableConfiguration == null) {
         throw new ArgumentNullException("cableConfiguration");
       }
@@ -272,13 +272,13 @@ namespace Quadato.QuariLio.QuickPin.Gui.MacroManagerControl {
         // itself; later ones only add sub rows. Example: A, B, A gives two groups, A with two sub
         // rows and B with one.
         if (usedSubRows.ContainsKey(key)) {
-          actualRow = createExportSettingsTabelRow(cableConfiguration, false);
+          actualRow = createConfigurationRow(cableConfiguration, false);
           usedSubRows[key].SubRows.Add(actualRow);
         } else {
-          actualRow = createExportSettingsTabelRow(cableConfiguration, true);
+          actualRow = createConfigurationRow(cableConfiguration, true);
           usedSubRows[key] = actualRow;
           _tableModel.Rows.Add(actualRow);
-          actualRow.SubRows.Add(createExportSettingsTabelRow(cableConfiguration, false));
+          actualRow.SubRows.Add(createConfigurationRow(cableConfiguration, false));
         }
 
         // rowIndex is the position in the input list, not the table row.
