@@ -284,7 +284,7 @@ namespace Quadato.QuariLio.QuickPin.Gui
             FieldInfo f = type.GetField("rootFolder", BindingFlags.NonPublic |
                            BindingFlags.Instance);
 
-            f.SetValue(oFolderBrowserDialog, 0);
+            f.SetValue(oFolderBrowserDialog, Environment.SpecialFolder.Desktop);
 
             DialogResult _result = oFolderBrowserDialog.ShowDialog();
 
@@ -313,7 +313,7 @@ namespace Quadato.QuariLio.QuickPin.Gui
         /// <param name="hlpevent"></param>
         private void OptionsForm_HelpRequested(object sender, HelpEventArgs hlpevent)
         {
-            this._p8Service.ExecuteAction("ShowQuickPinHelpAction");
+            this._p8Service.ExecuteAction(P8ActionIds.ShowQuickPinHelp);
 
         }
 
@@ -321,7 +321,7 @@ namespace Quadato.QuariLio.QuickPin.Gui
         {
             // Cancelling the event stops the form from entering its built-in context-help mode
             // after showing help.
-            this._p8Service.ExecuteAction("ShowQuickPinHelpAction");
+            this._p8Service.ExecuteAction(P8ActionIds.ShowQuickPinHelp);
             e.Cancel = true;
         }
 
