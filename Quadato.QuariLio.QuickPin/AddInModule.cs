@@ -30,7 +30,7 @@ namespace Quadato.QuariLio.QuickPin
         private static void initializeLogging()
 // ReSharper restore InconsistentNaming
         {
-            LoggingInitializer.Iniatilize();
+            LoggingInitializer.Initialize();
             // A message box's options button opens the options dialog through this handler.
             TalsaniaMessageBox.OpenOptionsDialogEvent += OpenOptionsDialogImplementationHandler;
         }

@@ -18,13 +18,13 @@ namespace Quadato.QuariLio.QuickPin.Helpers {
         /// </summary>
         public static string GetClientLanguage() {
             if (string.IsNullOrEmpty(_clientLanguage)) {
-                analyzeClientLanguageBasedOnP8Langugage();
+                analyzeClientLanguageBasedOnP8Language();
             }
             return _clientLanguage;
 
         }
 
-        private static void analyzeClientLanguageBasedOnP8Langugage() {
+        private static void analyzeClientLanguageBasedOnP8Language() {
             // Keeps the text before the first underscore, e.g. "de_DE" gives "de". A value without
             // an underscore is kept whole.
             _clientLanguage = GetP8Language().Split('_')[0];

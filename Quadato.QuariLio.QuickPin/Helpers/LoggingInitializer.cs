@@ -16,7 +16,7 @@ namespace Quadato.QuariLio.QuickPin.Helpers {
 
         private static bool IsLoggingInitialized;
 
-        public static void Iniatilize() {
+        public static void Initialize() {
 
             // The flag is set only after Configure succeeds, so a failed attempt is retried on the
             // next call.

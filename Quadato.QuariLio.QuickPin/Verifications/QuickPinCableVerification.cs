@@ -468,21 +468,21 @@ namespace Quadato.QuariLio.QuickPin.Verifications
                 : StringDefinitions.CONSOLEMESSAGE_CABLEINTERNALCONNECTIONSAREDIFFERENT;
            
             var plugsInRealOrder = getPlugsInRealOrder(cable, plugStrip);
-            var pinctCount = Math.Min(plugsInRealOrder.Count, exactlyTheSamePlugStripDescriptor.Plugs.Count);
-            var exactlyTheSamePins = false;
+            var plugCount = Math.Min(plugsInRealOrder.Count, exactlyTheSamePlugStripDescriptor.Plugs.Count);
+            var pinsDiffer = false;
 
-            for (var pinIndex = 0; pinIndex < pinctCount; pinIndex++)
+            for (var plugIndex = 0; plugIndex < plugCount; plugIndex++)
             {
                 // Once a mismatch is found the remaining plugs are skipped; a single message
                 // covers the whole strip.
-                if (exactlyTheSamePins) break;
+                if (pinsDiffer) break;
 
-                var plug = plugsInRealOrder[pinIndex];
+                var plug = plugsInRealOrder[plugIndex];
                 // Plug positions map one to one onto descriptor plugs by index; the descriptor was
                 // chosen because its plug count equals the strip's plug count. Wires beyond that
                 // count (several wires per plug, shield wires) are not compared, as in
                 // getExactlyTheSamePlugStripDescriptor.
-                var plugDescriptor = exactlyTheSamePlugStripDescriptor.Plugs[pinIndex];
+                var plugDescriptor = exactlyTheSamePlugStripDescriptor.Plugs[plugIndex];
 
                 foreach (var pin in plug.Pins)
                 {
@@ -509,24 +509,24 @@ namespace Quadato.QuariLio.QuickPin.Verifications
                             // Each target number only has to appear somewhere in the descriptor's
                             // list, so order is ignored and duplicates are not counted. For
                             // example, targets "1","1" match a descriptor listing "1","2".
-                            var wasIt = plugDescriptor.TargetPlugs.Find(descriptor => String.Compare(targetPinPlugString, descriptor.Number, StringComparison.InvariantCultureIgnoreCase) == 0);
+                            var matchingTarget = plugDescriptor.TargetPlugs.Find(descriptor => String.Compare(targetPinPlugString, descriptor.Number, StringComparison.InvariantCultureIgnoreCase) == 0);
 
-                            if (wasIt != null)
+                            if (matchingTarget != null)
                                 continue;
 
-                            exactlyTheSamePins = true;
+                            pinsDiffer = true;
                             break;
                         }
                     }
                     else
                     {
-                        exactlyTheSamePins = true;
+                        pinsDiffer = true;
                         break;
                     }
                 }
             }
 
-            if (exactlyTheSamePins)
+            if (pinsDiffer)
             {
                 getService().PrintConsoleMessage(cable.Project, _messageId, cableInternalConnectionsAreNotTheSameString,
                                                  cable);

@@ -228,10 +228,10 @@ namespace Quadato.QuariLio.QuickPin.Actions.Gui
             browserDialog.Description = StringDefinitions.LABEL_SELECTBACKUPDIRECTORY;
             
             // Owned by the host's main window so the dialog stays in front of it.
-            DialogResult dialogResult1
+            DialogResult folderDialogResult
                 = browserDialog.ShowDialog(NativeWindow.FromHandle(Process.GetCurrentProcess().MainWindowHandle));
             // Only Cancel aborts; any other result carries on with SelectedPath.
-            if (dialogResult1 == System.Windows.Forms.DialogResult.Cancel)
+            if (folderDialogResult == System.Windows.Forms.DialogResult.Cancel)
             {
                 return false;
             }
@@ -250,11 +250,11 @@ namespace Quadato.QuariLio.QuickPin.Actions.Gui
             var projectBackupPath = Path.Combine(destinationPath, backupProjectFileName);
             if (File.Exists(projectBackupPath))
             {
-                DialogResult dialogResult2
+                DialogResult overwriteDialogResult
                     = TalsaniaMessageBox.ShowYesNo(StringDefinitions.TITLE_INFO,
                            StringDefinitions.TITLE_INFO,
                            StringDefinitions.MESSAGE_OVERWRITEEXISTINGBACKUP);
-                if (dialogResult2 != DialogResult.Yes)
+                if (overwriteDialogResult != DialogResult.Yes)
                 {
                     return false;
                 }

@@ -91,7 +91,7 @@ namespace Quadato.QuariLio.QuickPin.Actions.Gui
                     // The selected cable's own tag; the device branch uses it to leave the cable
                     // out of its device list. Objects that are no functions (pages, texts,
                     // graphics) have none and are passed over.
-                    string currentContextereCable = obj is Function ? ((Function)obj).Properties.FUNC_DEVICETAG_FULLNAME.ToString(ISOCode.Language.L___) : null;
+                    string selectedObjectTag = obj is Function ? ((Function)obj).Properties.FUNC_DEVICETAG_FULLNAME.ToString(ISOCode.Language.L___) : null;
                     
                     // cable or TALSANIA cable selected
                     var dataCable = obj as Cable;
@@ -139,17 +139,17 @@ namespace Quadato.QuariLio.QuickPin.Actions.Gui
                         string[] devicesParams = Regex.Split(connectedDevices, @"\W+");
 
                        
-                        bool flag = false;
-                        foreach (string theStr in devicesParams)
+                        bool sideBReached = false;
+                        foreach (string token in devicesParams)
                         {
                             // Tokens before "SideB" go to side A and tokens after it to side B.
                             // Tokens of 16 characters or more are skipped.
-                            if (!theStr.Equals("SideA") && !theStr.Equals("SideB") && !flag && theStr.Length < 16)
-                                artikelA += theStr + separator;
-                            if (theStr.Equals("SideB"))
-                                flag = true;
-                            if ((!theStr.Equals("SideB") && !theStr.Equals("SideA") && flag != false) && theStr.Length < 16)
-                                artikelB += theStr + separator;
+                            if (!token.Equals("SideA") && !token.Equals("SideB") && !sideBReached && token.Length < 16)
+                                artikelA += token + separator;
+                            if (token.Equals("SideB"))
+                                sideBReached = true;
+                            if ((!token.Equals("SideB") && !token.Equals("SideA") && sideBReached != false) && token.Length < 16)
+                                artikelB += token + separator;
                         }
                         // Removes the trailing separator. For example "K1;X2;" becomes "K1;X2".
                         if (artikelA.Length - 1 == artikelA.LastIndexOf(separator) && artikelA.Length > 0)
@@ -209,14 +209,14 @@ namespace Quadato.QuariLio.QuickPin.Actions.Gui
                                 {
                                     // Ends whose tag equals the selected object's own tag are left
                                     // out.
-                                    if (!((Function)conn.StartSymbolReference).Properties.FUNC_DEVICETAG_FULLNAME.ToString().Equals(currentContextereCable))
+                                    if (!((Function)conn.StartSymbolReference).Properties.FUNC_DEVICETAG_FULLNAME.ToString().Equals(selectedObjectTag))
                                     {
                                         device_A
                                             += ((string) ((Function) conn.StartSymbolReference).
                                                                Properties.
                                                                FUNC_DEVICETAG_FULLNAME + separator);
                                     }
-                                    if (!((Function)conn.EndSymbolReference).Properties.FUNC_DEVICETAG_FULLNAME.ToString().Equals(currentContextereCable))
+                                    if (!((Function)conn.EndSymbolReference).Properties.FUNC_DEVICETAG_FULLNAME.ToString().Equals(selectedObjectTag))
                                     {
                                         device_B
                                             += ((string) ((Function) conn.EndSymbolReference).Properties.
@@ -247,11 +247,11 @@ namespace Quadato.QuariLio.QuickPin.Actions.Gui
                             case MarkingGenerationMode.OnlyFirst:
                                 // In the device branch side A always carries the selected object's
                                 // own tag, not a device list.
-                                artikelA = StringConverterForCommunication.ConvertForSending(currentContextereCable);
+                                artikelA = StringConverterForCommunication.ConvertForSending(selectedObjectTag);
                                 artikelB = StringConverterForCommunication.ConvertForSending(outputString.Trim());
                                 break;
                             case MarkingGenerationMode.AllSeparated:
-                                artikelA = StringConverterForCommunication.ConvertForSending(currentContextereCable);
+                                artikelA = StringConverterForCommunication.ConvertForSending(selectedObjectTag);
                                 artikelB = StringConverterForCommunication.ConvertForSending(outputString.Length > 8 ? outputString.Substring(0, 8).Trim() : outputString.Trim());
                                 break;
                         }

@@ -12,7 +12,7 @@ namespace Quadato.QuariLio.QuickPin.Actions.Gui
         protected override bool OnExecute(ActionCallingContext ctx)
         {
             // Always reports success; the dialog result is not passed back to the host.
-            _OpenOptionsDialog();
+            openOptionsDialog();
 
             return true;
         }
@@ -35,7 +35,7 @@ namespace Quadato.QuariLio.QuickPin.Actions.Gui
             actionProperties.Description = "Beschreibung von OpenOptionsDialogAction";
         }
 
-        private void _OpenOptionsDialog()
+        private void openOptionsDialog()
         {
             OptionFormHelper.OpenOptionDialog();
         }
