@@ -49,7 +49,7 @@ namespace Quadato.QuariLio.QuickPin.Helpers {
 
 
         private static FileInfo getLoggingSettingsFileInfo() {
-            const string fileName = "QuickPin.P8.Addin.Logging.config";
+            const string fileName = Constants.LOG4NET_CONFIGURATION_FILE_NAME;
             string settingsFileName = Path.Combine(LocationDefaults.ADDIN_SETTINGSDIRECTORY, fileName);
             // An existing config file is used as is, so edits to it survive. Only a missing file
             // is written from the template.
@@ -59,10 +59,10 @@ namespace Quadato.QuariLio.QuickPin.Helpers {
 
 
         private static void createSettingsFile(string settingsFileName) {
-            string pathToLogFile = Path.Combine(LocationDefaults.ADDIN_SETTINGSDIRECTORY, "QuickPin.P8.Addin.Logging.log");
+            string pathToLogFile = Path.Combine(LocationDefaults.ADDIN_SETTINGSDIRECTORY, Constants.LOG4NET_LOG_FILE_NAME);
             string resourcesFileContent = Properties.Resources.DefaultSettingsForLog4Net;
             // The embedded template gets the absolute path of a log file placed beside the config.
-            resourcesFileContent = resourcesFileContent.Replace("###FullPathToLogFile###", pathToLogFile);
+            resourcesFileContent = resourcesFileContent.Replace(Constants.LOG4NET_DEFAULT_SETTINGS_LOGGER_PATH_REPLACEMENT_STRING, pathToLogFile);
             using (TextWriter tw = new StreamWriter(settingsFileName)) {
                 tw.Write(resourcesFileContent);
             }

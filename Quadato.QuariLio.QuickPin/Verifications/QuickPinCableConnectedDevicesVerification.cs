@@ -71,8 +71,8 @@ namespace Quadato.QuariLio.QuickPin.Verifications
 
             var function = storableObject as Function;
             if (function == null) return;
-            // Only functions whose category is 400 go on to the cast to Cable below.
-            if (function.Category != 400) return;
+            // Only functions of the cable category go on to the cast to Cable below.
+            if (function.Category != Function.Enums.Category.Cable) return;
 
             getService().SuppressConsoleMessages = false;
 

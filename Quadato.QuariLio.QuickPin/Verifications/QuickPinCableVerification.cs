@@ -86,7 +86,7 @@ namespace Quadato.QuariLio.QuickPin.Verifications
             if (function == null)
                 return;
 
-            if ((Function.Enums.Category)function.Category != Function.Enums.Category.Cable)
+            if (function.Category != Function.Enums.Category.Cable)
                 return;
 
             Cable cable = (Cable)function;
@@ -716,7 +716,7 @@ namespace Quadato.QuariLio.QuickPin.Verifications
 
             var function = symbolReference as Function;
 
-            if (function != null && (Function.Enums.Category)function.Category == Function.Enums.Category.Shield)
+            if (function != null && function.Category == Function.Enums.Category.Shield)
             {
                 // Returns the parent of the first target pin found, or null if it is not a plug;
                 // later pins are never looked at.

@@ -96,7 +96,7 @@ namespace Quadato.QuariLio.QuickPin.Actions.Gui
 
             // No parameters means an interactive start, so the project is closed for the backup
             // and reopened afterwards. Command-line calls pass "project" and keep it open.
-            bool closeProjectBeforeBackup = ctx.GetParameterCount() == 0 ? true : false;
+            bool closeProjectBeforeBackup = ctx.GetParameterCount() == 0;
 
             if (needsBackup)
             {

@@ -133,7 +133,7 @@ namespace Quadato.QuariLio.QuickPin.Actions.Gui
                        _synchronizeDevicesForCablesAction =  new SynchronizeDevicesForCablesAction();
                        _synchronizeDevicesForCablesAction.CollectCables((Project)_p8Service.GetOpenedProject());
 
-                        string connectedDevices = _synchronizeDevicesForCablesAction.GetConnectedDevicesInfo((Cable)obj);
+                        string connectedDevices = _synchronizeDevicesForCablesAction.GetConnectedDevicesInfo(dataCable);
                         // Splitting on non-word characters also breaks apart tags that contain
                         // separators such as '=', '+' or '-'.
                         string[] devicesParams = Regex.Split(connectedDevices, @"\W+");
