@@ -265,7 +265,7 @@ namespace Quadato.QuariLio.QuickPin.Actions.Gui
                 }
             }
 
-            // The editor URL format takes placeholders {0} to {9}: session, country, language,
+            // The editor URL format takes placeholders {0} to {10}: session, country, language,
             // part number, diameter, wires, shield flag, side A, side B, project/page, length.
             format =
                 string.Format(
