@@ -47,7 +47,7 @@ namespace Quadato.Utils.Core
       {
         // Set even when Dispose(bool) throws, so a failed disposal is not retried.
         _isDisposed = true;
-        Interlocked.Exchange(ref this._isDisposing, 0);
+        Interlocked.Exchange(ref this._isDisposing, DISPOSING_NOT_STARTED);
       }
     }
 

@@ -179,7 +179,7 @@ namespace Quadato.Utils.Core {
                 iIndex=defaultPath.IndexOf("\\");
                 if (defaultPath.EndsWith("\\") && iIndex < defaultPath.Length - 1)
                 {
-                    defaultPath = defaultPath.Substring(0, defaultPath.Length - 1); ;
+                    defaultPath = defaultPath.Substring(0, defaultPath.Length - 1);
                 }
                 return defaultPath;
             }

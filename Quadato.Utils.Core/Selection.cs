@@ -88,7 +88,7 @@ namespace Quadato.Utils.Core
 				ISelectionListener[] listenersToArray = _listeners.ToArray();
 				for (int i = 0; i < listenersToArray.Length; i++)
 				{
-					ISelectionListener listener = (ISelectionListener)listenersToArray[i];
+					ISelectionListener listener = listenersToArray[i];
 
 					// Yields the rest of the time slice to other ready threads before each
 					// callback.

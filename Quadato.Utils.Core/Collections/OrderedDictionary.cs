@@ -593,7 +593,7 @@ namespace Quadato.Utils.Core.Collections
 				// Fits only if the array holds Count items from arrayIndex onward. For example
 				// Length 5, arrayIndex 3 and 3 keys gives arrayCount 2, so it throws and reports a
 				// maximum of -1.
-				if (count > (arrayCount)) ThrowHelper.ThrowArgumentOutOfRange("arrayIndex", arrayIndex, 0, arrayCount - count);
+				if (count > arrayCount) ThrowHelper.ThrowArgumentOutOfRange("arrayIndex", arrayIndex, 0, arrayCount - count);
 
 				var j = 0;
 				foreach (var kvp in _list)
@@ -739,7 +739,7 @@ namespace Quadato.Utils.Core.Collections
 
 				// Same space check as KeysCollection.CopyTo: Length minus arrayIndex must be at
 				// least Count.
-				if (count > (arrayCount)) ThrowHelper.ThrowArgumentOutOfRange("arrayIndex", arrayIndex, 0, arrayCount - count);
+				if (count > arrayCount) ThrowHelper.ThrowArgumentOutOfRange("arrayIndex", arrayIndex, 0, arrayCount - count);
 
 				var j = 0;
 				foreach (var kvp in _list)

@@ -174,10 +174,9 @@ namespace Quadato.Utils.Core.Collections
 						_modelToList.Remove (transactionData.Model);
 					}
 
-					foreach (object item in list)
+					foreach (TransactionUndoRedoArrayList item in list)
 					{
-						TransactionUndoRedoArrayList list_item = (TransactionUndoRedoArrayList) item;
-						list_item.Rollback ();
+						item.Rollback ();
 					}
 				} // OnRollback
 

@@ -150,12 +150,12 @@ namespace Quadato.Utils.Core.Services
 			{
 				// Passing the same service again, or default while none is held, does nothing, so
 				// each callback fires once per change.
-				if ( object.Equals( (object) value, (object) _service ) )
+				if ( object.Equals( value, _service ) )
 					return;
 
 				// Default(T) means the service is going away: the handler runs while the old
 				// service is still readable and only then is it cleared.
-				if ( object.Equals( (object) value, (object) default(T) ) ) 
+				if ( object.Equals( value, default(T) ) ) 
 				{
 					OnBeforeServiceStopped();
 					_service = value;

@@ -92,9 +92,8 @@ namespace Quadato.Utils.Core.Settings
 			System.Diagnostics.Debug.Assert(category != null);
 
 			PropertyDescriptorCollection col = TypeDescriptor.GetProperties(a_object);
-			foreach (PropertyDescriptor o in col)
+			foreach (PropertyDescriptor property in col)
 			{
-				PropertyDescriptor property = (PropertyDescriptor)o;
 				AttributeCollection attributes = property.Attributes;
 				// Properties marked not browsable or read-only are neither read nor written.
 				if (attributes[typeof(BrowsableAttribute)].Equals(BrowsableAttribute.No) || property.IsReadOnly)
@@ -147,10 +146,8 @@ namespace Quadato.Utils.Core.Settings
 			System.Diagnostics.Debug.Assert(category != null);
 
 			PropertyDescriptorCollection col = TypeDescriptor.GetProperties(a_object);
-			foreach (PropertyDescriptor o in col)
+			foreach (PropertyDescriptor property in col)
 			{
-				PropertyDescriptor property = (PropertyDescriptor)o;
-
 				AttributeCollection attributes = property.Attributes;
 				if (attributes[typeof(BrowsableAttribute)].Equals(BrowsableAttribute.No) || property.IsReadOnly)
 					continue;
