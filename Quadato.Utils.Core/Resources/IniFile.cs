@@ -17,9 +17,9 @@ namespace Quadato.Utils.Core.Resources
 		/// </summary>
 		private SortedDictionary<string, Section> _sections = new SortedDictionary<string, Section>();
 		/// <summary>
-		/// helper class for regular expressions
+		/// matches a section header line
 		/// </summary>
-		private Regex _regEx = new Regex(@"^\[\w*\]$");
+		private Regex _sectionHeaderRegex = new Regex(@"^\[\w*\]$");
 
 		/// <summary>
 		/// simple constructor
@@ -56,15 +56,15 @@ namespace Quadato.Utils.Core.Resources
 		/// <param name="stream"></param>
 		private void read(System.IO.Stream stream)
 		{
-			using(StreamReader Container = new StreamReader(stream))
+			using(StreamReader reader = new StreamReader(stream))
 			{
 				IniFile.Section currentSection = null;
-				string currentLine = Container.ReadLine();
+				string currentLine = reader.ReadLine();
 				while (currentLine != null)
 				{
 					// Only word characters are allowed between the brackets, so "[my section]" or
 					// "[a.b]" is not a header and its lines go to the previous section.
-					if (_regEx.IsMatch(currentLine))
+					if (_sectionHeaderRegex.IsMatch(currentLine))
 					{
 						string sectionName = currentLine.Trim(new char[] { '[', ']' });
 						// The indexer creates the section on first sight, so a header with no
@@ -84,7 +84,7 @@ namespace Quadato.Utils.Core.Resources
 							currentSection[keyvalue[0]] = keyvalue[1];
 						}
 					}
-					currentLine = Container.ReadLine();
+					currentLine = reader.ReadLine();
 				}
 			}
 		}
@@ -104,12 +104,8 @@ namespace Quadato.Utils.Core.Resources
 					return _sections[section];
 				else
 				{
-					Section newSection;
-					{
-						Section _tmp = new Section();
-						_tmp.Name = section;
-						newSection = _tmp;
-					}
+					Section newSection = new Section();
+					newSection.Name = section;
 					_sections[section] = newSection;
 					return newSection;
 				}
