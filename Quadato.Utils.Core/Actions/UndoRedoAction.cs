@@ -17,7 +17,7 @@ namespace Quadato.Utils.Core.Actions
     {
       // The static counter gives each instance its own id, e.g. the first becomes "UndoRedo.1" and
       // the next "UndoRedo.2"; the increment is not synchronized.
-      _id = new Identifier(String.Format(_label, _counter++));
+      _id = new Identifier(String.Format(_idFormat, _counter++));
     }
 
     #region IAction interface
@@ -241,7 +241,7 @@ namespace Quadato.Utils.Core.Actions
       return null;
     }
 
-    private const string _label = "UndoRedo.{0}";
+    private const string _idFormat = "UndoRedo.{0}";
 
     private static ulong _counter = 1;
     private static readonly Identifier _groupId = new Identifier("undo/redo");

@@ -14,7 +14,7 @@ namespace Quadato.Utils.Core.Commandline
     //<summary>Command line arguments.</summary>
     Quadato.Api.Core.Commandline.RequiredArgs _params = new Quadato.Api.Core.Commandline.RequiredArgs();
     //<summary>Label - abstraction of human readable string.</summary>
-    string _lablel = "No name command line";
+    string _label = "No name command line";
     //<summary>Constructor.</summary>
     public CmdlineAction ( Quadato.Api.Core.Commandline.ICmdlineActionDelegate aDelegate )
       {
@@ -37,8 +37,8 @@ namespace Quadato.Utils.Core.Commandline
     //<summary>Property is to get label.</summary>
     public string Label
       {
-      get { return _lablel;}
-      set {_lablel = value;}
+      get { return _label;}
+      set {_label = value;}
       }
     //<summary>Get accessible service type or null if action cannot be associated with service.</summary>
     public virtual Type AccessibleThroughService

@@ -35,7 +35,7 @@ namespace Quadato.Utils.Core.DllHelpers
         {
             WinNT.IMAGE_DOS_HEADER dosHeader = copyToImageDosHeader(0);
             WinNT.IMAGE_NT_HEADERS ntHeaders = copyToImageNtHeaders(dosHeader.e_lfanew);
-            int importDirectoryOffset = getImportDirectoryOffset(ntHeaders.OptionalHeader.DataDirectory[(int)WinNT.DataDirectoryIndex.IMAGE_DIRECTORY_ENTRY_IMPORT].VirtualAddress);
+            int importDirectoryOffset = rvaToFileOffset(ntHeaders.OptionalHeader.DataDirectory[(int)WinNT.DataDirectoryIndex.IMAGE_DIRECTORY_ENTRY_IMPORT].VirtualAddress);
             // Zero means no section holds the import directory RVA, and Imports stays empty.
             if (importDirectoryOffset == 0)
                 return;
@@ -47,7 +47,7 @@ namespace Quadato.Utils.Core.DllHelpers
             {
                 // Name is an RVA. It must be mapped to a file offset before the null-terminated
                 // ANSI string is read.
-                String dllName = copyToString(getImportDirectoryOffset(importDescriptor.Name));
+                String dllName = copyToString(rvaToFileOffset(importDescriptor.Name));
                 _importDlls.Add(dllName);
 
                 importDescriptorOffset += Marshal.SizeOf(importDescriptor);
@@ -55,7 +55,7 @@ namespace Quadato.Utils.Core.DllHelpers
             }
         }
 
-        private int getImportDirectoryOffset(int dwRVA)
+        private int rvaToFileOffset(int dwRVA)
         {
 
             WinNT.IMAGE_DOS_HEADER dosHeader = copyToImageDosHeader(0);
