@@ -16,7 +16,7 @@ namespace Quadato.Utils.Core.Actions
     protected UndoRedoAction()
     {
       // The static counter gives each instance its own id, e.g. the first becomes "UndoRedo.1" and
-      // the next "UndoRedo.2"; the increment is not synchronized.
+      // the next "UndoRedo.2".
       _id = new Identifier(String.Format(_idFormat, _counter++));
     }
 

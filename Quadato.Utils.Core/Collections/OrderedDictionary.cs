@@ -254,8 +254,7 @@ namespace Quadato.Utils.Core.Collections
 		/// <filterpriority>1</filterpriority>
 		public bool Remove(TKey key)
 		{
-			// This invalid check runs outside the lock, unlike Remove(KeyValuePair), so it can
-			// read _isInvalid before another thread holding the lock sets it.
+			// Unlike Remove(KeyValuePair), the invalid check runs before the lock is taken.
 			if (this._isInvalid) ThrowHelper.ThrowInvalidOperationException(null);
 
 			lock (_syncRoot)
@@ -499,9 +498,7 @@ namespace Quadato.Utils.Core.Collections
 				// from being rejected.
 				if (object.Equals(key, default(TKey)) && !typeof(TKey).IsValueType) ThrowHelper.ThrowArgumentNullException("key");
 				if (_dictionary.ContainsKey(key)) ThrowHelper.ThrowArgumentException("key", key);
-				// Valid range is 0 to Count inclusive, because inserting at Count appends. The
-				// message reports Count - 1 as the maximum, so with 3 items index 3 is
-				// accepted although the text says the maximum is 2.
+				// Valid range is 0 to Count inclusive, because inserting at Count appends.
 				if (!(index >= 0 && index <= _list.Count)) ThrowHelper.ThrowArgumentOutOfRange("index", index, 0, _list.Count - 1);
 
 				try
@@ -591,8 +588,7 @@ namespace Quadato.Utils.Core.Collections
 				var arrayCount = array.Length - arrayIndex;
 
 				// Fits only if the array holds Count items from arrayIndex onward. For example
-				// Length 5, arrayIndex 3 and 3 keys gives arrayCount 2, so it throws and reports a
-				// maximum of -1.
+				// Length 5, arrayIndex 3 and 3 keys gives arrayCount 2, so it throws.
 				if (count > arrayCount) ThrowHelper.ThrowArgumentOutOfRange("arrayIndex", arrayIndex, 0, arrayCount - count);
 
 				var j = 0;

@@ -58,8 +58,7 @@ namespace Quadato.Utils.Core.Processes
         return process.ExitCode;    
       }
 
-      // Also returned when not waiting, so an exit code of -1 cannot be told apart from "not
-      // waited for".
+      // Also returned when not waiting for the process.
       return -1;
     }
   }

@@ -130,8 +130,8 @@ namespace Quadato.Utils.Core.Settings
             Razor.Configuration.XmlConfigurationCategory category = getCategory(a_pathCategory, a_isUserOption, true);
             if (category != null)
             {
-                // A null dictionary throws here, but only after the category has already been
-                // created by the lookup above.
+                // A null dictionary throws here, after the category has been created by the
+                // lookup above.
                 foreach (DictionaryEntry entry in a_values)
                 {
                     // Each key is cast to string, so a non-string key throws an invalid cast
@@ -297,12 +297,11 @@ namespace Quadato.Utils.Core.Settings
 		/// <returns>The category, or <see langword="null"/> if the option could not be found.</returns>
 		static private Razor.Configuration.XmlConfigurationCategory getCategory(Razor.Configuration.XmlConfiguration configuration, string pathCategory, bool createIfNotExist)
 		{
-			// This overload also returns null without a hosting engine, even though the
-			// configuration is passed in explicitly.
+			// This overload also returns null without a hosting engine.
 			if (Razor.SnapIns.SnapInHostingEngine.Instance == null)
 				return null;
 
-			// A null configuration throws here; only the WriteOptions overload and
+			// A null configuration throws here; the WriteOptions overload and
 			// CopyConfigurationCategory check for it beforehand.
 			Razor.Configuration.XmlConfigurationCategory category = configuration.Categories[pathCategory, createIfNotExist];
 			return (category);

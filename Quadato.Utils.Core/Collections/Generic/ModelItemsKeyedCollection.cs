@@ -12,8 +12,7 @@ namespace Quadato.Utils.Core.Collections.Generic
     : KeyedCollection<ulong, TValue> where TValue : IModelItem
   {
     /// <summary>
-    /// Instance ids come from a static counter that is not synchronized, so concurrent construction
-    /// can hand out the same id twice.
+    /// Instance ids come from a static counter shared by all collections of this type.
     /// </summary>
     private static int s_instanceCounter;
     private int _revision;

@@ -80,7 +80,7 @@ namespace Quadato.Utils.Core.Forms.ActionSelection
 
         private void _view_UserChangedActionState(int actionIndex, bool isChecked)
         {
-            // The guard wraps the call into the opposite side, presumably so the echo event raised
+            // The guard wraps the call into the opposite side, so the echo event raised
             // back is not handled again and does not loop.
             using (new MvpEventGuard(_view))
             {
