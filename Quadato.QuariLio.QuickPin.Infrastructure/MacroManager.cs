@@ -131,7 +131,7 @@ namespace Quadato.QuariLio.QuickPin.Infrastructure
 
             ensureMacroDownloadFolderExists();
 
-            bool flagForSave = false;
+            bool anyMacroDownloaded = false;
             lock (_lock)
             {
                 // Returns without raising either event.
@@ -198,13 +198,13 @@ namespace Quadato.QuariLio.QuickPin.Infrastructure
                     // Saving after each file keeps completed downloads recorded if a later one
                     // throws.
                     _sessionListSerializer.Save(_userConfigurations);
-                    flagForSave = true;
+                    anyMacroDownloaded = true;
                 }
             }
 
             // MacroDownloaded fires only if at least one file was written. The list-changed event
             // fires in every case except an empty list.
-            if (flagForSave)
+            if (anyMacroDownloaded)
             {
                 EventHandlingHelper.RaiseEvent(MacroDownloaded, this, EventArgs.Empty);
             }
@@ -352,9 +352,8 @@ namespace Quadato.QuariLio.QuickPin.Infrastructure
                                                                cableConfigurationFromWeb);
                 }
 
-                foreach (CableConfiguration userCableConfiguration in _userConfigurations.CableConfigurations)
+                foreach (CableConfiguration cableConfiguration in _userConfigurations.CableConfigurations)
                 {
-                    CableConfiguration cableConfiguration = userCableConfiguration;
                     // Local entries without an id, or that the server no longer lists, are kept
                     // unchanged. The server list never removes local entries.
                     if (string.IsNullOrEmpty(cableConfiguration.IdForP8) || 
@@ -481,8 +480,7 @@ namespace Quadato.QuariLio.QuickPin.Infrastructure
                 {
                     if (_userConfigurations.UserId == Guid.Empty)
                     {
-                        bool success = CreateNewUserId();
-                        if (!success)
+                        if (!CreateNewUserId())
                             QPinLog.Warning("Failure while trying to get a new user id.");
                     }
                     return _userConfigurations.UserId;
@@ -593,9 +591,7 @@ namespace Quadato.QuariLio.QuickPin.Infrastructure
 
             // This call sits outside the try block, so its exceptions are not wrapped in
             // WebRequestFailedException.
-            string hashedSessionId = sessionIdCommunicationHelper.ValidateSessionId(newSessionId, userId);
-
-            return hashedSessionId;
+            return sessionIdCommunicationHelper.ValidateSessionId(newSessionId, userId);
 
         }
 

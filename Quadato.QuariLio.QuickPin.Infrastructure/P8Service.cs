@@ -28,9 +28,9 @@ namespace Quadato.QuariLio.QuickPin.Infrastructure
         private const FunctionProperty _connectionDefPointIndexPropertyEnum = (FunctionProperty)40243;
         private const FunctionProperty _configurationIdPropertyEnum = (FunctionProperty)40243;
         private const FunctionProperty _synchronizationDataPropertyEnum = (FunctionProperty)40244;
-        private const FunctionProperty _talsaniaCableOuterDiamterPropertyEnum = (FunctionProperty)40245;
+        private const FunctionProperty _talsaniaCableOuterDiameterPropertyEnum = (FunctionProperty)40245;
         private const IMessage.Region _messageRegion = (IMessage.Region)999;
-        private const ISOCode.Language _neutralLanguage = 0;
+        private const ISOCode.Language _neutralLanguage = ISOCode.Language.L___;
 
         private readonly MessageManager _messageManager;
         private bool _suppressConsoleMessages;
@@ -125,7 +125,7 @@ namespace Quadato.QuariLio.QuickPin.Infrastructure
                 throw new ArgumentException("cable is not P8 api cable object");
             }
 
-            var outerDiameter = getPropertyValueString(p8Cable.Properties[_talsaniaCableOuterDiamterPropertyEnum]);
+            var outerDiameter = getPropertyValueString(p8Cable.Properties[_talsaniaCableOuterDiameterPropertyEnum]);
             if (!String.IsNullOrEmpty(outerDiameter))
             {
                 return outerDiameter.Replace(',', '.').Trim();
@@ -222,8 +222,7 @@ namespace Quadato.QuariLio.QuickPin.Infrastructure
                 return false;
             }
 
-            int selectedPages = selectionSet.GetSelectedPages().Length;
-            return selectedPages > 0;
+            return selectionSet.GetSelectedPages().Length > 0;
         }
 
         public string GetTalsaniaConfigurationId(object function)
@@ -253,9 +252,7 @@ namespace Quadato.QuariLio.QuickPin.Infrastructure
             {
                 throw new ArgumentException("function is not P8 function object");
             }
-            var functionProps = p8Function.Properties;
-            var p8PropertyValue = functionProps.FUNC_SUPPLEMENTARYFIELD[1];
-            return getPropertyValueString(p8PropertyValue);
+            return getPropertyValueString(p8Function.Properties.FUNC_SUPPLEMENTARYFIELD[1]);
         }
 
         public string GetSynchronizationData(object cable)
@@ -278,8 +275,7 @@ namespace Quadato.QuariLio.QuickPin.Infrastructure
         public object GetOpenedProject()
         {
             var selectionSet = new SelectionSet();
-            object project = selectionSet.GetCurrentProject(false);
-            return project;
+            return selectionSet.GetCurrentProject(false);
         }
 
         /// <summary>
@@ -353,8 +349,7 @@ namespace Quadato.QuariLio.QuickPin.Infrastructure
             }
 
             var synchronizationProperty = p8Cable.Properties[_synchronizationDataPropertyEnum];
-            const ISOCode.Language neutralLanguage = 0;
-            synchronizationProperty.SetString(synchronizationData, neutralLanguage);
+            synchronizationProperty.SetString(synchronizationData, _neutralLanguage);
         }
 
         /// <summary>
@@ -479,13 +474,13 @@ namespace Quadato.QuariLio.QuickPin.Infrastructure
             // Takes the text before the first "/" after position 0 of the project's object id,
             // adds 1, and uses it as the settings key prefix. For "5/123" the key is
             // "6.XEsInspectionGui.Scheme_Verifications". Text without "/" makes Substring throw.
-            var p = new Quadato.EplApi.Base.SchemeSetting();
-            var str = (string)p8Project.Properties.PROPUSER_DBOBJECTID;
-            var lastSlashIndex = str.IndexOf("/", 1, str.Length - 1, StringComparison.InvariantCultureIgnoreCase);
-            var stackViewIndex = Convert.ToString(Convert.ToInt32(str.Substring(0, lastSlashIndex)) + 1);
-            p.Init(stackViewIndex + ".XEsInspectionGui.Scheme_Verifications");
+            var schemeSetting = new SchemeSetting();
+            var objectId = (string)p8Project.Properties.PROPUSER_DBOBJECTID;
+            var slashIndex = objectId.IndexOf("/", 1, objectId.Length - 1, StringComparison.InvariantCultureIgnoreCase);
+            var stackViewIndex = Convert.ToString(Convert.ToInt32(objectId.Substring(0, slashIndex)) + 1);
+            schemeSetting.Init(stackViewIndex + ".XEsInspectionGui.Scheme_Verifications");
 
-            return String.Compare(p.GetLastUsed(), "QuickPin", StringComparison.InvariantCulture) == 0;
+            return String.Compare(schemeSetting.GetLastUsed(), "QuickPin", StringComparison.InvariantCulture) == 0;
         }
 
         /// <summary>

@@ -49,10 +49,9 @@ namespace Quadato.QuariLio.QuickPin.Infrastructure
             }
 
             string serverWithProtocol = proxySettings[0];
-            NumberStyles numberStyle = NumberStyles.Integer;
             // Port text that isn't a plain integer, such as a per-protocol list, is no usable proxy.
             int port;
-            if (!Int32.TryParse(proxySettings[1], numberStyle, null, out port))
+            if (!Int32.TryParse(proxySettings[1], NumberStyles.Integer, null, out port))
             {
                 return null;
             }

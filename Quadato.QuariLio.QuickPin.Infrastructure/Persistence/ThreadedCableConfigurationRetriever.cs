@@ -150,7 +150,7 @@ namespace Quadato.QuariLio.QuickPin.Infrastructure.Persistence
 			}
 		}
 
-		#region bool Pause(), bool Resume()
+		#region Pause(), Resume()
 
 		///<summary>
 		///Pauses the local query thread.
