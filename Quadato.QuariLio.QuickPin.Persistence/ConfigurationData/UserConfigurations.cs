@@ -91,7 +91,7 @@ namespace Quadato.QuariLio.QuickPin.Persistence.ConfigurationData
             return _cableConfigurations.FindAll(
                                                     delegate(CableConfiguration configuration)
                                                     {
-                                                        return (!((configuration.MacroFileStatus & status) == 0));
+                                                        return (configuration.MacroFileStatus & status) != 0;
                                                     }
                                                );
         }

@@ -18,8 +18,8 @@ namespace Quadato.QuariLio.QuickPin.Persistence.Options
         /// </summary>
         private const int HALF_A_MINUTE_IN_MILLISECONDS = 30000;
         private const int ONE_DAY_IN_MILLISECONDS = 86400000;
-        private const int MINIMUM_WEB_SERVICE_CHECKING_PERIOD = 30000;
-        private const int MAXIMUM_WEB_SERVICE_CHECKING_PERIOD = 86400000;
+        private const int MINIMUM_WEB_SERVICE_CHECKING_PERIOD = HALF_A_MINUTE_IN_MILLISECONDS;
+        private const int MAXIMUM_WEB_SERVICE_CHECKING_PERIOD = ONE_DAY_IN_MILLISECONDS;
         /// <summary>
         /// Defaults used when an options file has no element for a URL; a value read from the file
         /// replaces them.

@@ -51,7 +51,7 @@ namespace Quadato.QuariLio.QuickPin.Infrastructure.SettingsPersistence
                 reader = new StreamReader(xmlFilePath);
                 // A missing file or malformed XML throws out of here; the finally block still
                 // closes the reader.
-                return ((T)(serializer.Deserialize(reader)));
+                return (T)serializer.Deserialize(reader);
             }
             finally
             {
@@ -95,7 +95,7 @@ namespace Quadato.QuariLio.QuickPin.Infrastructure.SettingsPersistence
         {
             // Uses the declared T, so a derived instance passed here serializes as T only or
             // throws if the derived type is not known to the serializer.
-            XmlSerializer x = new XmlSerializer(typeof(T));
+            XmlSerializer serializer = new XmlSerializer(typeof(T));
             TextWriter writer = null;
             try
             {
@@ -108,7 +108,7 @@ namespace Quadato.QuariLio.QuickPin.Infrastructure.SettingsPersistence
                 // StreamWriter writes UTF-8, and Close in the finally block flushes what was
                 // written even when Serialize throws.
                 writer = new StreamWriter(xmlFilePath);
-                x.Serialize(writer, toSerialize);
+                serializer.Serialize(writer, toSerialize);
             }
             finally
             {
