@@ -390,8 +390,8 @@ namespace Quadato.Core.Tools
 
 			// The offset moves the target by one cell. For example, Below on row 5, column 3
 			// writes to row 6, column 3. Above on row 1 would address row 0.
-			worksheet.Cells[commentCell.Row + (int)OffsetToRowValue(cellOffset), 
-				commentCell.Column + (int)OffsetToColumnValue(cellOffset)] = text;
+			worksheet.Cells[commentCell.Row + OffsetToRowValue(cellOffset), 
+				commentCell.Column + OffsetToColumnValue(cellOffset)] = text;
 
 			if (deleteCommentAfterwards)
 				commentCell.Comment.Delete();
@@ -438,8 +438,8 @@ namespace Quadato.Core.Tools
 			if (namedCell.Equals(NamedCell.Empty))
 				return false;
 
-			worksheet.Cells[namedCell.Row + (int)OffsetToRowValue(cellOffset), 
-				namedCell.Column + (int)OffsetToColumnValue(cellOffset)] = text;
+			worksheet.Cells[namedCell.Row + OffsetToRowValue(cellOffset), 
+				namedCell.Column + OffsetToColumnValue(cellOffset)] = text;
 			return true;
 		}
 
@@ -562,10 +562,10 @@ namespace Quadato.Core.Tools
 		}
 
 		/// <summary>
-		/// Returns -1, 0 or 1, which callers cast to int and add to the row. Left and Right do not
+		/// Returns -1, 0 or 1, which callers add to the row. Left and Right do not
 		/// move the row.
 		/// </summary>
-		private static decimal OffsetToRowValue(CellOffset cellOffset)
+		private static int OffsetToRowValue(CellOffset cellOffset)
 		{
 			switch (cellOffset)
 			{
@@ -578,7 +578,7 @@ namespace Quadato.Core.Tools
 			}
 		}
 
-		private static decimal OffsetToColumnValue(CellOffset cellOffset)
+		private static int OffsetToColumnValue(CellOffset cellOffset)
 		{
 			switch (cellOffset)
 			{
@@ -671,7 +671,7 @@ namespace Quadato.Core.Tools
 				return null;
 			};
 
-			Object[] results = DoForEveryElement<TElementType, TElementCollectionType>(elementName, collection, Int32.MaxValue, functor);
+			Object[] results = DoForEveryElement<TElementType, TElementCollectionType>(elementName, collection, AllElements, functor);
 
 			// More than one removed element is only logged; it is not treated as an error.
 			if (results.Length > 1)
@@ -742,7 +742,7 @@ namespace Quadato.Core.Tools
 
 			// Every text box with exactly this name gets the text.
 			DoForEveryElement<TextBox, TextBoxes>(textBoxName, worksheet.TextBoxes(Type.Missing),
-				Int32.MaxValue, functor);
+				AllElements, functor);
 		}
 
 		public static void SetCellTextByComment(_Worksheet worksheet, string commentName, string text)
@@ -969,8 +969,8 @@ namespace Quadato.Core.Tools
 			foreach (Comment comment in allComments)
 			{
 				Range range = (Range)comment.Parent;
-				worksheet.Cells[range.Row + (int)OffsetToRowValue(cellOffset), 
-					range.Column + (int)OffsetToColumnValue(cellOffset)] = text;
+				worksheet.Cells[range.Row + OffsetToRowValue(cellOffset), 
+					range.Column + OffsetToColumnValue(cellOffset)] = text;
 				// Each matching comment is always deleted after its cell has been written.
 				comment.Delete();
 			} 
