@@ -17,24 +17,10 @@ namespace Quadato.Core.Tools
 		[DllImport("user32.dll", SetLastError = true)]
 		private static extern IntPtr GetWindowThreadProcessId( int hWnd, out IntPtr lpdwProcessId );
 
-		private Action<int> ExcelCreated;
-
 		private ProcessPriorityClass _excelProcessPriorityClass = ProcessPriorityClass.Normal;
 
 
-		public event Action<int> ExcelCreatedEvent
-		{
-			[System.Runtime.CompilerServices.MethodImpl( System.Runtime.CompilerServices.MethodImplOptions.Synchronized )]
-			add
-			{
-				ExcelCreated += value;
-			}
-			[System.Runtime.CompilerServices.MethodImpl( System.Runtime.CompilerServices.MethodImplOptions.Synchronized )]
-			remove
-			{
-				ExcelCreated -= value;
-			}
-		}
+		public event Action<int> ExcelCreatedEvent;
 
 
 		protected ExcelWrapperBase()
@@ -94,9 +80,9 @@ namespace Quadato.Core.Tools
 		}
 
 
-		protected NamedCell GetCellLocation( string commentName )
+		protected NamedCell GetCellLocation( string cellName )
 		{
-			return ExcelTools.GetCellLocation( _worksheet, commentName );
+			return ExcelTools.GetCellLocation( _worksheet, cellName );
 		}
 
 
@@ -319,8 +305,8 @@ namespace Quadato.Core.Tools
 
 		protected void InsertRowsAboveByCellName( string cellName, int count )
 		{
-			NamedCell commentLocation = GetCellLocation( cellName );
-			InsertRows( commentLocation.Row, count );
+			NamedCell cellLocation = GetCellLocation( cellName );
+			InsertRows( cellLocation.Row, count );
 		}
 
 
@@ -512,7 +498,7 @@ namespace Quadato.Core.Tools
 		private void fireExcelCreated( int excelAppHwnd )
 		{
 			// Without subscribers the process lookup is skipped.
-			if( ExcelCreated == null )
+			if( ExcelCreatedEvent == null )
 				return;
 
 			IntPtr processId;
@@ -526,7 +512,7 @@ namespace Quadato.Core.Tools
 				if( process.HasExited )
 					return;
 
-				ExcelCreated( (int)processId );
+				ExcelCreatedEvent( (int)processId );
 			}
 			catch( Exception )
 			{
