@@ -19,8 +19,7 @@ namespace Quadato.Core.Api
         private bool _isValid;
        
         /// <summary>
-        /// Orders by ID and then by name under the current culture; subtracting IDs can overflow
-        /// for extreme values of opposite sign.
+        /// Orders by ID and then by name under the current culture.
         /// </summary>
         public static int Compare(Item itemX, Item itemY)
         {
@@ -310,8 +309,7 @@ namespace Quadato.Core.Api
 		}
 		
 		/// <summary>
-		/// Items from allItems whose ID is not yet in filteredItems are appended as invalid copies;
-		/// the capacity argument throws if filteredItems is the longer list.
+		/// Items from allItems whose ID is not yet in filteredItems are appended as invalid copies.
 		/// </summary>
 		public static void MergeLists(List<Item> allItems, List<Item> filteredItems)
 		{

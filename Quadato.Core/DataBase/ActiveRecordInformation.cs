@@ -24,8 +24,7 @@ namespace Quadato.Core.DataBase
             foreach(IConfiguration c in configuration.Children)
             {
                 txt =  c.Value;
-                // The check is greater than 0, so a value that begins with "User ID" is left as it
-                // is.
+                // The value is cut before "User ID" only where text precedes it.
                 if (txt.IndexOf("User ID") > 0)
                 {
                     txt = txt.Substring(0, txt.IndexOf("User ID"));

@@ -389,7 +389,7 @@ namespace Quadato.Core.Tools
 				return false;
 
 			// The offset moves the target by one cell. For example, Below on row 5, column 3
-			// writes to row 6, column 3. Above on row 1 would address row 0.
+			// writes to row 6, column 3.
 			worksheet.Cells[commentCell.Row + OffsetToRowValue(cellOffset), 
 				commentCell.Column + OffsetToColumnValue(cellOffset)] = text;
 

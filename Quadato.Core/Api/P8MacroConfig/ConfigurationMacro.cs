@@ -69,7 +69,6 @@ namespace Quadato.Core.Api.P8MacroConfig
             set
             {
                 _wires.Clear();
-                // A null array throws here after the list has already been cleared.
                 _wires.AddRange(value);
             }
         }

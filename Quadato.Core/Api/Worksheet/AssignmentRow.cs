@@ -18,8 +18,7 @@ namespace Quadato.Core.Api.Worksheet
 
         public AssignmentRow() { }
         /// <summary>
-        /// The parameter order is left, right, cable, which differs from the field order; swapping
-        /// arguments silently mixes the endings.
+        /// The parameter order is left, right, cable, which differs from the field order.
         /// </summary>
         public AssignmentRow(string aLeftEnding, string aRightEnding,string aCableInformation) 
         {

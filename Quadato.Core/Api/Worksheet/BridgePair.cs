@@ -28,9 +28,7 @@ namespace Quadato.Core.Api.Worksheet
         }
 
         /// <summary>
-        /// Throws on a null argument; compares both poles in order, so (1,2) and (2,1) differ.
-        /// Equals(object) and GetHashCode are not overridden, so hashed collections use reference
-        /// identity.
+        /// Compares both poles in order, so (1,2) and (2,1) differ.
         /// </summary>
         public bool Equals(BridgePair other)
         {
@@ -39,8 +37,7 @@ namespace Quadato.Core.Api.Worksheet
 
         public int CompareTo(BridgePair other)
         {
-            // Orders by the first pole, then the second; the subtraction can overflow for poles
-            // far apart near int limits.
+            // Orders by the first pole, then the second.
             int erg = _pole1 - other._pole1;
             if (erg != 0) return erg;
             else

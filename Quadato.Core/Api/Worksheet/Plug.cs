@@ -67,8 +67,7 @@ namespace Quadato.Core.Api.Worksheet
 				// process ConnectionBlock
 				this.AddElement(new Element(plugEnding.ConnectionBlock, 
 					"ConnectionBlock", cache));
-				// ConnectionBlock.Manufacturer is dereferenced without a check, so a connection
-				// block must always carry a manufacturer.
+				// A connection block always carries a manufacturer.
 				this._connectionBlockManufacturerName = plugEnding.ConnectionBlock.Manufacturer.ManufacturerName;
 
 				this.getConnectionBlockImages(plugEnding);

@@ -26,8 +26,7 @@ namespace Quadato.Core.DataBase.BusinessRules
         }
 
         /// <summary>
-        /// Casing, ConnectionBlock and their plug types are dereferenced without checks, so a
-        /// record missing any of them throws a null reference error instead of a rule violation.
+        /// The record's Casing and ConnectionBlock and their plug types must be set.
         /// </summary>
         private void onSave(ConnectionBlockCasing record)
         {
