@@ -112,7 +112,7 @@ namespace Quadato.Core.Api.Worksheet
         {
             Desc1 = aArticle.ArticleNumber;
             GroupCode = "C7";
-            Quantity = 1;
+            Quantity = QuantityTypes.Single;
         }
 
         public Element() { }

@@ -131,7 +131,7 @@ namespace Quadato.Core.Api.Worksheet
 			// the collection needs to traverse from behind !! 
 			for (counter=this._bridges.Count-1; counter > 0 ;counter--)
 			{
-				bridgePair = (BridgePair) this._bridges[counter];
+				bridgePair = this._bridges[counter];
 				if (this._bridges.Contains(new BridgePair(bridgePair.Pole2,bridgePair.Pole1)))
 					this._bridges.Remove(bridgePair);
 			}
