@@ -67,8 +67,7 @@ namespace Quadato.Core.Api.Worksheet
 				// process ConnectionBlock
 				this.AddElement(new Element(plugEnding.ConnectionBlock, 
 					"ConnectionBlock", cache));
-				// ConnectionBlock.Manufacturer is dereferenced without a check, so a connection
-				// block must always carry a manufacturer.
+				// A connection block always carries a manufacturer.
 				this._connectionBlockManufacturerName = plugEnding.ConnectionBlock.Manufacturer.ManufacturerName;
 
 				this.getConnectionBlockImages(plugEnding);
@@ -132,7 +131,7 @@ namespace Quadato.Core.Api.Worksheet
 			// the collection needs to traverse from behind !! 
 			for (counter=this._bridges.Count-1; counter > 0 ;counter--)
 			{
-				bridgePair = (BridgePair) this._bridges[counter];
+				bridgePair = this._bridges[counter];
 				if (this._bridges.Contains(new BridgePair(bridgePair.Pole2,bridgePair.Pole1)))
 					this._bridges.Remove(bridgePair);
 			}
