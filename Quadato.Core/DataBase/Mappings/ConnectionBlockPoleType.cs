@@ -202,8 +202,8 @@ namespace Quadato.Core.DataBase.Mappings
             HqlQueries.TurnDirectionRightForNumberOfPolesQuery query = new HqlQueries.TurnDirectionRightForNumberOfPolesQuery();
             query.PoleCountType = poleCountType;
             query.ManufacturerPlugType = manufacturerPlugType;
-            Item[] itemsFromPinTypes = Item.CreateItemsFromBool(query.Execute(),true, Strings.STR_TURN_DIRECTION_RIGHT, Strings.STR_TURN_DIRECTION_LEFT);
-            items.AddRange(itemsFromPinTypes);
+            Item[] itemsFromTurnDirections = Item.CreateItemsFromBool(query.Execute(),true, Strings.STR_TURN_DIRECTION_RIGHT, Strings.STR_TURN_DIRECTION_LEFT);
+            items.AddRange(itemsFromTurnDirections);
             return items;
         }
 

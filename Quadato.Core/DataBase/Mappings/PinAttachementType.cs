@@ -73,8 +73,8 @@ namespace Quadato.Core.DataBase.Mappings
         {      
             // Matched with a LIKE on the language string name, so wildcard characters in aValue
             // widen the match, and FindOne expects at most one hit.
-            ICriterion[] theCriterri = {new LikeExpression("PinAttachementTypeName", (LanguageString)aValue)};
-            PinAttachementType result = ActiveRecordBase.FindOne(typeof(PinAttachementType), theCriterri) as PinAttachementType;
+            ICriterion[] criteria = {new LikeExpression("PinAttachementTypeName", (LanguageString)aValue)};
+            PinAttachementType result = ActiveRecordBase.FindOne(typeof(PinAttachementType), criteria) as PinAttachementType;
             
             // A missing type is only created when asked; otherwise null is returned to the caller.
             if (result == null && aCreateIfNotFound)

@@ -350,19 +350,17 @@ namespace Quadato.Core.DataBase.Mappings
         /// <returns></returns>
         public static List<Item> GetMountTypeBySizeType(SizeType sizeType, ManufacturerPlugType manufacturerPlugType)
         {
-            // This method returns mount types even though the variable name suggests material
-            // types.
-            List<Item> matTypeS = new List<Item>();
+            List<Item> mountTypeS = new List<Item>();
             if (sizeType.IdSizeType == 0 || manufacturerPlugType.IdManufacturerPlugType == 0)
-                return matTypeS;
+                return mountTypeS;
 
             MountTypeForSizeTypeQuery mountTypeForSizeTypeQuery = new MountTypeForSizeTypeQuery();
             mountTypeForSizeTypeQuery.ManufacturerPlugType = manufacturerPlugType;
             mountTypeForSizeTypeQuery.SizeType = sizeType;
             Item[] mountTypes = Item.CreateItemsByIdName(mountTypeForSizeTypeQuery.Execute(), true);
-            matTypeS.AddRange(mountTypes);
-            Item.MergeLists(MountType.ItemsAll(manufacturerPlugType), matTypeS);
-            return matTypeS;
+            mountTypeS.AddRange(mountTypes);
+            Item.MergeLists(MountType.ItemsAll(manufacturerPlugType), mountTypeS);
+            return mountTypeS;
         }
         #endregion
 

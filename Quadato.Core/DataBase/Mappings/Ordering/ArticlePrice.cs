@@ -129,14 +129,14 @@ namespace Quadato.Core.DataBase.Mappings.Ordering
       if(articleNumber == "" && materialNumber == "")
         return 0;
 
-      HqlQueries.GetArticlePrice2 h = new HqlQueries.GetArticlePrice2();
-      h.ArticleNumber = articleNumber;
-      h.MaterialNumber = materialNumber;
+      HqlQueries.GetArticlePrice2 query = new HqlQueries.GetArticlePrice2();
+      query.ArticleNumber = articleNumber;
+      query.MaterialNumber = materialNumber;
 
       // Only the first result is used; a stored price of zero cannot be told apart from no match.
-      int[] r = h.Execute();
-      if(r.Length > 0)
-        return r[0];
+      int[] prices = query.Execute();
+      if(prices.Length > 0)
+        return prices[0];
       else
         return 0;
     }

@@ -47,12 +47,12 @@ namespace Quadato.Core.DataBase.Mappings.P8Addin
 			// HMACRIPEMD160 built without a key gets a random key, so the same Guid hashes
 			// differently every time and the hash cannot be recomputed later; lookups must use the
 			// stored string.
-			using (HMACRIPEMD160 sha1 = new HMACRIPEMD160())
+			using (HMACRIPEMD160 hmac = new HMACRIPEMD160())
 			{
 				// The 20 hash bytes are turned into text through UTF-7 decoding, and
 				// FindByHashedUserId compares against exactly this string, so the encoding must
 				// not change.
-				_hashedUserIdForWs = Encoding.UTF7.GetString(sha1.ComputeHash(_userIdForWs.ToByteArray()));
+				_hashedUserIdForWs = Encoding.UTF7.GetString(hmac.ComputeHash(_userIdForWs.ToByteArray()));
 			}
       base.Create();
     }
