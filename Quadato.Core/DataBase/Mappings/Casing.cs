@@ -218,8 +218,7 @@ namespace Quadato.Core.DataBase.Mappings
             // A ManufacturerPlugType with only its key set is enough for the query, so nothing is
             // loaded first.
             query.ManufacturerPlugType = new ManufacturerPlugType(aManufacturerPlugId);
-            object[] res = query.Execute();
-            return res;
+            return query.Execute();
         }
 
         /// <summary>
@@ -247,8 +246,7 @@ namespace Quadato.Core.DataBase.Mappings
                  new LikeExpression("ArticleNumber", aArticleNumber),
                  new LikeExpression("MaterialNumber", aMaterialNumber)
             };
-            Casing cc = ActiveRecordBase.FindFirst(typeof(Casing), sc) as Casing;
-            return cc;
+            return ActiveRecordBase.FindFirst(typeof(Casing), sc) as Casing;
         }
     }
 }

@@ -72,8 +72,8 @@ namespace Quadato.Core.DataBase.Mappings
             get { return _idCodingType; }
         }
         /// <summary>
-        /// NotNull = false permits a coding type with no name row, in which case the string cast at
-        /// line 119 receives null.
+        /// NotNull = false permits a coding type with no name row, in which case FindAll(Property)
+        /// converts a null name to its item's text.
         /// </summary>
         [BelongsTo("id_coding_type_name", NotNull = false)]
         public virtual LanguageString CodingTypeName
@@ -144,7 +144,7 @@ namespace Quadato.Core.DataBase.Mappings
             {
                 Item item = new Item();
                 item.ID = codingType.IdCodingType;
-                item.ItemName = (string)codingType.CodingTypeName;
+                item.ItemName = codingType.CodingTypeName;
                 property.Items.Add(item);
             }
         }

@@ -75,9 +75,7 @@ namespace Quadato.Core.DataBase.Mappings
             };
 
             // Null when no row links this pair; FindOne throws if more than one row does.
-            ConnectionBlockPin res = ConnectionBlockPin.FindOne(typeof(ConnectionBlockPin), cond) as ConnectionBlockPin;
-
-            return res;
+            return ConnectionBlockPin.FindOne(typeof(ConnectionBlockPin), cond) as ConnectionBlockPin;
         }
     }
 }

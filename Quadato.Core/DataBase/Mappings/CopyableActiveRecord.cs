@@ -86,8 +86,7 @@ namespace Quadato.Core.DataBase.Mappings
 
         private static void storeSimpleField(FieldInfo fieldInfo, object value, SerializationInfo info, StreamingContext context)
         {
-            string propertyNameToSerialization = fieldInfo.Name;
-            info.AddValue(propertyNameToSerialization, value);
+            info.AddValue(fieldInfo.Name, value);
         }
 
         private static void storeArrayField(FieldInfo fieldInfo, IList list, SerializationInfo info, StreamingContext context)
@@ -108,14 +107,12 @@ namespace Quadato.Core.DataBase.Mappings
 
         private static string getArrayFieldElementName(FieldInfo fieldInfo, int index)
         {
-            string name = fieldInfo.Name;
-            return string.Format("{0}_{1}", name, index);
+            return string.Format("{0}_{1}", fieldInfo.Name, index);
         }
 
         private static string getArrayFieldCountName(FieldInfo fieldInfo)
         {
-            string name = fieldInfo.Name;
-            return string.Format("{0}_count", name);
+            return string.Format("{0}_count", fieldInfo.Name);
         }
 
         /// <summary>

@@ -157,9 +157,7 @@ namespace Quadato.Core.DataBase.Mappings
                 new LikeExpression("Default", aDefaultString) };
 
 
-            LanguageString rVal = ActiveRecordBase.FindOne(typeof(LanguageString), criterion) as LanguageString;
-
-            return rVal;
+            return ActiveRecordBase.FindOne(typeof(LanguageString), criterion) as LanguageString;
 
         }
          

@@ -89,8 +89,7 @@ namespace Quadato.Core.DataBase.Mappings
             ICriterion[] sc = new ICriterion[] { 
                 new LikeExpression("ManufacturerName", aValue)
             };
-            Manufacturer result= ActiveRecordBase.FindOne(typeof(Manufacturer), sc) as Manufacturer;
-            return result;
+            return ActiveRecordBase.FindOne(typeof(Manufacturer), sc) as Manufacturer;
         }
 
         public static Manufacturer TalsaniaManufacturer

@@ -57,8 +57,7 @@ namespace Quadato.Core.DataBase.Mappings
 		                     Expression.Like("PinShapeTypeName", (LanguageString)aValue)
 		};
             // Null when nothing matches; FindOne throws if several records match.
-            MaterialTypePin res = MaterialTypePin.FindOne(typeof(MaterialTypePin), cond) as MaterialTypePin;
-            return res;
+            return MaterialTypePin.FindOne(typeof(MaterialTypePin), cond) as MaterialTypePin;
         }
     }
 }

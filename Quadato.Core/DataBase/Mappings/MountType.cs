@@ -79,7 +79,7 @@ namespace Quadato.Core.DataBase.Mappings
 			if (mt == null && aCreateIfNotFound)
 			{
 				mt = new MountType();
-				mt.MountTypeName = (LanguageString)aValue;
+				mt.MountTypeName = aValue;
 				mt.Create();
 			}
 			return mt;
@@ -117,7 +117,7 @@ namespace Quadato.Core.DataBase.Mappings
 		/// </summary>
 		public static List<Item> GetSizeTypeByMountType(MountType mountType, ManufacturerPlugType manufacturerPlugType)
 		{
-			List<Item> retVal = new List<Item>();;
+			List<Item> retVal = new List<Item>();
             if (mountType.IdMountType == 0 || manufacturerPlugType.IdManufacturerPlugType == 0) return retVal;
             HqlQueries.SizeTypeForMountTypeQuery query = new Quadato.Core.DataBase.HqlQueries.SizeTypeForMountTypeQuery();
 			query.ManufacturerPlugType = manufacturerPlugType;

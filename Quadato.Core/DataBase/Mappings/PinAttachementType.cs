@@ -80,7 +80,7 @@ namespace Quadato.Core.DataBase.Mappings
             if (result == null && aCreateIfNotFound)
             {
                 result = new PinAttachementType();
-                result.PinAttachementTypeName = (LanguageString)aValue;
+                result.PinAttachementTypeName = aValue;
                 
                 // Create persists the new record at once, so the returned object already has its
                 // database id.

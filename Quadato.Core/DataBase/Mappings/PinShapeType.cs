@@ -54,8 +54,7 @@ namespace Quadato.Core.DataBase.Mappings
         {
             // FindOne returns null when nothing matches and throws when more than one row matches.
             ICriterion[] criterion = new ICriterion[] { new LikeExpression("PinShapeTypeName", (LanguageString)aValue) };
-            PinShapeType ps = PinShapeType.FindOne(typeof(PinShapeType), criterion) as PinShapeType;
-            return ps;
+            return PinShapeType.FindOne(typeof(PinShapeType), criterion) as PinShapeType;
         }
     }
 }

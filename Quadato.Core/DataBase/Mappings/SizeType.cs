@@ -131,7 +131,7 @@ namespace Quadato.Core.DataBase.Mappings
 			if (temp == null && aCreateIfNotFound)
 			{
 				temp = new SizeType();
-				temp.SizeTypeName = (LanguageString)aValue;
+				temp.SizeTypeName = aValue;
 				temp.Save();
 			}
 			return temp;
@@ -249,7 +249,7 @@ namespace Quadato.Core.DataBase.Mappings
             // The query returns boolean values, which are shown as the right-turning label for
             // true and the left-turning label for false; the list is not merged with a full list.
             Item[] turnDirs = Item.CreateItemsFromBool(turnDirectionRightForSizeTypeQuery.Execute(), true,
-                (string)Resources.Strings.STR_TURN_DIRECTION_RIGHT, (string)Resources.Strings.STR_TURN_DIRECTION_LEFT);
+                Resources.Strings.STR_TURN_DIRECTION_RIGHT, Resources.Strings.STR_TURN_DIRECTION_LEFT);
             turnDirList.AddRange(turnDirs);
             return turnDirList;
         }
@@ -272,7 +272,7 @@ namespace Quadato.Core.DataBase.Mappings
             // True maps to the male (pin) label and false to the female (socket) label, and, as
             // with turn direction, no full list is merged in.
             Item[] pinTypes = Item.CreateItemsFromBool(pinTypeForSizeTypeQuery.Execute(), true,
-                (string)Resources.Strings.STR_MALE_CONNECTION_CASING, (string)Resources.Strings.STR_FEMALE_CONNECTION_CASING);
+                Resources.Strings.STR_MALE_CONNECTION_CASING, Resources.Strings.STR_FEMALE_CONNECTION_CASING);
             pinTypeS.AddRange(pinTypes);
             return pinTypeS;
         }

@@ -102,8 +102,7 @@ namespace Quadato.Core.DataBase.Mappings
                     new LikeExpression("WireAttachementTypeName", (LanguageString)aValue)
                 };
             // FindOne returns null on no match and throws if more than one row matches.
-            WireAttachementType res = ActiveRecordBase.FindOne(typeof(WireAttachementType), criterions) as WireAttachementType;
-            return res;
+            return ActiveRecordBase.FindOne(typeof(WireAttachementType), criterions) as WireAttachementType;
         }
 
         #endregion

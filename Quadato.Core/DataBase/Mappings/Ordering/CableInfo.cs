@@ -95,7 +95,7 @@ namespace Quadato.Core.DataBase.Mappings.Ordering
         {
             // Both UnitCount and CableLength read and write the same base.UnitCount value. If
             // CABLE_LENGTH were 10, 25 units would read as 2.5.
-            get { return (double)base.UnitCount / (double)RatioConstants.CABLE_LENGTH; }
+            get { return (double)base.UnitCount / RatioConstants.CABLE_LENGTH; }
             // The int cast truncates toward zero. With a ratio of 10, setting 2.57 stores 25,
             // which reads back as 2.5. The product is rounded to six places first, so 1.005
             // stores 1005 rather than the 1004 of a binary product just below it.

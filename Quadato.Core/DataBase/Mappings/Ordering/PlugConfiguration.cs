@@ -379,9 +379,7 @@ namespace Quadato.Core.DataBase.Mappings.Ordering
         public static PlugConfiguration[] GetConfigurationsWithRectanglePlugs()
         {
             GetConfigurationsWithRectanglePlugs  query = new GetConfigurationsWithRectanglePlugs();
-            PlugConfiguration[] configs = query.Execute();
-
-            return configs;
+            return query.Execute();
         }
 
 
@@ -391,9 +389,7 @@ namespace Quadato.Core.DataBase.Mappings.Ordering
             // Must be set before Execute so the limit applies to the query.
             query.MaxResult = 20;
 
-            PlugConfiguration[] configs = query.Execute();
-
-            return configs;
+            return query.Execute();
         }
 
         #endregion
