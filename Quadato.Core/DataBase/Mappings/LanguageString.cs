@@ -25,8 +25,8 @@ namespace Quadato.Core.DataBase.Mappings
             if (obj == null)
                 return false;
 
-            // Casting throws InvalidCastException when obj is not a LanguageString, and the id is
-            // not compared, so two rows with the same texts count as equal.
+            // obj must be a LanguageString. Only the texts are compared, not the id, so two rows
+            // with the same texts are equal.
             LanguageString o = (LanguageString)obj;
             return
                 _default == o._default &&

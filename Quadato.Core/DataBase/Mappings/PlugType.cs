@@ -98,8 +98,7 @@ namespace Quadato.Core.DataBase.Mappings
 
 
         /// <summary>
-        /// One shared instance with no key. Because it is static and shared, changing its
-        /// properties affects every user.
+        /// One shared instance with no key, for every user alike; its properties stay unset.
         /// </summary>
         internal static readonly PlugType Empty = new PlugType();
 

@@ -21,8 +21,7 @@ namespace Quadato.Core.DataBase.Mappings.Ordering
         }
 
         /// <summary>
-        /// Passes the id to the base constructor, whereas CableInfo(int) sets only its own joined
-        /// key.
+        /// Passes the id to the base constructor, which sets the PlugArticleInfo key.
         /// </summary>
         public ExtensionArticleInfo(int id) :base(id)
         {

@@ -79,8 +79,8 @@ namespace Quadato.Core.DataBase.Mappings.Ordering
 				articleNumber = "";
 			if (materialNumber == null)
 				materialNumber = "";
-			// Because && binds tighter than ||, this returns null when the manufacturer id is zero
-			// or when both numbers are empty; either number alone is enough.
+			// Returns null when the manufacturer id is zero or when both numbers are empty; either
+			// number alone is enough.
 			if (idManufacturer == 0 || articleNumber == "" && materialNumber == "")
 				return null;
 			// The manufacturer is referenced by id alone, and the price is looked up once here

@@ -437,8 +437,7 @@ namespace Quadato.Core.DataBase.Mappings.Ordering
 
 
         /// <summary>
-        /// Divides the already unscaled cable price by 100 again, so a CablePrice of 250.0 returns
-        /// 2.5.
+        /// The cable price divided by 100, so a CablePrice of 250.0 returns 2.5.
         /// </summary>
         public virtual double GetCorrectPriceAfterSave()
         {

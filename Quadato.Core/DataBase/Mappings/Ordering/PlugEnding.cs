@@ -119,7 +119,7 @@ namespace Quadato.Core.DataBase.Mappings.Ordering
 
         /// <summary>
         /// Delete cascades from the ending to its casing info, so removing an ending also deletes
-        /// that PlugArticleInfo; an info shared with another ending would be lost with it.
+        /// that PlugArticleInfo, also when another ending shares it.
         /// </summary>
         [BelongsTo("id_casing_info", Cascade = CascadeEnum.Delete)]
         public virtual PlugArticleInfo Casing
