@@ -72,8 +72,8 @@ namespace Quadato.Core.DataBase.Mappings
             get { return _idCodingType; }
         }
         /// <summary>
-        /// NotNull = false permits a coding type with no name row, in which case FindAll(Property)
-        /// converts a null name to its item's text.
+        /// NotNull = false permits a coding type with no name row, in which case the string conversion
+        /// in FindAll(Property) receives null.
         /// </summary>
         [BelongsTo("id_coding_type_name", NotNull = false)]
         public virtual LanguageString CodingTypeName
