@@ -24,8 +24,8 @@ namespace Quadato.Core.DataBase.Import
         #region Fields
 
         /// <summary>
-        /// This is only set by ImportFile. If a default handler runs before ImportFile, it
-        /// dereferences this field while it is still null.
+        /// Set only by ImportFile. The default handlers write their messages to it, so they need
+        /// ImportFile to have run.
         /// </summary>
         private IConsole _console;
         private string _manufacturerName = "";
@@ -98,8 +98,8 @@ namespace Quadato.Core.DataBase.Import
                 // This key gets power base types, and the proceedSheet switches send its sheets to
                 // the power handlers.
                 case "daldelio_power_size_1_5_and_3":
-                    ImportClasses.Daldelio.DaldelioPowerBaseTypes t = new ImportClasses.Daldelio.DaldelioPowerBaseTypes();
-                    GeneralBaseTypes.CurrentType = t;
+                    ImportClasses.Daldelio.DaldelioPowerBaseTypes powerTypes = new ImportClasses.Daldelio.DaldelioPowerBaseTypes();
+                    GeneralBaseTypes.CurrentType = powerTypes;
                     GeneralBaseTypes.CurrentType.CreateBaseTypes();
                     break;
                 // Ilme uses a shared instance. Its base types are created on that instance before
@@ -109,15 +109,15 @@ namespace Quadato.Core.DataBase.Import
                     GeneralBaseTypes.CurrentType = ImportClasses.Ilme.IlmeBaseType.Instance;
                     break;
                 case "harting":
-                    ImportClasses.Harting.HartingBaseTypes k = new ImportClasses.Harting.HartingBaseTypes();
-                    k.CreateBaseTypes();
-                    GeneralBaseTypes.CurrentType = k;
+                    ImportClasses.Harting.HartingBaseTypes hartingTypes = new ImportClasses.Harting.HartingBaseTypes();
+                    hartingTypes.CreateBaseTypes();
+                    GeneralBaseTypes.CurrentType = hartingTypes;
                     break;
                 // "ftc" files are handled by the Dsub row handlers.
                 case "ftc":
-                    ImportClasses.Ftc.FtcBaseTypes l = new ImportClasses.Ftc.FtcBaseTypes();
-                    l.CreateBaseTypes();
-                    GeneralBaseTypes.CurrentType = l;
+                    ImportClasses.Ftc.FtcBaseTypes ftcTypes = new ImportClasses.Ftc.FtcBaseTypes();
+                    ftcTypes.CreateBaseTypes();
+                    GeneralBaseTypes.CurrentType = ftcTypes;
                     break;
                 // For an unknown manufacturer CurrentType becomes null. Any code that reads it
                 // after this import must allow for null.
@@ -205,9 +205,7 @@ namespace Quadato.Core.DataBase.Import
             // The comma is turned into a point and then parsed with the invariant culture. This
             // gives the same result whatever the thread culture is.
             val = val.Replace(",", ".");
-            double dblval = System.Convert.ToDouble(val, CultureInfo.InvariantCulture);
-
-            return dblval;
+            return System.Convert.ToDouble(val, CultureInfo.InvariantCulture);
         }
 
         /// <summary>
@@ -223,9 +221,7 @@ namespace Quadato.Core.DataBase.Import
 
             // As in ConvertThicknessToDouble, a comma becomes a point and the invariant culture
             // parses it, so "0,5" is 0.5 whatever the thread culture is.
-            double dblval = System.Convert.ToDouble(aThickness.Replace(",", "."), CultureInfo.InvariantCulture);
-
-            return dblval;
+            return System.Convert.ToDouble(aThickness.Replace(",", "."), CultureInfo.InvariantCulture);
         }
         #region Kontakt
 
