@@ -224,30 +224,30 @@ namespace Quadato.Core.DataBase.Import.ImportClasses.Daldelio
         /// <param name="pinHoleCount">zu suchende Polanzahl.</param>
         private List<ExcelConnectionBlock> FindConnectionBlock(ExcelPlug aModel, int aRefId, int pinHoleCount)
         {
-            List<ExcelConnectionBlock> aConnectionList = new List<ExcelConnectionBlock>();
+            List<ExcelConnectionBlock> connectionList = new List<ExcelConnectionBlock>();
             int pinCount;
             foreach (ExcelConnectionBlock cb in aModel._connectionBlocks)
             {
                 // A pole count that cannot be parsed becomes -1 and so matches no variant.
                 pinCount = XLSTools.ParseToInt(cb._poleCount, -1);
                 if (cb._refId == aRefId && pinHoleCount == pinCount)
-                    aConnectionList.Add(cb);
+                    connectionList.Add(cb);
             }
-            return aConnectionList;
+            return connectionList;
         }
 
         private List<ExcelPin> FindPin(ExcelPlug aModel, IList<int> pinRefs)
         {
             List<ExcelPin> pins = new List<ExcelPin>();
-            foreach (ExcelPin cb in aModel._pins)
+            foreach (ExcelPin pin in aModel._pins)
             {
                 // The break stops duplicate reference ids from adding the same pin twice; pins
                 // come back in model order, not in reference order.
                 foreach (int refId in pinRefs)
                 {
-                    if (cb.RefId != refId)
+                    if (pin.RefId != refId)
                         continue;
-                    pins.Add(cb);
+                    pins.Add(pin);
                     break;
                 }
             }

@@ -46,7 +46,6 @@ namespace Quadato.Core.DataBase.Import.ImportClasses.Ftc
             aExcelFileName = aExcelFileName.ToLower();
             List<string> names = new List<string>();
             names.Add("FCT Stand".ToLower());
-            int index = 0;
 
             foreach (string name in names)
             {
@@ -54,7 +53,6 @@ namespace Quadato.Core.DataBase.Import.ImportClasses.Ftc
                 {
                     return true;
                 }
-                index++;
             }
             return false;
         }
@@ -88,20 +86,19 @@ namespace Quadato.Core.DataBase.Import.ImportClasses.Ftc
             _createdPin.Clear();
             foreach (QPin.Import.Plug.SubD.Model.ExcelCasing importCasing in importSubD._casing)
             {
-                Casing aCasing = new Casing();
-                aCasing.ArticleNumber = importCasing._artNumber;
-                aCasing.MaterialNumber = importCasing._matNumber;
-                Quadato.Core.DataBase.Mappings.SizeType st = Quadato.Core.DataBase.Mappings.SizeType.FindSizeTypeName(importCasing._size, true);
-                aCasing.SizeType = st;
+                Casing dbCasing = new Casing();
+                dbCasing.ArticleNumber = importCasing._artNumber;
+                dbCasing.MaterialNumber = importCasing._matNumber;
+                dbCasing.SizeType = Quadato.Core.DataBase.Mappings.SizeType.FindSizeTypeName(importCasing._size, true);
                 Quadato.Core.DataBase.Mappings.CaseShapeType caseShapeType = 
                     Quadato.Core.DataBase.Mappings.CaseShapeType.FindCaseShapeTypeName(importCasing._caseShape, true);
-                aCasing.CaseShapeType = caseShapeType;
-                aCasing.ManufacturerPlugType = BaseType.ManufacturerPlugType;
-                aCasing.MaterialType = Quadato.Core.DataBase.Mappings.MaterialType.FindMaterialTypeName(importCasing._material, true);
-                aCasing.MountType = MountType.FindMountTypeName(importCasing._mount, true);
-                aCasing.PictureFileName = Quadato.Core.DataBase.Mappings.FileName.FindByTypeName(importCasing._picture, true);
-                aCasing.HoleSizeType = ImportTools.NormalizeCasingHole(importCasing._minHoleSize, importCasing._maxHoleSize);
-                aCasing.Create();
+                dbCasing.CaseShapeType = caseShapeType;
+                dbCasing.ManufacturerPlugType = BaseType.ManufacturerPlugType;
+                dbCasing.MaterialType = Quadato.Core.DataBase.Mappings.MaterialType.FindMaterialTypeName(importCasing._material, true);
+                dbCasing.MountType = MountType.FindMountTypeName(importCasing._mount, true);
+                dbCasing.PictureFileName = Quadato.Core.DataBase.Mappings.FileName.FindByTypeName(importCasing._picture, true);
+                dbCasing.HoleSizeType = ImportTools.NormalizeCasingHole(importCasing._minHoleSize, importCasing._maxHoleSize);
+                dbCasing.Create();
                 // Connection blocks are created only for the first casing of a size; later casings
                 // of that size reuse the cached helpers and only get new link rows.
                 if (!createdConnectionBlock.Contains(importCasing._size))
@@ -122,8 +119,7 @@ namespace Quadato.Core.DataBase.Import.ImportClasses.Ftc
                         // Pins are shared between blocks with the same reference id, so a second
                         // block gets the cached pin objects instead of duplicates.
                         List<PinGlueHelper> pinList = CreatePins(excelConnBlock._pinId0, importSubD);
-                        ConnectionBlockHelper aCBH = CreateConnectionBlock(excelConnBlock, pinList);                        
-                        connectionBlockHelperList.Add(aCBH);
+                        connectionBlockHelperList.Add(CreateConnectionBlock(excelConnBlock, pinList));
                     }
                     createdConnectionBlock.Add(importCasing._size, connectionBlockHelperList);
                 }
@@ -133,7 +129,7 @@ namespace Quadato.Core.DataBase.Import.ImportClasses.Ftc
                 foreach (ConnectionBlockHelper cbHelper in cbHelperList)
                 {
                     ConnectionBlockCasing cbCase = new ConnectionBlockCasing();
-                    cbCase.Casing = aCasing;
+                    cbCase.Casing = dbCasing;
                     cbCase.ConnectionBlock = cbHelper._connectionBlock;
                     cbCase.IsMaleConnectionCasing = cbHelper._isMale;
                     cbCase.Create();

@@ -44,10 +44,10 @@ namespace Quadato.Core.DataBase.Import.ImportClasses.Ilme
             // The file name is matched in lower case against each marker in turn, and the first
             // match wins. isIlme gives the maker for the marker at the same index, so the two
             // lists must stay the same length and order.
-            List<string> sheets = new List<string> { "ilme an quadato".ToLower(), "Harting Stand ".ToLower() };
+            List<string> markers = new List<string> { "ilme an quadato".ToLower(), "Harting Stand ".ToLower() };
             bool[] isIlme = new bool[] { true, false };
             int i = 0;
-            foreach (string item in sheets)
+            foreach (string item in markers)
             {
                 if (aExcelFileName.Contains(item))
                 {
@@ -117,9 +117,9 @@ namespace Quadato.Core.DataBase.Import.ImportClasses.Ilme
                 #region CB
                 if (!_connectionBlockHelperList.Contains(excelCasing._size))
                 {
-                    List<ExcelConnectionBlock> csList = findConnectionBlock(excelCasing._size, plug);
+                    List<ExcelConnectionBlock> connectionBlocks = findConnectionBlock(excelCasing._size, plug);
                     List<ConnectionBlockHelper> cbList = new List<ConnectionBlockHelper>();
-                    foreach (ExcelConnectionBlock item in csList)
+                    foreach (ExcelConnectionBlock item in connectionBlocks)
                     {
                         // Rows with no attachment code and no pin reference are skipped.
                         if (item._pinAttachmentCode == 0 && item._pinId0 < 1) continue;
