@@ -56,7 +56,7 @@ namespace Quadato.Core.DataBase.Import.Price
                 DoNoConvert = false
             };
 
-            SheetColumnPriceInfo tabInfo = new SheetColumnPriceInfo()
+            SheetColumnPriceInfo thirdTabInfo = new SheetColumnPriceInfo()
             {
                 ArtColumn = Column.I,
                 MatColumn = Column.J,
@@ -71,7 +71,7 @@ namespace Quadato.Core.DataBase.Import.Price
 
             // This sheet has a different layout: the price sits before the descriptions and data
             // start one row earlier.
-            SheetColumnPriceInfo thirdTabInfo = new SheetColumnPriceInfo()
+            SheetColumnPriceInfo fourthTabInfo = new SheetColumnPriceInfo()
             {
                 ArtColumn = Column.C,
                 MatColumn = Column.D,
@@ -87,8 +87,8 @@ namespace Quadato.Core.DataBase.Import.Price
             _tabs.Add(skeepSheet);
             _tabs.Add(firstTabInfo);
             _tabs.Add(secondTabInfo);
-            _tabs.Add(tabInfo);
             _tabs.Add(thirdTabInfo);
+            _tabs.Add(fourthTabInfo);
         }
 
         /// <summary>
