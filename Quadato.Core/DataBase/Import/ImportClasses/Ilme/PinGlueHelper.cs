@@ -4,8 +4,7 @@ using QPin.Import.Plug.Rectangle;
 namespace Quadato.Core.DataBase.Import.ImportClasses.Ilme
 {
     /// <summary>
-    /// Pairs a pin read from the spreadsheet with its database pin. Both references are stored
-    /// exactly as passed, with no null check.
+    /// Pairs a pin read from the spreadsheet with its database pin.
     /// </summary>
     class PinGlueHelper
     {

@@ -9,8 +9,8 @@ namespace Quadato.Core.DataBase.Import.ImportClasses.Tools
   public class FormatString
   {
     /// <summary>
-    /// Static caches kept for the process lifetime and never cleared; HybridDictionary is not
-    /// synchronized, so concurrent calls can collide on Add.
+    /// Static caches kept for the process lifetime and never cleared: the converted results, and
+    /// each trimmed lower-case input with its result.
     /// </summary>
     private static HybridDictionary _convertedElements = new HybridDictionary();
     private static HybridDictionary _trimmedElements = new HybridDictionary();
